@@ -1,0 +1,11 @@
+using UnityEngine;
+using XLua;
+
+/// <summary>
+/// Adds nothing beyond FriendBaseData.
+/// </summary>
+public class ApplyFriendData : FriendBaseData
+{
+    public ApplyFriendData()
+    { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CBuildingAni : CObjectBase
+{
+    public Animator m_Ani;
+}

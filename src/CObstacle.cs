@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class CObstacle : CBuilding
+{
+    /// <summary>
+    /// Position and direction come from the network record before the base load. UpgradeEnd then
+    /// forces the idle state and sets m_TimeUp.
+    /// </summary>
+    public override void Load(BuildingNetData d, bool isInit = false)
+    {
+        BuildingNetData data    = d;
+        g_BuildingId            = data.g_ID;
+
+        IVector2 g              = g_Ground.GetGridVector2(data.g_Grid);
+        tilePos.x               = g.x;//网格x
+        tilePos.y               = g.y;//网格y
+
+        // ChangeDir runs before m_DirOld is set, so the restore point matches the loaded facing.
+        ChangeDir(data.g_Dir.m_Value);
+        m_DirOld                = (BuildingDir)data.g_Dir.m_Value;
+
+        base.Load(data, isInit);
+
+        UpgradeEnd();
+    }
+
+    public override bool Dragable()
+    {
+        return false;
+    }
+}
