@@ -17,6 +17,7 @@ public class CBuilding : CNetObject
 	{
 		get { return m_BuildingState; }
 	}
+    public static class EBuildingState { public const int EBS_Upgradeing = 2, EBS_InBuilding = 3, EBS_InUpPending = 4; }
     bool m_TimeUp = false;
 
     public bool m_ElectricityState = false;

@@ -706,7 +706,7 @@ public class CCommandDlg:CUnityDialog
 					// The boost countdown ticks on timer slot 8, separate from slot 1 used by the
 					// upgrade countdown, so removing one does not stop the other.
 					AddButton("加产:"+timeStr,PayType.None,0,CommandType.InUpProduct);
-					CWorld.g_instance.g_Timer.AddLateUpdateFun(8,0,1,UpdateMy);
+					CWorld.g_instance.g_Timer.AddLateUpdateFun(8,0,1,UpdateMy,null,true);
 				}
 			}
 			if(!bHasparalysisState && !bHasDamageState && m_Building.BuildingState != CBuilding.EBuildingState.EBS_InBuilding)
@@ -771,7 +771,7 @@ public class CCommandDlg:CUnityDialog
 							// With strike active, slot 1 runs for the aura's remaining time and
 							// UpdateMy steps m_showTimes locally. Without strike, the server's
 							// g_UpgradeTimeLeft is shown each second.
-							CWorld.g_instance.g_Timer.AddLateUpdateFun(1,fAuraTime,0,UpdateMy);
+							CWorld.g_instance.g_Timer.AddLateUpdateFun(1,fAuraTime,0,UpdateMy,null);
 						}else{
 							AddButton("升级:"+timeStr,PayType.Dimond,by,CommandType.UpgradeImmediately);
 							m_toolcarddata = ToolsCard.Instance().FindDataByType(2,3,10201);
@@ -780,7 +780,7 @@ public class CCommandDlg:CUnityDialog
 								AddButton("UpTimeCD",PayType.None,0,CommandType.UpTimeCD);
 							}
 							m_auraType = 2;
-							CWorld.g_instance.g_Timer.AddLateUpdateFun(1,0,1,UpdateMy);
+							CWorld.g_instance.g_Timer.AddLateUpdateFun(1,0,1,UpdateMy,null,true);
 						}
                     }else if(m_Building.BuildingState == CBuilding.EBuildingState.EBS_InUpPending)
 					{	//建筑建造
@@ -797,7 +797,7 @@ public class CCommandDlg:CUnityDialog
 							float  _strike = (ServerAuraData.Instance().GetAuarEffect (m_Building.g_BuildingId, m_auraType)/100F);
 							m_timesStart = CTool.GetCurrentTime();
 							float fAuraTime = ServerAuraData.Instance().GetAuraTime(m_Building.g_BuildingId,m_auraType) - CTool.GetCurrentTime();
-							CWorld.g_instance.g_Timer.AddLateUpdateFun(1,fAuraTime,0,UpdateMy);
+							CWorld.g_instance.g_Timer.AddLateUpdateFun(1,fAuraTime,0,UpdateMy,null);
 						}else{
 							AddButton(timeStr,PayType.Dimond,by,CommandType.UpgradeImmediately);
 							m_toolcarddata = ToolsCard.Instance().FindDataByType(2,3,10201);
@@ -805,7 +805,7 @@ public class CCommandDlg:CUnityDialog
 							{
 								AddButton("UpTimeCD",PayType.None,0,CommandType.UpTimeCD);
 							}
-							CWorld.g_instance.g_Timer.AddLateUpdateFun(1,0,1,UpdateMy);
+							CWorld.g_instance.g_Timer.AddLateUpdateFun(1,0,1,UpdateMy,null,true);
 						}
 					}
 				}

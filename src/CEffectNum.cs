@@ -53,7 +53,7 @@ public class CEffectNum : CComponentBase
                 oo = m_ImgObjs[i];
             }else
             {
-                oo = CGObjManager<CObjectBase>.CreateDialog(m_MyObj, m_ImageObjPath);
+                oo = CGObjManager<CObjectBase>.CreateDialog(m_MyObj, m_ImageObjPath, "Dialog");
                 m_ImgObjs.Add(oo);
             }
             // Maps the characters '0' to '9' to indices 0 to 9, e.g. '7' gives 7; any other

@@ -64,7 +64,7 @@ public class CFirePersonDlg : CUnityDialog
     /// Each tick rereads g_GiveBackCD from the data instead of using the timer argument, so the
     /// text follows the data. If the data has been cleared, the tick stops its own timer.
     /// </summary>
-    void updateFun(float time,object[] args)
+    void updateFun(float leftTime,object[] args)
     {
         if (m_Data != null)
         {

@@ -28,7 +28,7 @@ public class CGameTest : MonoBehaviour
 	{
 		// One uint per cell of the 6 by 6 grid, printed row by row as six concatenated values.
 		uint[] datas=new uint[6*6];
-		nwManager.GetMeshData(datas,(uint)datas.Length,type);
+		nwManager.GetMeshData(datas,datas.Length,type);
 		int index=0;
 		string strLine=string.Empty;
 		for(int i=0;i<6;i++)

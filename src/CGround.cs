@@ -88,7 +88,7 @@ public partial class CGround : MonoBehaviour
     {
         // Roads are created before buildings, and both must exist before RefreshBuildingState
         // computes power from road connectivity.
-        InitRoad(roadData, true);
+        AddRoad(roadData);
         InitBuilding();
     }
 

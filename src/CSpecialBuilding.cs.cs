@@ -77,11 +77,11 @@ public class CSpecialBuilding : CBuilding
 		// Repeated identical states are ignored, so events fire once per change.
 		if (state != m_BuildingState)
 		{
-			if (state == (int)BuildingState.Create)
+			if (state == (int)global::BuildingState.Create)
 			{
 				Create();
 			}
-			else if (state == (int)BuildingState.Upgrading)
+			else if (state == (int)global::BuildingState.Upgrading)
 			{
 				Upgrade();
 			}

@@ -47,6 +47,9 @@ public class CTimer : CObjectBase
     /// </summary>
     public static CTimer g_Instance;
 
+    // Late-update slots named by callers; the numbered ones in use are 1, 3 and 8.
+    public enum LateUpdateFuncType { CORRECT_SCROLL_BAR_POSE = 100 }
+
     private Dictionary<int, TimeFunData> m_UpdateLst;
     private Dictionary<int, TimeFunData> m_LateUpdateLst;
 

@@ -45,18 +45,18 @@ namespace XLua.CSObjectWrap
 			Utils.BeginObjectRegister(type, L, translator, 0, 12, 0, 0, -1);
 			
 			
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "InitAll", _m_InitAll);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "Reload", _m_Reload);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "GetLeftTime", _m_GetLeftTime);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "AddUpdateFun", _m_AddUpdateFun);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "AddLateUpdateFun", _m_AddLateUpdateFun);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "RemoveUpdateFun", _m_RemoveUpdateFun);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "RemoveLateUpdateFun", _m_RemoveLateUpdateFun);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "DeleteAll", _m_DeleteAll);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "SetSerTime", _m_SetSerTime);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "GetSerLeftTime", _m_GetSerLeftTime);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "GetCurSerTime", _m_GetCurSerTime);
-            Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "RemoveAllListen", _m_RemoveAllListen);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "InitAll", _m_InitAll);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "Reload", _m_Reload);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "GetLeftTime", _m_GetLeftTime);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "AddUpdateFun", _m_AddUpdateFun);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "AddLateUpdateFun", _m_AddLateUpdateFun);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "RemoveUpdateFun", _m_RemoveUpdateFun);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "RemoveLateUpdateFun", _m_RemoveLateUpdateFun);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "DeleteAll", _m_DeleteAll);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "SetSerTime", _m_SetSerTime);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "GetSerLeftTime", _m_GetSerLeftTime);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "GetCurSerTime", _m_GetCurSerTime);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "RemoveAllListen", _m_RemoveAllListen);
 			
 			
 			

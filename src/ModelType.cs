@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of model a walker carries.
+/// </summary>
+public enum ModelType
+{
+    MODEL = 0,
+}

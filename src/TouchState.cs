@@ -1,0 +1,7 @@
+/// <summary>
+/// State of one finger for the click camera.
+/// </summary>
+public enum TouchState
+{
+    None = 0,
+}

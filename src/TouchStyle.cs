@@ -1,0 +1,7 @@
+/// <summary>
+/// Touch mode of the 3D operator.
+/// </summary>
+public enum TouchStyle
+{
+    None = 0,
+}

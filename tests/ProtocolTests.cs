@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+public class ProtocolTests
+{
+    // A message packed by Procnetpack with CNetProtocol's layout, as the server sends it (the id
+    // first, then the layout's fields), comes back from Upackex with the same fields.
+    [Fact]
+    public void PackedMessageUnpacksToTheSameFields()
+    {
+        CNetProtocol.Init();
+        object[] layout = Netprotocol.Instance().GetProObjDatas("s2cbuildinginfo");
+        // A len_ field's value is the count, the value after it the list of elements.
+        object[] values = { (int)EnumProtocol.s2cbuildinginfo, 7, 1, 42, 3,
+            1, new object[] { new object[] { 1, 501, "Li", "head1", 2 } },
+            1, new object[] { new object[] { 2, 30 } },
+            0, new object[] { },
+            1, new object[] { new object[] { 2, 25 } } };
+        var proc = new Procnetpack();
+        byte[] frame = proc.Packex(new object[] { "int_protoidx" }.Concat(layout).ToArray(), values);
+
+        Assert.Equal(frame.Length - 2, (frame[0] << 8) | frame[1]);
+        Dictionary<string, object> pack = new Procnetpack().Upackex(frame.Skip(2).ToArray());
+
+        Assert.Equal((int)EnumProtocol.s2cbuildinginfo, pack["int_protoidx"]);
+        Assert.Equal(42, pack["int_buildid"]);
+        var emp = (Dictionary<string, object>)((object[])pack["len_emplst"])[0];
+        Assert.Equal("Li", emp["str_ename"]);
+        Assert.Equal(501, emp["int_emId"]);
+        Assert.Equal(0, pack["len_output"]);
+        Assert.Equal(25, ((Dictionary<string, object>)((object[])pack["len_baseoutputlst"])[0])["int_baseonum"]);
+    }
+}
