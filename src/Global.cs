@@ -11,6 +11,8 @@ public class Global
 
     public static string s_GameIP;
     public static int s_GamePort;
+    // Set by the host (the server-address setting): every connection goes to this address instead.
+    public static string s_ServerAddress;
 
     public static int s_LockTargetDis = 15;
     public static bool g_DebugVer = true;

@@ -55,7 +55,7 @@ public class SGNetWork
     private int now_port = 8888;
     public void SetIPAndPort(string strIp, int iPort)
     {
-        now_ip = strIp;
+        now_ip = string.IsNullOrEmpty(Global.s_ServerAddress) ? strIp : Global.s_ServerAddress;
         now_port = iPort;
     }
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> m_Components = new List<Component>();

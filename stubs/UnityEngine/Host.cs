@@ -277,7 +277,7 @@ namespace UnityEngine
                 if (root.activeInHierarchy && root.GetComponent<Canvas>() != null) Dialogs(root.transform, sb);
             return sb.ToString();
         }
-        // A dialog is an active child of a canvas object that is not itself a canvas.
+        // A dialog is an active child of a canvas object that is not itself a canvas; dialogs showing nothing are left out.
         static void Dialogs(Transform canvas, StringBuilder sb)
         {
             foreach (Transform t in canvas.m_Children.ToArray())
@@ -286,7 +286,7 @@ namespace UnityEngine
                 if (t.GetComponent<Canvas>() != null) { Dialogs(t, sb); continue; }
                 StringBuilder body = new StringBuilder();
                 Describe(t, body, "  ", false);
-                sb.Append('[').Append(t.name).Append("]\n").Append(body);
+                if (body.Length > 0) sb.Append('[').Append(t.name).Append("]\n").Append(body);
             }
         }
         static string Plain(string s) { return System.Text.RegularExpressions.Regex.Replace(s ?? "", "<[^>]+>", "").Replace("\n", " / "); }

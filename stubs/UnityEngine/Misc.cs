@@ -7,7 +7,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-
     public static class Debug
     {
         static void Write(string kind, object message)

@@ -1,5 +1,5 @@
-// Stand-in for Unity's engine API: UI components holding their state (Canvas, CanvasGroup, Graphic/Text/Image/RawImage,
-// Selectable/Button/Toggle/InputField/Dropdown/Slider/Scrollbar/ScrollRect, GraphicRaycaster, layout stubs, RectTransformUtility).
+// Stand-in for Unity's engine API: UI components holding their state (Canvas, CanvasGroup, Graphic/Text/Image, Selectable/Button/
+// Toggle/InputField/Dropdown/Slider/Scrollbar/ScrollRect, GraphicRaycaster, CanvasScaler, RectTransformUtility).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
