@@ -17,8 +17,16 @@ public static class Scenes
     public static void BuildFirst()
     {
         SceneManager.sceneBuilder = Build;
-        new GameObject("EventSystem", typeof(EventSystem));
+        Object.DontDestroyOnLoad(new GameObject("EventSystem", typeof(EventSystem)));
+        GameObject uiCam = new GameObject("UICamera", typeof(Camera));
+        Camera cam = uiCam.GetComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = Screen.height / 2;
+        uiCam.transform.position = new Vector3(0, 0, -100);
+        Object.DontDestroyOnLoad(uiCam);
         GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas), typeof(GraphicRaycaster));
+        canvas.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
+        canvas.GetComponent<Canvas>().worldCamera = cam;
         GameObject bottom = UIRoot(canvas, "BottomUI");
         GameObject middle = UIRoot(canvas, "MiddleUI");
         GameObject top = UIRoot(canvas, "TopUI");
@@ -58,6 +66,7 @@ public static class Scenes
         op.SetActive(false);
         COperate3DCamera operate = op.AddComponent<COperate3DCamera>();
         operate.camera3d = Cam("Camera3D", op);
+        operate.camera3d.tag = "MainCamera";
         operate.bottomcamera2d = Cam("BottomCamera2D", op);
         operate.midcamera2d = Cam("MidCamera2D", op);
         operate.topcamera2d = Cam("TopCamera2D", op);
