@@ -8,7 +8,7 @@ using UnityEngine;
 // typed commands from standard input and prints the screen on `show`.
 // Settings (environment variable, or the option --name value):
 //   GAME_DATA   the persistent data folder           (default: ./persistent)
-//   GAME_SERVER the server address for every connection the client opens (e.g. 127.0.0.1)
+//   GAME_SERVER the server address for every connection the client opens (default: 127.0.0.1)
 //   JKSDK_NAME, JKSDK_OPENID  the sign-in stand-in's user
 public static class Program
 {
@@ -36,6 +36,8 @@ public static class Program
                 Host.Step();
         }
         Host.Shutdown();
+        // The network threads do not end by themselves.
+        Environment.Exit(0);
         return 0;
     }
 
@@ -44,7 +46,7 @@ public static class Program
     {
         string dir = AppDomain.CurrentDomain.BaseDirectory;
         Host.Init(Environment.GetEnvironmentVariable("GAME_DATA") ?? "persistent", dir, dir);
-        Global.s_ServerAddress = Environment.GetEnvironmentVariable("GAME_SERVER");
+        Global.s_ServerAddress = Environment.GetEnvironmentVariable("GAME_SERVER") ?? "127.0.0.1";
         Scenes.BuildFirst();
     }
 }

@@ -41,7 +41,7 @@ public static class Scenes
         cgame.m_MiddleUI = middle;
         cgame.m_BottomUI = bottom;
         cgame.m_MaskObj = mask;
-        game.AddComponent<CSound>();
+        game.AddComponent<CSound>().m_AudioClips = new System.Collections.Generic.List<CSound.AudioInfo>();
         game.AddComponent<AudioListener>();
         game.AddComponent<CPackage>();
         game.AddComponent<CResources>();

@@ -148,8 +148,8 @@ public class CButton : CComponentBase
             || m_BtnOrderStep.OrderName == BtnClickOrder.OpenOrCloseDlg
             || m_BtnOrderStep.OrderName == BtnClickOrder.CloseDlg)
         {
-            // The first field is the dialog type. OpenDlg gets the remaining fields, while
-            // ShowOrCloseDlg gets the whole array including the type.
+            // The first field is the dialog type. OpenDlg and ShowOrCloseDlg get the remaining
+            // fields as the tab indices.
             string[] orders = m_BtnOrderStep.OrderAgr.Split(',');
 
             int dlgtype = int.Parse(orders[0]);
@@ -177,7 +177,7 @@ public class CButton : CComponentBase
             }
             else
             {
-                DialogManager._instance.ShowOrCloseDlg(dlgtype, orders);
+                DialogManager._instance.ShowOrCloseDlg(dlgtype, args);
             }
         }
     }

@@ -176,8 +176,8 @@ public class CComponentBase : CObjectBase
 
     /// <summary>
     /// End markers split the steps into groups. With two or more groups each group is started on
-    /// its own and DataCB gets an array with one slot per group. Otherwise the whole step list is
-    /// started as one run.
+    /// its own and DataCB gets an array with one slot per group. Otherwise the one group (or the whole
+    /// step list when it has no End) is started as one run.
     /// </summary>
     private void GetData(Dictionary<string, object> result)
     {
@@ -225,7 +225,7 @@ public class CComponentBase : CObjectBase
         }
         else if (m_OrderStep.Length > 0)
         {
-            m_DataCoroutinue.Start(result, m_OrderStep, SingleDataCB, m_Index, m_ContrastVal);
+            m_DataCoroutinue.Start(result, tList.Count == 1 ? tList[0] : m_OrderStep, SingleDataCB, m_Index, m_ContrastVal);
         }
 
     }

@@ -266,11 +266,12 @@ public class CDataManager
 
     #region 服务器数据
 
+    /// <summary>
+    /// The key of a dialog tab's service data: "dlgId_tab", e.g. "1001_2_1".
+    /// </summary>
     private static string ServiceKey(int dlgId, string tab)
     {
-        string head = dlgId + "_";
-        // Callers pass either the tab alone or the whole "dlgId_tab" key.
-        return tab.StartsWith(head) ? tab : head + tab;
+        return dlgId + "_" + tab;
     }
 
     /// <summary>
@@ -307,9 +308,16 @@ public class CDataManager
         m_ServiceCB[ServiceKey(dlgId, tab)] = cb;
     }
 
+    /// <summary>
+    /// CDialog passes the key its callback was called with ("dlgId_tab"); the tab alone is taken
+    /// too.
+    /// </summary>
     public void RemoveServiceCB(int dlgId, string tableKey)
     {
-        m_ServiceCB.Remove(ServiceKey(dlgId, tableKey));
+        if (!m_ServiceCB.Remove(tableKey))
+        {
+            m_ServiceCB.Remove(ServiceKey(dlgId, tableKey));
+        }
     }
 
     public void RemoveDlgServiceCB(int dlgId)

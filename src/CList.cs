@@ -59,6 +59,7 @@ public class CList : CComponentBase
         {
             m_ItemList = new List<CListItem>();
             m_ItemList.Add(m_Item);
+            m_Item.InitAll();
         }
     }
 

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Tab button; its name string holds the tab indices joined by '-', e.g. "2-1", and is matched
+/// Tab button; its name string holds the tab indices joined by '_', e.g. "2_1", and is matched
 /// against the dialog's current key.
 /// </summary>
 public class CTab : CObjectBase, IPointerDownHandler, IPointerUpHandler
@@ -40,7 +40,7 @@ public class CTab : CObjectBase, IPointerDownHandler, IPointerUpHandler
     public override void InitAll()
     {
         base.InitAll();
-        m_TabData = m_TabName.Split('-');
+        m_TabData = m_TabName.Split('_');
         m_ImageList = GetComponent<CImageAssetList>();
         m_Selected = false;
     }

@@ -120,7 +120,7 @@ public class DialogManager
             }
         }
 
-        foreach (int delIdx in delIdxList) DelDlgIdx(delIdx);
+        for (int k = delIdxList.Count - 1; k >= 0; k--) DelDlgIdx(delIdxList[k]);
 
         int removeIdx = m_AllDlgs.Count - 1;
         if(removeIdx < 0) removeIdx = 0;
@@ -521,10 +521,12 @@ public class DialogManager
 
     public string GetUITabName(int dlgId)
     {
+        InitDlgTag();
         return m_DlgTag.GetUiTab(dlgId);
     }
     public string GetUIRequire(int dlgId)
     {
+        InitDlgTag();
         return m_DlgTag.GetRequireUrl(dlgId);
     }
 }

@@ -9,7 +9,8 @@ public class ProtocolTests
     [Fact]
     public void PackedMessageUnpacksToTheSameFields()
     {
-        CNetProtocol.Init();
+        if (Netprotocol.Instance().GetS2CProtocol().Count == 0)
+            CNetProtocol.Init();
         object[] layout = Netprotocol.Instance().GetProObjDatas("s2cbuildinginfo");
         // A len_ field's value is the count, the value after it the list of elements.
         object[] values = { (int)EnumProtocol.s2cbuildinginfo, 7, 1, 42, 3,
