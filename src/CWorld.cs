@@ -186,6 +186,7 @@ public class CWorld
         }
 
         JumpScence("game");
+        JumpMainCity(true);
     }
 
     public void ChangeSceneIdLst(List<SceneNetData> sceneDatas)

@@ -36,7 +36,6 @@ public class DialogTests : IDisposable
         Host.Init(m_Data, dir, dir);
         Host.RealTime = false;
         ZipUtil.Unzip(Path.Combine(dir, "assets/Assets_0_0_0.pak"), Path.Combine(m_Data, "Assets"));
-        File.WriteAllText(Path.Combine(m_Data, "Assets/Data/j_DlgPath.json"), "{\"len_DlgUrllst\":[{\"int_id\":10,\"int_tagId\":2,\"int_parenttype\":2,\"str_url\":\"Achievement/AchievementDlg\",\"str_require\":\"\",\"str_uitab\":\"\"}],\"len_Taglst\":[{\"int_tagId\":2,\"int_layer\":2,\"int_delother\":1,\"int_hideother\":0}]}"); // DEVHACK
         if (CResources.Instance() == null)
         {
             m_MyResources = new GameObject("Resources").AddComponent<CResources>();

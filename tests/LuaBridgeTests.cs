@@ -23,6 +23,7 @@ public class LuaBridgeTests
         Assert.Contains("CTipsManager does not have a constructor", (string)r[1]);
         Assert.IsType<double>(r[2]);
         Assert.Equal(CTool.GetCoin(1234567), r[3]);
+        env.Dispose();
     }
 
     // C# calls a Lua global and reads the table it returns as CBuilding does; a Lua error comes
@@ -38,6 +39,7 @@ public class LuaBridgeTests
         Assert.Equal(7L, t.Get<int, long>(3));
         LuaException e = Assert.Throws<LuaException>(() => env.Global.Get<Action>("Fail")());
         Assert.Contains("broken", e.Message);
+        env.Dispose();
     }
 
     // In the started game, Lua makes a LuaUnityDialog with CDialogBase.CreateLuaDialog (LuaScreen):

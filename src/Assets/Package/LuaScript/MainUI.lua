@@ -28,9 +28,17 @@ function showEmployee(show) CS.CPersonCenterDlg.SetShow(show ~= false) end
 for fn, screen in pairs({ showOilInfoDlg = 'OilInfo', showMailDlg = 'Mail', showMosque = 'Mosque',
         showAgoraDlg = 'Agora', showBankDlg = 'Bank', showCamelGameDlg = 'CamelGame', showGuildDlg = 'Guild',
         showCarnieDlg = 'Carnie', showTownLstDlg = 'TownLst', showToolsListDlg = 'ToolsList',
-        showRankingListDlg = 'RankingList', showAchievementDlg = 'Achievement', showSignDlg = 'Sign',
+        showRankingListDlg = 'RankingList', showSignDlg = 'Sign',
         showHomePageDlg = 'HomePage', showSettingDlg = 'Setting', showRechargeDlg = 'Recharge' }) do
     _G[fn] = function(show) LuaScreen.ShowLua(screen, show) end
+end
+-- 成就: the table-driven dialog 10 (j_DlgPath), on its first tab.
+function showAchievementDlg(show)
+    if show == false then
+        CS.DialogManager.Instance():CloseDlg(10)
+    else
+        CS.DialogManager.Instance():ShowDlg(10, { '1' })
+    end
 end
 function showBdInfoDlg(cur, nextLv) LuaScreen.ShowLua('BdInfo', true, { cur, nextLv }) end
 function showSpecialDlg(requireUrl, tabName) LuaScreen.ShowLua('Special', true, { requireUrl, tabName }) end
