@@ -17,6 +17,7 @@ public static class Scenes
     public static void BuildFirst()
     {
         SceneManager.sceneBuilder = Build;
+        Host.SceneText = TownScreen.Text;
         Object.DontDestroyOnLoad(new GameObject("EventSystem", typeof(EventSystem)));
         GameObject uiCam = new GameObject("UICamera", typeof(Camera));
         Camera cam = uiCam.GetComponent<Camera>();
@@ -65,8 +66,8 @@ public static class Scenes
         GameObject op = new GameObject("Operate");
         op.SetActive(false);
         COperate3DCamera operate = op.AddComponent<COperate3DCamera>();
+        // Until a town is shown; the town's camera (Camera/CameraRoot, the main camera) then takes over.
         operate.camera3d = Cam("Camera3D", op);
-        operate.camera3d.tag = "MainCamera";
         operate.bottomcamera2d = Cam("BottomCamera2D", op);
         operate.midcamera2d = Cam("MidCamera2D", op);
         operate.topcamera2d = Cam("TopCamera2D", op);

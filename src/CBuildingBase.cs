@@ -62,6 +62,9 @@ public class CBuildingBase : CObjectBase
 
     public static void ReleaseBuilding<T>(GameObject obj) where T : CBuildingBase//创建base建筑，用于释放，
     {
+        // Pooling runs only ReleaseAll: the reset in DeleteAll runs here, and InitAll again on reuse.
+        obj.GetComponent<T>().DeleteAll();
+        obj.GetComponent<T>().m_Inited = false;
         CGObjManager<T>.Release(obj);
     }
 

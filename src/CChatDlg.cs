@@ -38,11 +38,17 @@ public class CChatDlg : CUnityDialog
         }
         data.g_MsgNum = 0;
         CFriendChatTag.Instance().RemoveChatTag(data.g_ID);
-        CSingleton<CEventMessageManager>.Instance.Notify(GEventType.OnFriendEvent, GEventTypeState.RefreshChatTag, data.g_ID);
+        CSingleton<CEventMessageManager>.Instance.Notify(GEventType.Dialog, GEventTypeState.RefreshChatTag, data.g_ID);
         NetFriend.C2S_LoadChat(data.g_ID);
     }
 
     public override void DeleteAll()
+    {
+        Close();
+        base.DeleteAll();
+    }
+
+    private void Close()
     {
         m_Friend = null;
         g_HasChat = false;
@@ -52,7 +58,6 @@ public class CChatDlg : CUnityDialog
         {
             g_FriendName.text = string.Empty;
         }
-        base.DeleteAll();
     }
 
     /// <summary>
@@ -105,7 +110,7 @@ public class CChatDlg : CUnityDialog
         if (!IsMine(data))
         {
             CFriendChatTag.Instance().NewChat(data.g_Id);
-            CSingleton<CEventMessageManager>.Instance.Notify(GEventType.OnFriendEvent, GEventTypeState.RefreshChatTag, data.g_Id);
+            CSingleton<CEventMessageManager>.Instance.Notify(GEventType.Dialog, GEventTypeState.RefreshChatTag, data.g_Id);
         }
     }
 
@@ -129,10 +134,7 @@ public class CChatDlg : CUnityDialog
     {
         if (m_Friend != null && m_Friend.g_ID == friendId)
         {
-            m_Friend = null;
-            g_HasChat = false;
-            m_Chats.Clear();
-            ShowChats();
+            Close();
         }
     }
 

@@ -50,6 +50,7 @@ public class CClickCamera
     {
         if (CWorld.g_instance == null || CWorld.g_instance.m_MyCamera == null)
             return;
+        m_MyCamera = CWorld.g_instance.m_MyCamera.GetComponentInChildren<RPG_Camera>();
         _UpdateCamera();
     }
 
@@ -57,6 +58,7 @@ public class CClickCamera
     {
         if (CWorld.g_instance == null || CWorld.g_instance.m_MyCamera == null)
             return;
+        m_MyCamera = CWorld.g_instance.m_MyCamera.GetComponentInChildren<RPG_Camera>();
 
         CameraControl(finger0, finger1, movelen0, movelen1, wheel);
 

@@ -35,6 +35,11 @@ public class CDelFriendDlg : CUnityDialog
         base.DeleteAll();
         m_Instance = null;
     }
+    public override void ReleaseAll()
+    {
+        DeleteAll();
+        base.ReleaseAll();
+    }
 
     /// <summary>
     /// Message 1 deletes the friend. Every message, including cancel, closes the dialog.

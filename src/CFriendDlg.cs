@@ -69,7 +69,7 @@ public class CFriendDlg:CUnityDialog,IEventListener
     {
         if (m_Instance != null && m_Instance.m_TabIdx == 2)
         {
-            m_Instance.g_FriendLst.SetApplyLst(0, data);
+            m_Instance.g_FriendLst.SetApplyLst(0, data, true);
         }
     }
 
@@ -141,6 +141,11 @@ public class CFriendDlg:CUnityDialog,IEventListener
         // Cleared last so that static setters stop routing data here only after the children are
         // torn down.
         m_Instance = null;
+    }
+    public override void ReleaseAll()
+    {
+        DeleteAll();
+        base.ReleaseAll();
     }
 
     void ChangeHint(int oldV,int newV)
@@ -295,7 +300,7 @@ public class CFriendDlg:CUnityDialog,IEventListener
     {
         // Handlers read objects[0] as the friend id, or as FriendData for ChatFriend, so the event
         // payload must match that shape.
-        if (type != GEventType.OnFriendEvent) return;
+        if (type != GEventType.Dialog) return;
 
         if(state == GEventTypeState.DelFriend)
         {

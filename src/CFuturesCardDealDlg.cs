@@ -1,11 +1,13 @@
+using System.Text;
 using XLua;
 
 /// <summary>
 /// Futures card exchange screen: the current price, the traded and total counts, and the progress
 /// of the player's trade. Instance() is set while the dialog exists, so replies arriving when it
-/// is closed are dropped by their handlers.
+/// is closed are dropped by their handlers. The contracts (FuCardDeal) are listed in m_List
+/// when the cache is refilled (Dialog, ShowItemList); button 1 closes.
 /// </summary>
-public class CFuturesCardDealDlg : CUnityDialog
+public class CFuturesCardDealDlg : CUnityDialog, IEventListener
 {
     private static CFuturesCardDealDlg m_Instance = null;
 
@@ -21,6 +23,7 @@ public class CFuturesCardDealDlg : CUnityDialog
     {
         base.InitAll();
         m_Instance = this;
+        CSingleton<CEventMessageManager>.Instance.AddListener(this);
         NetPlayer.C2S_EnterFuCardDeal();
     }
 
@@ -29,6 +32,7 @@ public class CFuturesCardDealDlg : CUnityDialog
         if (m_Instance == this)
         {
             NetPlayer.C2S_ExitFuCardDeal();
+            CSingleton<CEventMessageManager>.Instance.RemoveListener(this);
             m_Instance = null;
         }
         base.DeleteAll();
@@ -47,6 +51,28 @@ public class CFuturesCardDealDlg : CUnityDialog
     public void UpdateSliderData(int haveDone, int allCount)
     {
         SetAttrVal("m_Process", "Text", haveDone + "/" + allCount);
+    }
+
+    public void onState(GEventType type, GEventTypeState state, params object[] objects)
+    {
+        if (type != GEventType.Dialog || state != GEventTypeState.ShowItemList)
+        {
+            return;
+        }
+        StringBuilder sb = new StringBuilder();
+        foreach (FuCardDealData data in FuCardDeal.Instance().GetFuCardDealAllData())
+        {
+            sb.AppendLine("#" + data.nId + " $" + data.nPrice + " x" + data.nCount + " " + CNumber.SecToString(data.nTime));
+        }
+        SetAttrVal("m_List", "Text", sb.ToString());
+    }
+
+    public override void OnMessage(int msgid)
+    {
+        if (msgid == 1)
+        {
+            SetShow(false);
+        }
     }
 
     /// <summary>

@@ -375,8 +375,8 @@ public partial class CGround : MonoBehaviour
 
         // Worked example: UnitSize 1, 40-wide grid gives border.x -20; x = 0 with a 2-wide
         // footprint gives (0 - 1 + 20) / 1 = 19.
-        tilePos.x = (int)((pos.x - 0.5f * tileSize.x - border.x) / UnitSize.x);
-        tilePos.y = (int)((pos.z - 0.5f * tileSize.y - border.y) / UnitSize.y);
+        tilePos.x = (int)((pos.x - 0.5f * tileSize.x * UnitSize.x - border.x) / UnitSize.x);
+        tilePos.y = (int)((pos.z - 0.5f * tileSize.y * UnitSize.y - border.y) / UnitSize.y);
         if (tilePos.x > m_GridSize.x - tileSize.x) {
             tilePos.x = m_GridSize.x - tileSize.x;
         }

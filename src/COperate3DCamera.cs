@@ -132,6 +132,119 @@ public class COperate3DCamera : OperateBase
 		return list.Count > 0;
 	}
 
+	/// <summary>
+	/// Routes the pointer in the town (points over UI are left to the UI): a tap picks the building
+	/// under it (CTown.BuildingSelect, null on bare ground); a drag moves the selected building that
+	/// has not landed, or else pans the camera root over the ground (CTown keeps it in the map's
+	/// bounds); the wheel and two fingers go to CClickCamera.
+	/// </summary>
+	void Update()
+	{
+		CTown town = CTown.instance;
+		if (town == null || town.TownCamera == null || camera3d == null || CGround.g_Instance == null)
+		{
+			return;
+		}
+		if (Input.touchCount >= 2)
+		{
+			Touch t0 = Input.GetTouch(0);
+			Touch t1 = Input.GetTouch(1);
+			CClickCamera.Instance().ClickCamera(new Vector3(t0.position.x, 0, t0.position.y), new Vector3(t1.position.x, 0, t1.position.y),
+				new Vector3(t0.deltaPosition.x, 0, t0.deltaPosition.y), new Vector3(t1.deltaPosition.x, 0, t1.deltaPosition.y), 0);
+			m_IsMouseClick = false;
+			return;
+		}
+		float wheel = Input.GetAxis("Mouse ScrollWheel");
+		if (wheel != 0)
+		{
+			CClickCamera.Instance().ClickCamera(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero, wheel);
+		}
+		Vector3 screenpos = Input.mousePosition;
+		if (m_NowObject == null)
+		{
+			firstevent = null;
+		}
+		if (Input.GetMouseButtonDown(0))
+		{
+			m_IsMouseClick = !OnFindObject(screenpos);
+			m_DeltaX = 0;
+			m_DeltaY = 0;
+			m_LastPos = screenpos;
+			firstevent = m_IsMouseClick ? PickBuilding(screenpos) : null;
+			m_NowObject = firstevent != null ? firstevent.gameObject : null;
+			if (firstevent != null)
+			{
+				firstevent.ClickDown();
+			}
+		}
+		else if (m_IsMouseClick && Input.GetMouseButton(0) && screenpos != m_LastPos)
+		{
+			// Moves are counted in reference pixels (1334x750), so a tap is told from a drag alike on any screen.
+			m_DeltaX += (screenpos.x - m_LastPos.x) * m_DragrateX;
+			m_DeltaY += (screenpos.y - m_LastPos.y) * m_DragrateY;
+			Vector3 from, to;
+			PickMap(m_LastPos, out from);
+			PickMap(screenpos, out to);
+			CBuilding building = firstevent as CBuilding;
+			if (building != null && building == town.SelBuilding && !building.g_Landed && building.Dragable())
+			{
+				building.Move(to);
+			}
+			else
+			{
+				// The ground point under the finger stays under it.
+				town.TownCamera.m_MyTran.position += from - to;
+			}
+			m_LastPos = screenpos;
+		}
+		if (Input.GetMouseButtonUp(0) && m_IsMouseClick)
+		{
+			m_IsMouseClick = false;
+			if (Mathf.Abs(m_DeltaX) + Mathf.Abs(m_DeltaY) < 10)
+			{
+				town.BuildingSelect(firstevent as CBuilding);
+			}
+			if (firstevent != null)
+			{
+				firstevent.ClickUp();
+			}
+			firstevent = null;
+			m_NowObject = null;
+		}
+	}
+
+	/// <summary>
+	/// The point of the town's ground plane under the screen point.
+	/// </summary>
+	public override void PickMap(Vector3 screenpos, out Vector3 pos)
+	{
+		Ray ray = camera3d.ScreenPointToRay(screenpos);
+		float enter;
+		CTown.instance.g_XZPlane.Raycast(ray, out enter);
+		pos = ray.GetPoint(enter);
+	}
+
+	/// <summary>
+	/// The building on the ground cell under the screen point: the selected one that has not landed
+	/// (it is not on the grid yet), else the building or road the grid holds there.
+	/// </summary>
+	CBuilding PickBuilding(Vector3 screenpos)
+	{
+		Vector3 pos;
+		PickMap(screenpos, out pos);
+		CGround ground = CGround.g_Instance;
+		Vector2 cell = ground.GetTilePos(pos, Vector2.zero);
+		CBuilding sel = CTown.instance.SelBuilding;
+		if (sel != null && !sel.g_Landed && cell.x >= sel.tilePos.x && cell.y >= sel.tilePos.y
+			&& cell.x < sel.tilePos.x + sel.tileSize.x && cell.y < sel.tilePos.y + sel.tileSize.y)
+		{
+			return sel;
+		}
+		int grid = ground.GetGridIdx((int)cell.x, (int)cell.y);
+		CBuilding building = ground.GetBuilding(grid);
+		return building != null ? building : ground.GetRoad(grid);
+	}
+
     /// <summary>
     /// Drops the current object only if it is the one being released, so releasing any other object
     /// leaves it in place.

@@ -96,7 +96,8 @@ public class CTown : CObjectBase
     }
 
     /// <summary>
-    /// Binds the camera to this town's map bounds and centres it on the main building.
+    /// Binds the camera to this town's map bounds and centres it on the main building; the touch
+    /// operator picks and drags through it, and wheel or two fingers zoom and turn it.
     /// </summary>
     public void SetCamera(CCamera camera)
     {
@@ -105,6 +106,13 @@ public class CTown : CObjectBase
         {
             return;
         }
+        if (OperateBase.s_Instance != null)
+        {
+            OperateBase.s_Instance.Set3DCamera(camera.m_Camera.GetComponent<Camera>());
+        }
+        CClickCamera.AddState(CameraState.Zoom);
+        CClickCamera.AddState(CameraState.RotateAroundX);
+        CClickCamera.AddState(CameraState.Following);
         camera.IniCameramotion(TownID);
         // The main building has uid 1.
         CBuilding main = m_Ground.GetBuildingByID(1);
@@ -160,15 +168,29 @@ public class CTown : CObjectBase
         {
             m_NewBuilding = building;
         }
-        if (building == null)
+        try
         {
-            CCommandDlg.Hide();
+            if (building == null)
+            {
+                CCommandDlg.Hide();
+            }
+            else
+            {
+                CCommandDlg.Show(building);
+            }
         }
-        else
+        finally
         {
-            CCommandDlg.Show(building);
+            m_Selecting = false;
         }
-        m_Selecting = false;
+    }
+
+    /// <summary>
+    /// The selected building (the placement preview while one is placed), or null.
+    /// </summary>
+    public CBuilding SelBuilding
+    {
+        get { return m_SelBuilding; }
     }
 
     /// <summary>

@@ -172,6 +172,7 @@ public class CTownMainDlg : CUnityDialog
         {
             m_TownId = id;
             m_PlayerId = playerId;
+            m_Tid = 0;
             // The own bar and the friend bar are never active together: one is always torn down
             // before the other is set up.
             if (m_PlayerId == CWorld.g_instance.g_MyPlayerData.g_PlayerID)
@@ -186,6 +187,7 @@ public class CTownMainDlg : CUnityDialog
                     g_RightTop.SetActive(true);
                 }
                 g_Friend.DeleteAll();
+                g_MyMain.DeleteAll();
                 g_MyMain.InitAll();
             }
             else

@@ -197,7 +197,7 @@ public class CTradeDlg : CUnityDialog, IEventListener
     }
 
     /// <summary>
-    /// Returns null because nothing in this class assigns m_Instance, and DeleteAll clears it.
+    /// Returns the open dialog, which InitAll assigns and DeleteAll clears.
     /// </summary>
     public static CTradeDlg Instance()
     {
@@ -207,6 +207,7 @@ public class CTradeDlg : CUnityDialog, IEventListener
     public override void InitAll()
     {
         base.InitAll();        
+        m_Instance = this;
         CSingleton<CEventMessageManager>.Instance.AddListener(this);
     }
     public override void Reload()

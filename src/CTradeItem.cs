@@ -18,6 +18,7 @@ public class CTradeItem : CUnityDialog, IEventListener
     private int m_MaxCount = 0;
     public int m_CountTime = 0;
     private int m_CDTimeFlag = 0;
+    private static CTradeItem s_DealItem = null;
 
     public static CTradeItem CreateItem(int oilId, int cdTime, int maxDealCount, int oilCount, Color color, GameObject parent)
     {
@@ -161,6 +162,7 @@ public class CTradeItem : CUnityDialog, IEventListener
         string inputStr = (string)GetAttrVal("m_TradeNum", "InputField");
 
         int curInput = int.Parse(inputStr);
+        s_DealItem = this;
         NetPlayer.C2S_Deal(m_OilID, curInput, state);
     }
 
@@ -210,7 +212,7 @@ public class CTradeItem : CUnityDialog, IEventListener
 
     #region IEventListener implementation
     /// <summary>
-    /// Handles only message boxes of type 2, the trade confirmation.
+    /// Handles only message boxes of type 2, the trade confirmation; only the row that sent the deal confirms it.
     /// </summary>
     public void onState(GEventType type, GEventTypeState state, params object[] objects)
     {
@@ -229,7 +231,7 @@ public class CTradeItem : CUnityDialog, IEventListener
         if (state == GEventTypeState.MessageBoxOK)
         {
             int nType = (int)objects[0];
-            if (nType == 2)
+            if (nType == 2 && s_DealItem == this)
             {
                 SendDeal(1);
             }

@@ -490,7 +490,7 @@ public class CWorld
 
     public bool CheckDimondEnough(int dimond,bool showTips = false) 
     {
-        if (g_MyPlayerData.g_Dollar.m_Value < dimond)
+        if (g_MyPlayerData.g_Gold.m_Value < dimond)
         {
             if (showTips)
             {

@@ -163,7 +163,7 @@ public class NetFriend
 	}
 
 	///接受、拒绝好友
-	///1:拒绝  2：同意
+	///1:同意  0：拒绝
 	public static void C2S_AddFriendRes(int id, int type)
 	{
 		SGNetWork.Instance().SendObject("c2sAddFriendRes", new object[]

@@ -19,6 +19,7 @@ public class RPG_Camera : MonoBehaviour
     public float floorHeight = 1f;
 
     float m_AngleX;
+    [SerializeField]
     float m_AngleY = 45f;
 
     public void RotateTouchX(Vector2 screenpos, Vector2 move)

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace StandInServer
 {
-    class Handlers
+    partial class Handlers
     {
         // NetMessage codes
         const int SYSTEM_ERROR = 1, GOLD_NOT_ENOUGH = 2, DOLLAR_NOT_ENOUGH = 3, NO_SCENE = 100, NO_BUILDING = 101,
@@ -15,11 +15,13 @@ namespace StandInServer
             GRID_OCCUPY = 110, NO_CONFIG = 111;
 
         readonly Server m_Server;
+        readonly Friends m_Friends;
         World W { get { return m_Server.World; } }
 
         public Handlers(Server server)
         {
             m_Server = server;
+            m_Friends = new Friends(server);
         }
 
         static Dictionary<string, object> D(params object[] kv)
@@ -82,9 +84,13 @@ namespace StandInServer
                 case "c2sGetGift": Gift(s, p); break;
                 case "c2sGM": GM(s, p, (string)req["str_cmd"]); break;
                 default:
-                    // c2sGetBuff (the client has no handler for the reply), the exit requests,
-                    // c2sdelHint and the rest are noted only.
-                    Server.Log("  no reply");
+                    // Friend requests and c2sdelHint go to Friends; c2sGetBuff (the client has no
+                    // handler for the reply) and the rest are noted only; the exchange's requests
+                    // go to the market (Market.cs).
+                    if (!m_Friends.Handle(s, p, name, req) && !Exchange(s, p, name, req))
+                    {
+                        Server.Log("  no reply");
+                    }
                     break;
             }
         }
@@ -142,7 +148,7 @@ namespace StandInServer
             s.Send("s2cplayerinfo", D("int_pid", p.Pid, "int_lv", p.Lv, "lon_gold", p.Gold, "lon_usd", p.Usd, "lon_oil", p.Oil,
                 "lon_fc", (long)p.Towns.Sum(t => t.Buildings.Values.Sum(b => W.Level(b))), "str_name", p.Name, "int_vip", p.Vip,
                 "lon_vipExp", p.VipExp, "int_guideId", 0, "str_image", p.Image, "int_RentEmployeeCD", 0, "int_RentEmployeeCount", 0,
-                "int_hint", 0, "int_GiveFriend", 0, "int_DrawGiveFriend", 0, "int_guildid", 0, "int_guildjob", 0,
+                "int_hint", m_Friends.Book(p).Hint, "int_GiveFriend", m_Friends.Book(p).GivenTo.Count, "int_DrawGiveFriend", m_Friends.Book(p).Drawn, "int_guildid", 0, "int_guildjob", 0,
                 "lon_guilddevote", 0L, "int_windstate", 0, "len_scene", Scenes(p)));
         }
 
@@ -558,6 +564,10 @@ namespace StandInServer
                 AddMoney(s, p, verb, n);
                 res = verb + " " + (verb == "gold" ? p.Gold : verb == "usd" ? p.Usd : p.Oil);
             }
+            else if (verb == "futures" && args.Length > 1 && long.TryParse(args[1], out n))
+            {
+                res = StartFutures(s, p, (int)n);
+            }
             else if (verb == "ItemCls")
             {
                 p.Bag.Clear();
@@ -580,7 +590,7 @@ namespace StandInServer
             }
             else
             {
-                res = "commands: gold N, usd N, oil N, ItemCls, addscene, finish";
+                res = "commands: gold N, usd N, oil N, futures N, ItemCls, addscene, finish";
             }
             s.Send("s2cGM", D("str_res", res));
         }

@@ -230,6 +230,7 @@ namespace StandInServer
                             p.Towns.ForEach(t => m_Handlers.PushFinished(p.Session, t));
                         }
                     }
+                    m_Handlers.MarketTick(DateTime.Now);
                 }
             }
         }

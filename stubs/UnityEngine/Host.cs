@@ -13,6 +13,7 @@
 //                                NAME = an active object's name, or a path suffix like LoginDlg/m_LoginBtn when names repeat.
 //                                Commands other than wait/show run Host.CommandFrames frames afterwards.
 //   Host.ScreenText()            the active UI as text (what `show` prints to Host.Out).
+//   Host.SceneText = () => "...";   what the 3D view shows, as text, appended to ScreenText (the start program sets it).
 //   Host.Shutdown()              OnApplicationQuit to every behaviour.
 // A canvas is an object with RectTransform + Canvas (+ GraphicRaycaster); a root screen-space canvas covers the screen, so UI
 // positions are screen pixels (origin bottom left), as tap/drag coordinates are.
@@ -34,6 +35,7 @@ namespace UnityEngine
         public static bool RealTime = true;
         public static int CommandFrames = 3;
         public static TextWriter Out = Console.Out;
+        public static Func<string> SceneText;
 
         static readonly Queue<Action> s_InputFrames = new Queue<Action>();
         static readonly Stopwatch s_Wall = Stopwatch.StartNew();
@@ -275,6 +277,7 @@ namespace UnityEngine
             sb.AppendFormat("== screen (t={0:F1}s) ==\n", Time.time);
             foreach (GameObject root in EngineLoop.Roots.ToArray())
                 if (root.activeInHierarchy && root.GetComponent<Canvas>() != null) Dialogs(root.transform, sb);
+            if (SceneText != null) sb.Append(SceneText());
             return sb.ToString();
         }
         // A dialog is an active child of a canvas object that is not itself a canvas; dialogs showing nothing are left out.

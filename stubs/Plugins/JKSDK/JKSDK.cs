@@ -2,6 +2,7 @@
 // user (environment variables JKSDK_NAME and JKSDK_OPENID, defaults "player" and
 // "player-openid") is reported to the listener later, on a following frame on the main thread,
 // from a hidden object's Update.
+// With GAME_DEBUG_LOGIN=1 (the debug build's login, run without the platform) nobody is reported.
 using System;
 using UnityEngine;
 
@@ -38,7 +39,8 @@ public class JKSDK
     public void ShowLogin()
     {
         Init();
-        m_LoginPending = true;
+        // The debug build's login (GAME_DEBUG_LOGIN=1) runs without the platform: no one signs in here.
+        m_LoginPending = Environment.GetEnvironmentVariable("GAME_DEBUG_LOGIN") != "1";
     }
 
     public void SetListener(Action<string, string> onLogin, Action onLogout)

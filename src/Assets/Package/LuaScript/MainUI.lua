@@ -3,6 +3,7 @@
 -- CGame calls this when the login-server connection is made (succ is true).
 function ConnectService(succ)
     print("ConnectService", succ)
+    for _, dlg in pairs({ CS.CLoginDlg.g_LoginDlg or false, CS.CChoceServiceDlg.g_ChoceServiceDlg or false }) do if dlg then dlg:ConnectService(succ) end end
 end
 
 -- The other globals that C# calls.
@@ -18,7 +19,11 @@ function NetProtocol.c2sregister(name, pwd)
 end
 
 -- Screens with a C# class: that class's prefab under Dialog/.
-function showExchange(show) LuaScreen.Show('Exchange', 'Exchange/TradeDlg', show) end
+-- The exchange asks for its first data (s2cMyInfo) when it opens.
+function showExchange(show)
+    LuaScreen.Show('Exchange', 'Exchange/TradeDlg', show)
+    if show ~= false then CS.NetPlayer.C2S_GetInfo() end
+end
 function showFuExchange(show) LuaScreen.Show('FuExchange', 'Exchange/FuCardDealDlg', show) end
 function showEmployeListDlg(show) LuaScreen.Show('EmployeList', 'Personnel/PersonListDlg', show) end
 function showUniversityDlg(show) LuaScreen.Show('University', 'Personnel/UniversityDlg', show) end
@@ -46,6 +51,7 @@ function showGuildHireDlg(employe) LuaScreen.ShowLua('GuildHire', true, { employ
 
 -- Town reports (NetTown, NetMessage, CGameLuaAgent), kept in Town for the screens.
 function EnterSceneOver() Town.current = CS.CTown.instance.TownID end
+require 'TownBar'  -- the town top bar follows EnterSceneOver (it wraps the function above)
 function s2cOilAttrChange(msg) Town.Of(Town.oils, msg.int_oid)[msg.str_attr] = msg.int_val end
 function s2cbuildAttrChange(msg)
     Town.Of(Town.Of(Town.buildings, msg.int_oid), msg.int_bid)[msg.str_attr] = msg.int_val
@@ -71,5 +77,5 @@ function GetBuildDebuff(townId, bid)
     return types
 end
 
--- The first screen: the central-server login dialog.
-CS.CLandServerDlg.SetShow(true)
+-- The first screen: the central-server login dialog (GAME_DEBUG_LOGIN=1: the debug build's server picker).
+if os.getenv('GAME_DEBUG_LOGIN') == '1' then CS.CChoceServiceDlg.SetShow(true) else CS.CLandServerDlg.SetShow(true) end
