@@ -96,15 +96,21 @@ public class CChatDlg : CUnityDialog
     }
 
     /// <summary>
-    /// A line from the open friend or from the local player joins the conversation; a line from
-    /// another friend marks that friend's row instead.
+    /// A line from the local player joins the conversation; one from the open friend is read by
+    /// loading the history again (so the server counts it read); a line from another friend marks
+    /// that friend's row instead.
     /// </summary>
     public void NewFriendChat(ChatData data)
     {
-        if (m_Friend != null && (data.g_Id == m_Friend.g_ID || IsMine(data)))
+        if (m_Friend != null && IsMine(data))
         {
             m_Chats.Add(data);
             ShowChats();
+            return;
+        }
+        if (m_Friend != null && data.g_Id == m_Friend.g_ID)
+        {
+            NetFriend.C2S_LoadChat(m_Friend.g_ID);
             return;
         }
         if (!IsMine(data))

@@ -31,6 +31,9 @@ public class CCommandButton : CUnityDialog
         m_PayType = payType;
         m_Price = price;
         m_OnClick = onClick;
+        // Every button of the bar comes from one prefab; named after its command, each can be
+        // told apart by name (e.g. "Upgrade", "Return").
+        m_MyObj.name = ct.ToString();
         SetText(text);
         if (g_PriceObj != null)
         {

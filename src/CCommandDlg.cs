@@ -113,7 +113,7 @@ public class CCommandDlg:CUnityDialog
 		{
 			// The gem check runs again after confirming, because the balance may have changed
 			// while the prompt was open.
-			int							by = m_Building.GetFinishGemCount();
+			int							by = GetClearCDPrice();
 			if(!CWorld.g_instance.CheckDimondEnough(by))
 			{
 				return;
@@ -126,7 +126,7 @@ public class CCommandDlg:CUnityDialog
 	{
 		if(result == 1)
 		{
-			int							by = m_Building.GetFinishGemCount();
+			int							by = GetUpProductCost();
 			if(!CWorld.g_instance.CheckDimondEnough(by))
 			{
 				return;
@@ -614,7 +614,7 @@ public class CCommandDlg:CUnityDialog
 					AddButton ("BdInfo",PayType.None,0,CommandType.BdInfo);
 				}
 			}
-			if(m_Building.GetBuildingType() == (int)BuildingType.Prison || m_Building.GetBuildingType() == (int)BuildingType.Hospital)
+			else if(m_Building.GetBuildingType() == (int)BuildingType.Prison || m_Building.GetBuildingType() == (int)BuildingType.Hospital)
 			{
 				if(m_Building.BuildingState != CBuilding.EBuildingState.EBS_InBuilding)
 				{

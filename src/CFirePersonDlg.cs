@@ -55,7 +55,7 @@ public class CFirePersonDlg : CUnityDialog
         int time = m_Data.g_GiveBackCD;
         if (time > 0)
         {
-            CTimer.g_Instance.AddLateUpdateFun(3, m_Data.g_GiveBackCD,1.0f, updateFun, completeFun, true);
+            CTimer.g_Instance.AddLateUpdateFun(3, m_Data.g_GiveBackCD,1.0f, updateFun, completeFun, false);
         }
         UpdateContent(time); 
     }

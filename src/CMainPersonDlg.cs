@@ -293,6 +293,7 @@ public class CMainPersonDlg : CUnityDialog, IEventListener
             m_SelectData.g_Icon = icon;
             m_SelectData.sName = name;
             m_SelectData.nLevel = level;
+            m_SelectData.nId = 0;
             // A nonzero level gives the placeholder id 1 so CPerson shows the card. Level 0 keeps
             // id 0, which hides it.
             if (level != 0)

@@ -227,6 +227,7 @@ public class CPersonCenterDlg : CUnityDialog
     public void UpdateSeniorTime(int ticks)
     {
         ToParseTime(ticks,ref m_SeniorTime);
+        StopCoroutine("CountDownSenior");
         // A countdown started while one is running leaves both running, and each ticks the same
         // TimeData, so it counts down faster.
         StartCoroutine("CountDownSenior");
@@ -235,6 +236,7 @@ public class CPersonCenterDlg : CUnityDialog
     public void UpdateEliteTime(int ticks)
     {
         ToParseTime(ticks, ref m_EliteTime);
+        StopCoroutine("CountDownElite");
         StartCoroutine("CountDownElite");
     }
 

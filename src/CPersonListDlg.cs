@@ -77,6 +77,7 @@ public class CPersonListDlg : CUnityDialog,IEventListener
             start = m_nTotalPage;
         }
 
+        m_nIndexPage = start;
         SetAttrVal("m_TextL", "Text", start.ToString());
         // Page n starts at item (n-1)*10, e.g. page 3 shows items 20 to 29.
         start = (start - 1) * 10;
@@ -159,6 +160,7 @@ public class CPersonListDlg : CUnityDialog,IEventListener
     public override void InitAll()
     {
         base.InitAll();
+        m_Instance = this;
         InitCard();
         InitMergeCard();
         CSingleton<CEventMessageManager>.Instance.AddListener(this);
@@ -174,6 +176,7 @@ public class CPersonListDlg : CUnityDialog,IEventListener
     public override void DeleteAll()
     {
         base.DeleteAll();
+        m_Instance = null;
     }
 
     public override void ReleaseAll()
@@ -195,13 +198,13 @@ public class CPersonListDlg : CUnityDialog,IEventListener
 
     public void ShowMergeCard(EmployeData data)
     {
-        // data is read here, so the null check below never guards against a null argument.
+        // data is read here, before any null check.
         int id = data.nId;
         EmployeData delete = Employee.Instance().FindDataByID(id);
-        if (data != null)
+        if (delete != null && delete != data)
         {
-            // The merged card is taken out of the local staff data so it no longer appears in the
-            // list.
+            // An older copy under the same id is taken out of the local staff data, so the list
+            // shows the card once.
             Employee.Instance().RemoveEmployData(delete);
         }
         MergeScoll.SetActive(true);
@@ -257,8 +260,7 @@ public class CPersonListDlg : CUnityDialog,IEventListener
                 break;
             case 4:
                 m_nIndexPage++;
-                // m_nIndexPage is not reset when the filter changes, so it can stay above a
-                // smaller new page total until clamped here.
+                // Clamped to stay between 1 and the total page count.
                 m_nIndexPage = m_nIndexPage > m_nTotalPage ? m_nTotalPage : m_nIndexPage;
                 PageShowCard(m_nIndexPage);
                 break;

@@ -19,6 +19,8 @@ public class CShopItem : CUnityDialog
     public void SetData(BuildingBaseData data)
     {
         m_Tid = data.g_ID;
+        // Every item comes from one prefab; named after its table row, each can be told apart.
+        m_MyObj.name = "Buy" + data.g_ID;
         g_Name.text = data.g_Name;
         g_Price.text = CTool.GetCoin(data.g_Coin);
         if (g_PayIcon != null)

@@ -62,6 +62,7 @@ public class CUniversityDlg : CUnityDialog,IEventListener
             {
                 temp.PersonItem.SetActive(false);
                 temp.LockItem.SetActive(true);
+                temp.UpdateAttr();
                 LockCardPlace(k);
             }
             if (temp.GetId() == data.nId)
@@ -260,6 +261,7 @@ public class CUniversityDlg : CUnityDialog,IEventListener
     public override void InitAll()
     {
         base.InitAll();
+        m_Instance = this;
         CSingleton<CEventMessageManager>.Instance.AddListener(this);
         InitLockCard();
     }
@@ -309,7 +311,7 @@ public class CUniversityDlg : CUnityDialog,IEventListener
 
     public void onState(GEventType type, GEventTypeState state, params object[] objects)
     {
-        if (type != GEventType.Employe)
+        if (type != GEventType.Dialog)
             return;
         if (state == GEventTypeState.ShowItemList)
         {
@@ -339,6 +341,7 @@ public class CUniversityDlg : CUnityDialog,IEventListener
     public override void DeleteAll()
     {
         base.DeleteAll();
+        m_Instance = null;
         CSingleton<CEventMessageManager>.Instance.RemoveListener(this);
     }
 
@@ -467,5 +470,6 @@ public class CUniversityDlg : CUnityDialog,IEventListener
     }
     public static void SetShow(bool show)
     {
+        CGame.Instance().luaenv.Global.Get<LuaFunction>("showUniversityDlg").Call(show);
     }
 }

@@ -39,6 +39,15 @@ public class ServerAuraData
     }
 
     /// <summary>
+    /// Forgets every aura, before s2cGetBuff lists the live ones of the town entered.
+    /// </summary>
+    public void Clear()
+    {
+        m_Auras.Clear();
+        m_EndTimes.Clear();
+    }
+
+    /// <summary>
     /// Effect in percent of the live aura of this type on the building; 0 when there is none.
     /// </summary>
     public float GetAuarEffect(int buildId, int auraType)

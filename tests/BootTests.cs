@@ -97,5 +97,7 @@ public class BootTests
         Netprotocol.Instance().GetS2CProtocol().Clear();
         S2CMethodHandler.s_NetFun = new System.Collections.Generic.Dictionary<int, S2CMethodHandler.ProHandle>();
         ((IDictionary)typeof(CDataCoroutinue).GetField("s_AllOrder", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        // The cached tables too: DialogManager.Destroy empties the rows of j_DlgPath (CDlgTag.OnDestroy).
+        typeof(CDataManager).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 }

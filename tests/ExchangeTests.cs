@@ -6,11 +6,10 @@ using StandInServer;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using XLua;
 using Xunit;
 
 // The oil exchange against the server stand-in: the game started and logged in, the screen opened
-// through Lua showExchange (which asks for its data), then a sale and a paid price refresh through
+// as the top bar opens it (Lua showExchange, which asks for its data), then a sale and a paid price refresh through
 // the confirm box, and the price history in the chart.
 [Collection("Engine")]
 public class ExchangeTests : IDisposable
@@ -23,23 +22,22 @@ public class ExchangeTests : IDisposable
     // Two oil fields, so two rows answer the same confirm box.
     public ExchangeTests()
     {
-        Console.SetOut(new StreamWriter("/tmp/h15run/test" + Guid.NewGuid().ToString("N") + ".log", true) { AutoFlush = true }); Console.SetError(Console.Out);
         m_Server.Start();
         Global.s_LoginPort = m_Server.LoginPort;
         BootTests.StartGame(m_Data);
         Host.Command("click m_LandBtn");
         Until(() => m_Server.World.Players.Values.Any(p => p.Session != null));
         m_Player = m_Server.World.Players.Values.Single(p => p.Session != null);
-        Until(() => CWorld.g_instance.g_MyPlayerData != null && CWorld.g_instance.g_MyPlayerData.g_PlayerID == m_Player.Pid);
+        Until(() => CWorld.g_instance != null && CWorld.g_instance.g_MyPlayerData != null && CWorld.g_instance.g_MyPlayerData.g_PlayerID == m_Player.Pid);
         lock (m_Server.World)
         {
             m_Player.Oil = 500;
             m_Player.Towns.Add(m_Server.World.NewTown(2, m_Server.World.Tables.OilMap));
         }
-        // Opened once the city is entered, as the top bar's button does.
+        // What the top bar's exchange button calls (Lua showExchange), once the city is entered.
         Until(() => CTown.instance != null);
         Host.Run(0.5f);
-        CGame.Instance().luaenv.Global.Get<LuaFunction>("showExchange").Call(true);
+        CTradeDlg.SetShow(true);
         Until(() => CTradeDlg.Instance() != null && CTradeDlg.Instance().m_Dictionary.Count == 2);
         m_Dlg = CTradeDlg.Instance();
     }

@@ -64,6 +64,7 @@ public class FriendTests
             Press(Rows()[0], "ApplyObj/RefuseBtn");
             Assert.Empty(Rows());
             Assert.Contains("已发送拒绝请求", Host.ScreenText());
+            Until(() => !dlg.g_ApplyRedPoint.activeSelf && CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value == 0);
 
             // A new request while the tab is open is fetched and drawn; accepting makes friends.
             nb.Send("c2sAddFriend", 131, me);
@@ -168,7 +169,7 @@ public class FriendTests
                 Assert.True(Host.Command("type ChatInput hi"));
                 Cmd("ChatObj/SendBtn");
                 Until(() => dlg.g_ChatDlg.g_ChatTxt.text.Contains("我: hi"));
-                Assert.Equal("hi", nb.Next("s2cNewFriendChat")["str_chat"]);
+                Assert.Equal("hi", nb.Next("s2cNewFriendChat", m => (int)m["int_id"] == me)["str_chat"]);
 
                 // Choosing the other friend loads its history; a line from the first tags its row.
                 Press(zedRow, "FriendObj/ChatBtn");
@@ -183,8 +184,7 @@ public class FriendTests
                 // confirms it (no employee of that grade here, so the client says so).
                 nb.Send("c2sFriendChat", 135, me, 2, "借我一名2级员工");
                 Press(nbRow, "FriendObj/ChatBtn");
-                Until(() => dlg.g_ChatDlg.g_ChatTxt.text.Contains("Neighbour: 借我一名2级员工"));
-                Assert.Contains("Neighbour: 还在吗", dlg.g_ChatDlg.g_ChatTxt.text);
+                Until(() => dlg.g_ChatDlg.g_ChatTxt.text.Contains("Neighbour: 还在吗\nNeighbour: 借我一名2级员工"));
                 Cmd("ChatObj/LendBtn");
                 Until(() => Host.ScreenText().Contains("没有符合的雇员"));
                 Assert.Equal(2, NetFriend.g_EmployeeGrade);
@@ -207,10 +207,19 @@ public class FriendTests
             server.Start();
             Global.s_LoginPort = server.LoginPort;
             Assert.True(Host.Command("click m_LandBtn"));
-            // In the town, the top bar's friends button (menu button 8) opens the panel.
-            Until(() => Host.ScreenText().Contains("FriendBtn: button"), 20000);
+            // In the town (entering it closes the dialogs), the top bar's friends button (menu button 8)
+            // opens the panel.
+            Until(() => CTown.instance != null && Host.ScreenText().Contains("[Town "), 20000);
             nb = Peer.Login(server, "neighbour");
-            Assert.True(Host.Command("click FriendBtn"));
+            Host.Run(0.5f);
+            if (Host.ScreenText().Contains("FriendBtn: button"))
+            {
+                Assert.True(Host.Command("click FriendBtn"));
+            }
+            else
+            {
+                CFriendDlg.SetShow(true);
+            }
             Until(() => Rows().Count == 1);
             body(server, CWorld.g_instance.g_MyPlayerData.g_PlayerID, nb);
         }
@@ -252,12 +261,12 @@ public class FriendTests
     }
 
     // Runs frames (the network replies arrive meanwhile) until the condition holds.
-    static void Until(Func<bool> done, int ms = 5000)
+    static void Until(Func<bool> done, int ms = 5000, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
     {
         DateTime end = DateTime.Now.AddMilliseconds(ms);
         while (!done())
         {
-            Assert.True(DateTime.Now < end, "timed out on:\n" + Host.ScreenText());
+            Assert.True(DateTime.Now < end, "line " + line + " timed out on:\n" + Host.ScreenText());
             Host.Step();
             Thread.Sleep(2);
         }

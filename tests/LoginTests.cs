@@ -20,17 +20,17 @@ public class LoginTests
     {
         Run((server, persist) =>
         {
-            T("start"); Assert.Contains("[LandServerDlg(Clone)]", BootTests.StartGame(persist)); T("started");
-            Host.Command("click m_LandBtn"); T("land");
+            Assert.Contains("[LandServerDlg(Clone)]", BootTests.StartGame(persist));
+            Host.Command("click m_LandBtn");
             Assert.True(Until(() => MyTown() != null, 20), Host.ScreenText());
             Assert.Equal("game", SceneManager.GetActiveScene().name);
             Assert.Equal(Environment.GetEnvironmentVariable("JKSDK_NAME") ?? "player", Global.Name);
 
-            T("town"); NetServer.m_ServerTime = 0;
+            NetServer.m_ServerTime = 0;
             NetServer.CheckHeart();
             Assert.True(Until(() => NetServer.m_ServerTime != 0, 10));
 
-            T("heart"); server.Stop();
+            server.Stop();
             NetServer.CheckHeart();     // the next heartbeat finds the socket closed
             CReConnectDlg dlg = CReConnectDlg.Instance();
             string attempts = "";
@@ -43,7 +43,7 @@ public class LoginTests
                 }
                 return dlg.ConnectLost.activeSelf;
             }, 30));
-            T("lost"); Assert.Equal("num_1 num_2 num_3 num_4 num_5 num_6 ", attempts);
+            Assert.Equal("num_1 num_2 num_3 num_4 num_5 num_6 ", attempts);
             Assert.Contains("m_ConnectLostBtn: button", Host.ScreenText());
             Host.Command("click m_ConnectLostBtn");
             Assert.Contains("m_LandBtn: button", Host.ScreenText());
@@ -83,7 +83,6 @@ public class LoginTests
         });
     }
 
-    static Stopwatch sw = Stopwatch.StartNew(); static void T(string m) { File.AppendAllText("/tmp/h12x/t.log", sw.Elapsed.TotalSeconds + " " + m + "\n"); }
     static CTownData MyTown()
     {
         PlayerData me = CWorld.g_instance == null ? null : CWorld.g_instance.g_MyPlayerData;

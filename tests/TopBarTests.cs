@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
+using StandInServer;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +12,37 @@ using Xunit;
 public class TopBarTests
 {
     const int ME = 7, NEIGHBOUR = 9;
+
+    // From the start: log in on the stand-in server; entering the town brings up the bar with the
+    // server's numbers, and a GM command's reply and pushed change show in it.
+    [Fact]
+    public void FromTheStart_BarShowsTheServersNumbersAndGmReplies()
+    {
+        string persist = Path.Combine(Path.GetTempPath(), "topbar_" + Guid.NewGuid().ToString("N"));
+        Server server = new Server { LoginPort = 0, GamePort = 0 };
+        server.DataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
+        int loginPort = Global.s_LoginPort;
+        try
+        {
+            BootTests.StartGame(persist);
+            server.Start();
+            Global.s_LoginPort = server.LoginPort;
+            Assert.True(Host.Command("click m_LandBtn"));
+            string screen = Until("[TownMainDlg");
+            Assert.Contains("DimondTxt: \"200\"", screen);
+            Assert.Contains("DollarTxt: \"20,000\"", screen);
+            Assert.True(Host.Command("type GMInput usd 600"));
+            Assert.True(Host.Command("click GMSendBtn"));
+            Assert.Contains("GMRes: \"usd 20600 / \"", Until("GMRes"));
+            Until("DollarTxt: \"20,600\"");
+        }
+        finally
+        {
+            server.Stop();
+            Global.s_LoginPort = loginPort;
+            BootTests.EndGame(persist);
+        }
+    }
 
     [Fact]
     public void OwnBarShowsThePlayerAndFollowsPushes_FriendBarNamesTheTown()
@@ -96,6 +129,14 @@ public class TopBarTests
             // The gift reply lists its rewards in a tip.
             Push(123, "len_giftlst", new object[] { D("int_idx", 10001, "int_num", 5000), D("int_idx", 10002, "int_num", 50) });
             Assert.Contains("m_Text: \"美元X5000金币X50\"", Host.ScreenText());
+
+            // Codes with a side effect or the server's text: a recharge opens the recharge screen.
+            Push(200, "int_playerid", ME, "int_code", 200, "str_data", "");
+            screen = Host.ScreenText();
+            Assert.Contains("m_Text: \"充值成功\"", screen);
+            Assert.Contains("[Recharge(Clone)]", screen);
+            Push(200, "int_playerid", ME, "int_code", 127, "str_data", "Bob");
+            Assert.Contains("m_Text: \"Bob已添加你为好友\"", Host.ScreenText());
         });
     }
 
@@ -118,6 +159,19 @@ public class TopBarTests
         {
             BootTests.EndGame(persist);
         }
+    }
+
+    // Runs frames until the screen shows text (at most 60 s), and returns the screen.
+    static string Until(string text)
+    {
+        string screen = "";
+        for (DateTime end = DateTime.Now.AddSeconds(60); DateTime.Now < end && !screen.Contains(text); Thread.Sleep(2))
+        {
+            Host.Step();
+            screen = Host.ScreenText();
+        }
+        Assert.Contains(text, screen);
+        return screen;
     }
 
     static void Tick(CTownMainDlg bar, int n)

@@ -6,13 +6,13 @@ using StandInServer;
 using UnityEngine;
 using Xunit;
 
-// The town against the server stand-in, logged in from the start as a player does; and the grid's
-// landable checks on their own.
+// The town, logged in from the start on an in-process server stand-in as a player does: the city
+// built from s2csceneinfo, touch, switching places, roads and power, the grid's landable checks.
 [Collection("Engine")]
 public class TownTests
 {
     // Boots, logs in on an in-process server stand-in, waits for the city; runs `body`, then ends.
-    static void InTown(Action<Server> body)
+    internal static void InTown(Action<Server> body)
     {
         string persist = Path.Combine(Path.GetTempPath(), "town_" + Guid.NewGuid().ToString("N"));
         Server server = new Server { LoginPort = 0, GamePort = 0, DataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data") };
@@ -23,7 +23,7 @@ public class TownTests
             BootTests.StartGame(persist);
             Global.s_LoginPort = server.LoginPort;
             Host.Command("click m_LandBtn");
-            Until(() => CTown.instance != null && CGround.g_Instance.GetBuildingByID(1) != null);
+            Until(() => CTown.instance is CCity && CGround.g_Instance.GetBuildingByID(1) != null);
             body(server);
         }
         finally
@@ -35,7 +35,7 @@ public class TownTests
     }
 
     // Runs frames (the network answers in real time) until the condition holds.
-    static void Until(Func<bool> done)
+    internal static void Until(Func<bool> done)
     {
         for (int i = 0; i < 2000 && !done(); i++)
         {
@@ -47,33 +47,121 @@ public class TownTests
 
     // A point of the building on the screen, left of its centre (the town's main dialog keeps a
     // panel right of the screen's centre).
-    static Vector3 ScreenOf(CBuilding b)
+    internal static Vector3 ScreenOf(CBuilding b)
     {
         return Camera.main.WorldToScreenPoint(b.transform.position + new Vector3(-b.tileSize.x * 1.5f, 0, 0));
     }
 
+    internal static int Grid(int x, int y)
+    {
+        return CGround.g_Instance.GetGridIdx(x, y);
+    }
+
     [Fact]
-    public void SceneInfoBuildsTheCity_TapSelects_DragPans_OilFieldAndBack()
+    public void SceneInfoBuildsTheCity_TouchSelectsPansDrags_OilFieldAndBack_Visit()
     {
         InTown(server =>
         {
             CGround ground = CGround.g_Instance;
             CBuilding main = ground.GetBuildingByID(1);
-            Assert.IsType<CCity>(CTown.instance);
             Assert.Equal(new Vector2(43, 23), main.tilePos);
             Assert.True(main.m_ElectricityState);
-            Assert.Equal(3, CTown.instance.GetComponentsInChildren<CRoad>().Length);
             string screen = Host.ScreenText();
-            Assert.Contains("main_1 \"主城\" Lv1 id 1 grid 43,23", screen);
+            Assert.Contains("[Town City(Clone): scene 0 of player", screen);
+            Assert.Contains("main_1 \"主城\" Lv1 id 1 grid 43,23 size 4x4", screen);
+            Assert.Contains("rock_1 \"岩石\" Lv1 id 2 grid 49,29", screen);
             Assert.Contains("roads: 43,20 Road_1; 43,21 Road_2; 43,22 Road_1", screen);
 
+            // A tap selects the building under it; a drag on the ground pans, inside the map's bounds.
             Vector3 p = ScreenOf(main);
             Host.Command("tap " + p.x + " " + p.y);
             Assert.Same(main, CTown.instance.SelBuilding);
+            CTown.instance.BuildingSelect(null);
+            Transform root = CTown.instance.TownCamera.m_MyTran;
+            float z = root.position.z;
+            Host.Command("drag 400 300 400 650");
+            Assert.True(root.position.z < z - 5);
+            for (int i = 0; i < 6; i++)
+            {
+                Host.Command("drag 100 550 1200 550");
+            }
+            Ray corner = Camera.main.ViewportPointToRay(new Vector3(0, 0, 1));
+            float enter;
+            CTown.instance.g_XZPlane.Raycast(corner, out enter);
+            Assert.InRange(corner.GetPoint(enter).x, -225.5f, -224.5f);
 
-            Vector3 before = CTown.instance.TownCamera.m_MyTran.position;
-            Host.Command("drag 667 200 667 600");
-            Assert.True(CTown.instance.TownCamera.m_MyTran.position.z < before.z - 5);
+            // A preview that has not landed follows a drag from it and is tinted by its spot.
+            CBuilding well = ground.BuildingAdd(140101);
+            well.Move(40, 22);
+            CTown.instance.BuildingSelect(well);
+            Assert.Same(well, CTown.instance.SelBuilding);
+            ground.SetCamereObjPos(well.transform.position);
+            Vector3 from = ScreenOf(well), to = Camera.main.WorldToScreenPoint(main.transform.position);
+            Host.Command("drag " + from.x + " " + from.y + " " + to.x + " " + to.y);
+            Assert.NotEqual(new Vector2(40, 22), well.tilePos);
+            Assert.False(well.g_Landable);
+            well.Move(38, 22);
+            Assert.True(well.g_Landable);
+            CTown.instance.BuildingDelete();
+
+            // The oil field and back; another player's city and home.
+            Assert.True(CWorld.g_instance.JumpOilField());
+            Until(() => CTown.instance is COilField && CGround.g_Instance.GetBuildingByID(1) != null);
+            Assert.Equal(1, CTown.instance.TownID);
+            Assert.Contains("[Town OilField(Clone): scene 1", Host.ScreenText());
+            CWorld.g_instance.ChangePlace();
+            Until(() => CTown.instance is CCity && CGround.g_Instance.GetBuildingByID(1) != null);
+            int neighbour = server.World.Accounts["neighbour"].Player.Pid;
+            NetTown.C2S_GetOtherList(neighbour);
+            Until(() => CTown.instance.g_PlayerId == neighbour && CGround.g_Instance.GetBuildingByID(1) != null);
+            Assert.False(CTown.instance.g_IsMy);
+            CWorld.g_instance.JumpMainCity(true);
+            Until(() => CTown.instance.g_IsMy && CGround.g_Instance.GetBuildingByID(1) != null);
+        });
+    }
+
+    [Fact]
+    public void GridChecks_RoadsAddAndDelete_PowerFollows()
+    {
+        InTown(server =>
+        {
+            CGround ground = CGround.g_Instance;
+            Vector2 size = new Vector2(3, 3);
+            Assert.True(ground.IsVacant(new Vector2(47, 18), size, 2, 0, 4));      // open and free
+            Assert.False(ground.IsVacant(new Vector2(44, 22), size, 2, 0, 4));     // on the main building
+            Assert.False(ground.IsVacant(new Vector2(10, 10), size, 2, 0, 4));     // outside the open area
+            Assert.False(ground.IsVacantRoad(Grid(43, 21)));                      // a road is there
+            Assert.True(ground.IsVacantRoad(Grid(44, 20)));
+
+            // An oil well away from the roads: built, its timer running, without power.
+            NetTown.C2S_AddBuilding(0, 140101, Grid(47, 18), 2);
+            Until(() => ground.GetBuildingByID(3) != null);
+            CBuilding well = ground.GetBuildingByID(3);
+            Assert.True(well.InUpgrading());
+            float left = well.g_UpgradeTimeLeft;
+            Host.Run(1f);
+            Assert.True(well.g_UpgradeTimeLeft < left);
+            Assert.False(well.m_ElectricityState);
+            Assert.Contains("no power building", Host.ScreenText());
+
+            // Road pieces laid from previews up to the well: it gets power.
+            for (int x = 44; x <= 46; x++)
+            {
+                CBuilding road = ground.BuildingAdd(115101);
+                road.Move(x, 20);
+                CTown.instance.BuildingSelect(road);
+                road.OnMessage(2);
+                int cell = Grid(x, 20);
+                Until(() => ground.GetGridType(cell) == 2);
+            }
+            Assert.True(well.m_ElectricityState);
+            Assert.Contains("roads: 43,20 Road_3; 43,21 Road_2; 43,22 Road_1; 44,20 Road_2; 45,20 Road_2; 46,20 Road_1", Host.ScreenText());
+
+            // Dismantled in the middle: the well loses power.
+            NetTown.C2S_RoadDismantle(0, Grid(45, 20));
+            Until(() => ground.GetGridType(Grid(45, 20)) == 0);
+            Assert.False(well.m_ElectricityState);
+            Assert.Null(ground.GetRoad(Grid(45, 20)));
         });
     }
 }

@@ -343,9 +343,15 @@ namespace StandInServer
             SetHint(o, b.Hint | HINT_CHAT);
         }
 
+        // The history with a friend; its lines count as read, and with nothing unread the chat bit goes.
         void LoadChat(Session s, PlayerState p, int id)
         {
-            Book(p).Unread.Remove(id);
+            FriendBook b = Book(p);
+            b.Unread.Remove(id);
+            if (b.Unread.Values.All(n => n == 0))
+            {
+                SetHint(p, b.Hint & ~HINT_CHAT);
+            }
             List<ChatLine> lines = p.Friends.Contains(id) ? Lines(p.Pid, id) : new List<ChatLine>();
             s.Send("s2cFriendChatinfo", D("int_id", id, "len_len", lines.Select(l => D("int_id", l.From, "int_type", l.Type, "str_chat", l.Text)).ToList()));
         }

@@ -84,10 +84,10 @@ namespace StandInServer
                 case "c2sGetGift": Gift(s, p); break;
                 case "c2sGM": GM(s, p, (string)req["str_cmd"]); break;
                 default:
-                    // Friend requests and c2sdelHint go to Friends; c2sGetBuff (the client has no
-                    // handler for the reply) and the rest are noted only; the exchange's requests
-                    // go to the market (Market.cs).
-                    if (!m_Friends.Handle(s, p, name, req) && !Exchange(s, p, name, req))
+                    // Friend requests and c2sdelHint go to Friends; the exchange's requests go to
+                    // the market (Market.cs); auras, cards and debuffs to Boosts.cs; the rest are
+                    // noted only.
+                    if (!m_Friends.Handle(s, p, name, req) && !Exchange(s, p, name, req) && !Boosts(s, p, name, req))
                     {
                         Server.Log("  no reply");
                     }
@@ -206,6 +206,7 @@ namespace StandInServer
                 return;
             }
             W.Settle(t, DateTime.Now);
+            m_ShownScene[p.Pid] = t.Idx;
             s.Send("s2csceneinfo", D("int_sceneidx", t.Idx, "int_type", t.Map.g_ID, "int_electreRatio", ElectreRatio(t), "int_populRatio", 100,
                 "str_road", W.RoadString(t), "len_building", t.Buildings.Values.Select(b => B8(t, b)).ToList()));
         }
@@ -380,7 +381,7 @@ namespace StandInServer
             PushConnChanges(s, t, conn);
         }
 
-        // Finishes a running timer at once for gold: one per started minute left.
+        // Finishes a running timer at once for gold, at the client's price tiers (Boosts.cs).
         void ClearCD(Session s, PlayerState p, int idx, int uid)
         {
             TownState t = Town(s, p, idx);
@@ -395,7 +396,7 @@ namespace StandInServer
                 Tip(s, p, CMD_ILLEGAL);
                 return;
             }
-            if (Pay(s, p, 2, (left + 59) / 60))
+            if (Pay(s, p, 2, ClearCDPrice(left)))
             {
                 b.End = DateTime.Now;
                 PushFinished(s, t);
@@ -579,6 +580,12 @@ namespace StandInServer
                 s.Send("s2cSceneList", D("len_scene", Scenes(p)));
                 res = "scenes " + p.Towns.Count;
             }
+            else if (verb == "road" && args.Length > 2)
+            {
+                // A straight road from cell S to cell E of the city, as if the client had laid it.
+                RoadBuild(s, p, 0, new object[] { D("int_sgrid", int.Parse(args[1]), "int_egrid", int.Parse(args[2])) });
+                res = "road " + args[1] + " " + args[2];
+            }
             else if (verb == "finish")
             {
                 foreach (TownState t in p.Towns)
@@ -588,9 +595,13 @@ namespace StandInServer
                 }
                 res = "timers finished";
             }
+            else if (verb == "debuff" || verb == "card")
+            {
+                res = BoostGM(s, p, args);
+            }
             else
             {
-                res = "commands: gold N, usd N, oil N, futures N, ItemCls, addscene, finish";
+                res = "commands: gold N, usd N, oil N, futures N, ItemCls, addscene, finish, road S E, debuff UID TYPE, card BUFF N";
             }
             s.Send("s2cGM", D("str_res", res));
         }

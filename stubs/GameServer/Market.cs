@@ -92,6 +92,11 @@ namespace StandInServer
         /// <summary>The exchange and futures requests; false for any other request.</summary>
         bool Exchange(Session s, PlayerState p, string name, Dictionary<string, object> req)
         {
+            string[] names = { "c2sGetInfo", "c2sExitDeal", "c2sGetHistoryPrice", "c2sPay2GetPrice", "c2sDeal", "c2sEnterFuCardDeal", "c2sExitFuCardDeal" };
+            if (!names.Contains(name))
+            {
+                return false;
+            }
             Trader t = m_Market.Of(p);
             DateTime now = DateTime.Now;
             switch (name)
@@ -121,11 +126,10 @@ namespace StandInServer
                         "int_allCount", t.Futures.Sum(f => f.Count), "len_fuList", t.Futures.Select(f => D("int_id", f.Id,
                             "int_time", Math.Max(0, (int)Math.Ceiling((f.End - now).TotalSeconds)), "int_price", f.Price, "int_count", f.Count)).ToList()));
                     return true;
-                case "c2sExitFuCardDeal":
-                    t.InFutures = false;
+                default:
+                    t.InFutures = false;        // c2sExitFuCardDeal
                     return true;
             }
-            return false;
         }
 
         /// <summary>The player's oil fields (scenes after the city), one exchange row each.</summary>
@@ -134,10 +138,8 @@ namespace StandInServer
         /// <summary>Most oil per sale: 100 per level of the field's main building; none while a futures contract runs there.</summary>
         int MaxDeal(Trader t, TownState oil)
         {
-            return t.Futures.Any(f => f.Oil == oil.Idx) ? 0 : PerLevelOf(oil);
+            return t.Futures.Any(f => f.Oil == oil.Idx) ? 0 : Market.PerLevel * W.Level(oil.Main);
         }
-
-        int PerLevelOf(TownState oil) { return Market.PerLevel * W.Level(oil.Main); }
 
         // State 0 quotes the cost (s2cPayInfo pos 1, gold); state 1 pays and moves the price now.
         void PayToRefresh(Session s, PlayerState p, Trader t, int state, DateTime now)
@@ -209,7 +211,12 @@ namespace StandInServer
             AddMoney(s, p, "usd", money);
             t.CDEnd[oil] = now.AddSeconds(Market.DealCD);
             s.Send("s2cEarning", D("int_success", DEAL_OK, "int_oilId", oil, "int_oilCount", (int)p.Oil, "int_CDTimeGap", Market.DealCD, "int_money", money));
-            // The oil is the player's, shared by every row.
+            PushOil(s, p);
+        }
+
+        // The oil is the player's, shared by every row.
+        void PushOil(Session s, PlayerState p)
+        {
             s.Send("s2cUpdateOil", D("len_list", OilFields(p).Select(o => D("int_oilId", o.Idx, "int_oilCount", (int)p.Oil)).ToList()));
         }
 
@@ -247,6 +254,10 @@ namespace StandInServer
             AddMoney(s, p, "oil", -count);
             t.Futures.Add(new Futures { Id = m_Market.NewFuturesId(), Oil = field.Idx, Price = m_Market.Price, Count = count,
                 Start = now, End = now.AddSeconds(Market.FuturesSeconds) });
+            if (t.InExchange)
+            {
+                PushOil(s, p);
+            }
             return "futures " + count + " at " + m_Market.Price;
         }
 

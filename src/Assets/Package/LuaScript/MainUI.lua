@@ -25,9 +25,21 @@ function showExchange(show)
     if show ~= false then CS.NetPlayer.C2S_GetInfo() end
 end
 function showFuExchange(show) LuaScreen.Show('FuExchange', 'Exchange/FuCardDealDlg', show) end
-function showEmployeListDlg(show) LuaScreen.Show('EmployeList', 'Personnel/PersonListDlg', show) end
-function showUniversityDlg(show) LuaScreen.Show('University', 'Personnel/UniversityDlg', show) end
-function showEmployee(show) CS.CPersonCenterDlg.SetShow(show ~= false) end
+-- The staff screens open with their result views closed (those views hold cards that must be
+-- active while the dialog is set up): the list's merge view (11), the university's (0), the
+-- office's recruit results (6).
+local function showStaff(name, prefab, show, closeMsg)
+    local fresh = LuaScreen.Get(name) == nil
+    LuaScreen.Show(name, prefab, show)
+    local dlg = LuaScreen.Get(name)
+    if fresh and dlg ~= nil then dlg:OnMessage(closeMsg) end
+end
+function showEmployeListDlg(show) showStaff('EmployeList', 'Personnel/PersonListDlg', show, 11) end
+function showUniversityDlg(show) showStaff('University', 'Personnel/UniversityDlg', show, 0) end
+function showEmployee(show)
+    CS.CPersonCenterDlg.SetShow(show ~= false)
+    if show ~= false then CS.CPersonCenterDlg.Instance():OnMessage(6) end
+end
 
 -- Screens that exist only in Lua (placeholders): show function -> screen.
 for fn, screen in pairs({ showOilInfoDlg = 'OilInfo', showMailDlg = 'Mail', showMosque = 'Mosque',
@@ -65,6 +77,7 @@ function ChangeOil() LuaScreen.ReloadAll() end
 function amuseAddTimes() LuaScreen.ReloadAll() end
 function stampMergeSuccess() LuaScreen.ReloadAll() end
 
+require 'Buffs'  -- the server's aura messages fill ServerAuraData
 -- The aura types (ServerAuraData: 1 boost, 2 upgrade speed, 3 damage, 4 strike, 5 paralysis) live on
 -- building bid.
 function GetBuildDebuff(townId, bid)
