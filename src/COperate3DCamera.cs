@@ -132,6 +132,9 @@ public class COperate3DCamera : OperateBase
 		return list.Count > 0;
 	}
 
+	// From the ground point pressed to the centre of the building pressed: a dragged building keeps it.
+	private Vector3 m_GrabOffset;
+
 	/// <summary>
 	/// Routes the pointer in the town (points over UI are left to the UI): a tap picks the building
 	/// under it (CTown.BuildingSelect, null on bare ground); a drag moves the selected building that
@@ -174,6 +177,9 @@ public class COperate3DCamera : OperateBase
 			m_NowObject = firstevent != null ? firstevent.gameObject : null;
 			if (firstevent != null)
 			{
+				Vector3 pos;
+				PickMap(screenpos, out pos);
+				m_GrabOffset = firstevent.transform.position - pos;
 				firstevent.ClickDown();
 			}
 		}
@@ -188,7 +194,7 @@ public class COperate3DCamera : OperateBase
 			CBuilding building = firstevent as CBuilding;
 			if (building != null && building == town.SelBuilding && !building.g_Landed && building.Dragable())
 			{
-				building.Move(to);
+				building.Move(to + m_GrabOffset);
 			}
 			else
 			{

@@ -80,6 +80,22 @@ public class CTown : CObjectBase
     }
 
     /// <summary>
+    /// A destroyed town (the game ending) is no longer the current one, nor its ground.
+    /// </summary>
+    public override void DeleteAll()
+    {
+        if (instance == this)
+        {
+            instance = null;
+        }
+        if (m_Ground != null && CGround.g_Instance == m_Ground)
+        {
+            CGround.g_Instance = null;
+        }
+        base.DeleteAll();
+    }
+
+    /// <summary>
     /// Shows the town of playerId: the map (g_TID) opened to the main building's level, then its
     /// buildings. The data must already be cached in CWorld.
     /// </summary>

@@ -1,55 +1,253 @@
 using System;
+using System.Linq;
 using StandInServer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
+// The building command bar (CCommandDlg, opened by a tap on an own building) against the server
+// stand-in, logged in from the start: one test per command family.
 [Collection("Engine")]
 public class CommandTests
 {
-    static void Dump(string tag) { System.IO.File.AppendAllText("/tmp/h17_out.txt", "----- " + tag + "\n" + Host.ScreenText() + "\n"); }
-    static void Tap(CBuilding b) { Vector3 p = TownTests.ScreenOf(b); Host.Command("tap " + p.x + " " + p.y); }
+    static PlayerData Me { get { return CWorld.g_instance.g_MyPlayerData; } }
+    static CGround Ground { get { return CGround.g_Instance; } }
+
+    static void Tap(CBuilding b)
+    {
+        Vector3 p = TownTests.ScreenOf(b);
+        Assert.True(Host.Command("tap " + p.x + " " + p.y));
+        Assert.Same(b, CTown.instance.SelBuilding);
+    }
+
+    static void Click(string name)
+    {
+        string before = Host.ScreenText();
+        Assert.True(Host.Command("click " + name));
+        Assert.True(before.Contains(name + ": button"), name + " not on\n" + before);
+    }
+
+    // The bar's buttons as "Name: label" lines.
+    static string Bar()
+    {
+        CCommandDlg dlg = CGame._instance.m_BottomUI.GetComponentInChildren<CCommandDlg>();
+        return dlg == null ? "" : string.Join("|", dlg.m_Buttons.Select(b => b.name + ":" + b.g_Text.text + (b.g_PriceObj.activeSelf ? "[" + b.g_Price.text + "]" : "")));
+    }
+
+    static void Has(string button)
+    {
+        Assert.True(Bar().Contains(button), button + " not in " + Bar());
+    }
+
+    static void Gm(string cmd)
+    {
+        CTownMainDlg.gmres = "";
+        NetPlayer.C2S_GM(cmd);
+        TownTests.Until(() => CTownMainDlg.gmres != "");
+    }
+
+    // An oil well (60 s build) at a free cell, built now.
+    static CBuilding Well(int x, int y)
+    {
+        int uid = Ground.GetBuildingByID(3) == null ? 3 : 4;
+        NetTown.C2S_AddBuilding(0, 140101, TownTests.Grid(x, y), 2);
+        TownTests.Until(() => Ground.GetBuildingByID(uid) != null);
+        return Ground.GetBuildingByID(uid);
+    }
 
     [Fact]
-    public void Explore()
+    public void ShopPlacesABuilding_DragOk_CancelTakesThePreviewAway_RoadToo()
     {
-        var log = new System.IO.StreamWriter("/tmp/h17_log.txt") { AutoFlush = true };
-        Console.SetError(log);
-        Host.Out = log;
         TownTests.InTown(server =>
         {
-            CBuilding main = CGround.g_Instance.GetBuildingByID(1);
+            Click("SignBtn");     // menu button 1: c2sgetExtra -> the shop
+            TownTests.Until(() => Host.ScreenText().Contains("[ShopDlg"));
+            string screen = Host.ScreenText();
+            Assert.Contains("Buy140101: button \"油田 1,000\"", screen);
+            Assert.Contains("Buy115101: button \"道路", screen);
+
+            Click("Buy140101");
+            CBuilding well = CTown.instance.SelBuilding;
+            Assert.Equal(0, well.g_BuildingId);
+            Assert.Equal("Create:Ok[1,000]|CreateCancel:Cancel", Bar());
+            Assert.DoesNotContain("[ShopDlg", Host.ScreenText());
+            // Dragged to about 47,18 and placed: c2saddbuilding, the preview goes, the server's building comes.
+            Vector3 off = TownTests.ScreenOf(well) - Camera.main.WorldToScreenPoint(well.transform.position);
+            Vector3 to = Camera.main.WorldToScreenPoint(Ground.TilePosToWorldPos(new Vector2(47, 18), well.tileSize)) + off;
+            Vector3 from = TownTests.ScreenOf(well);
+            Assert.True(Host.Command("drag " + from.x + " " + from.y + " " + to.x + " " + to.y));
+            Vector2 at = well.tilePos;
+            Assert.True(Vector2.Distance(at, new Vector2(47, 18)) < 2 && well.g_Landable, at.ToString());
+            Click("Create");
+            Assert.Null(CTown.instance.SelBuilding);
+            TownTests.Until(() => Ground.GetBuildingByID(3) != null);
+            Assert.Equal(at, Ground.GetBuildingByID(3).tilePos);
+            TownTests.Until(() => Me.g_Dollar.m_Value == 19000);
+
+            // Cancel: the preview is taken away, nothing is sent.
+            Click("SignBtn");
+            TownTests.Until(() => Host.ScreenText().Contains("Buy140101"));
+            Click("Buy140101");
+            Click("CreateCancel");
+            Assert.DoesNotContain("placing", Host.ScreenText());
+            Assert.Equal("", Bar());
+
+            // A road piece next to the road's end: c2sroadbuild.
+            Click("SignBtn");
+            TownTests.Until(() => Host.ScreenText().Contains("Buy115101"));
+            Click("Buy115101");
+            CTown.instance.SelBuilding.Move(44, 20);
+            Click("Create");
+            TownTests.Until(() => Ground.GetGridType(TownTests.Grid(44, 20)) == 2);
+        });
+    }
+
+    [Fact]
+    public void UpgradeCountsDownAndEnds_FinishWithGemsOrCard()
+    {
+        TownTests.InTown(server =>
+        {
+            CBuilding main = Ground.GetBuildingByID(1);
             Tap(main);
-            CTownMainDlg bar = UnityEngine.Object.FindObjectOfType<CTownMainDlg>();
-            log.WriteLine("=== bar " + bar.transform.parent.name + " " + bar.gameObject.activeSelf);
-            log.WriteLine("=== click Upgrade");
-            Host.Command("click Upgrade");
-            log.WriteLine("=== clicked " + bar.m_MyObj.activeSelf + " " + (bar.transform.parent == null ? "null" : bar.transform.parent.name) + " " + bar.m_IsRelease);
-            TownTests.Until(() => main.InUpgrading());
-            Dump("after upgrade");
+            Assert.Equal("BdInfo:BdInfo|Info:Info|Upgrade:升级[5,000]|Return:Return", Bar());
+            Click("Upgrade");
+            TownTests.Until(() => main.InUpgrading() && Me.g_Dollar.m_Value == 15000);
             Tap(main);
-            Host.Run(1.5f);
-            Dump("bar in upgrade");
-            Host.Command("click UpgradeImmediately");
-            Dump("tips");
-            Host.Command("click m_Btn1");
-            Host.Run(0.5f);
-            Dump("after clear");
-            CBuilding rock = CGround.g_Instance.GetBuildingByID(2);
+            // The countdown label ticks on late slot 1; the price follows the tiers (11 minutes: 10.4 -> 11).
+            Assert.Equal("BdInfo:BdInfo|Info:Info|UpgradeImmediately:升级:10M [011]|Return:Return", Bar());
+            Host.Run(2f);
+            Has("UpgradeImmediately:升级：9M 5");
+            // The server's timer ends: the bar rebuilds without the countdown (no next level).
+            Gm("finish");
+            TownTests.Until(() => !main.InUpgrading() && Bar() == "BdInfo:BdInfo|Info:Info|Return:Return");
+            Assert.Equal("main_2", main.g_BaseData.g_ModelId);
+
+            // A new well: its build finished with gems after a yes in the box.
+            CBuilding well = Well(47, 18);
+            Tap(well);
+            Has("UpgradeImmediately:1M [002]");
+            Click("UpgradeImmediately");
+            Assert.Contains("m_Content: \"You need cost 2 dimond to finish this work immediately?\"", Host.ScreenText());
+            Click("m_Btn1");
+            TownTests.Until(() => !well.InUpgrading() && Me.g_Gold.m_Value == 198);
+
+            // Its upgrade finished with a clear-CD card.
+            Gm("card 10201 1");
+            TownTests.Until(() => ToolsCard.Instance().FindDataByType(2, 3, 10201) != null);
+            Tap(well);
+            Click("Upgrade");
+            TownTests.Until(() => well.InUpgrading());
+            Tap(well);
+            Has("UpTimeCD:UpTimeCD");
+            Click("UpTimeCD");
+            TownTests.Until(() => !well.InUpgrading() && well.g_BaseData.g_ID == 140102);
+            Assert.Null(ToolsCard.Instance().FindDataByType(2, 3, 10201));
+            Assert.Equal(198, Me.g_Gold.m_Value);
+        });
+    }
+
+    [Fact]
+    public void RemoveTheObstacle_DismantleABuilding_Rotate()
+    {
+        TownTests.InTown(server =>
+        {
+            CBuilding rock = Ground.GetBuildingByID(2);
             Tap(rock);
-            Host.Command("click Dismantle");
-            Host.Command("click m_Btn1");
-            Host.Run(0.5f);
-            Dump("after dismantle");
-            Host.Command("click SignBtn");
-            Host.Run(0.5f);
-            Dump("shop");
-            Host.Command("click Buy140101");
-            Host.Run(0.5f);
-            Dump("preview");
-            Host.Command("click Create");
-            Host.Run(0.5f);
-            Dump("created");
-            Assert.True(false);
+            Assert.Equal("Dismantle:Dismantle|Obstacle:Obstacle[200]|Return:Return", Bar());
+            Click("Obstacle");
+            Assert.Contains("m_Content: \"You need cost 200 Gold to remove this Obstacle?\"", Host.ScreenText());
+            Click("m_Btn2");     // no: nothing happens
+            Assert.NotNull(Ground.GetBuildingByID(2));
+            Tap(rock);
+            Click("Obstacle");
+            Click("m_Btn1");
+            TownTests.Until(() => Ground.GetBuildingByID(2) == null && Me.g_Gold.m_Value == 0);
+
+            CBuilding well = Well(47, 18);
+            Gm("finish");
+            TownTests.Until(() => !well.InUpgrading());
+            // Rotate (no button offers it): the server moves it to the new facing.
+            Tap(well);
+            CCommandDlg dlg = CGame._instance.m_BottomUI.GetComponentInChildren<CCommandDlg>();
+            int dir = well.GetCurDir();
+            dlg.ButtonClicked(CommandType.ChangeDir);
+            TownTests.Until(() => CTown.instance.GetBuildingData(3).g_Dir.m_Value != dir);
+            Assert.Equal(CTown.instance.GetBuildingData(3).g_Dir.m_Value, well.GetCurDir());
+
+            Tap(well);
+            Click("Dismantle");
+            Assert.Contains("m_Title: \"Dismantle ?\"", Host.ScreenText());
+            Click("m_Btn1");
+            TownTests.Until(() => Ground.GetBuildingByID(3) == null);
+            Assert.DoesNotContain("oilfield", Host.ScreenText());
+        });
+    }
+
+    [Fact]
+    public void BoostWithGemsOrCard_ClearADebuff_PricesFollowDollars()
+    {
+        TownTests.InTown(server =>
+        {
+            CBuilding well = Well(47, 18), well2 = Well(40, 18);
+            Gm("finish");
+            TownTests.Until(() => !well.InUpgrading() && !well2.InUpgrading());
+
+            // Gems: exploit 10 / speedUpMiningCosts 10 = 1; then the boost label ticks on slot 8.
+            Tap(well);
+            Has("UpProductImmediately:UpProductImmediately[001]");
+            Click("UpProductImmediately");
+            Click("m_Btn1");
+            TownTests.Until(() => ServerAuraData.Instance().GetAuraTime(3, 1) > 0 && Me.g_Gold.m_Value == 199);
+            Tap(well);
+            Has("InUpProduct:加产:10M ");
+            Host.Run(2f);
+            Has("InUpProduct:加产:9M 5");
+            Assert.False(Bar().Replace("InUpProduct", "").Contains("UpProduct"), Bar());
+
+            // A card: the boost without gems.
+            Gm("card 10111 1");
+            TownTests.Until(() => ToolsCard.Instance().FindDataByType(2, 3, 10111) != null);
+            Tap(well2);
+            Click("UpProduct");
+            TownTests.Until(() => ServerAuraData.Instance().GetAuraTime(4, 1) > 0);
+            Assert.Equal(199, Me.g_Gold.m_Value);
+
+            // Damage on the first well: its price (1000 * 10% = 100 dollars) turns red when dollars
+            // fall short and back when they return; cleared for dollars.
+            Gm("debuff 3 3");
+            TownTests.Until(() => ServerAuraData.Instance().GetAuraTime(3, 3) > 0);
+            Tap(well);
+            Has("DamageState:DamageState[100]");
+            CCommandButton damage = CGame._instance.m_BottomUI.GetComponentsInChildren<CCommandButton>().First(b => b.name == "DamageState");
+            Assert.Equal(Color.white, damage.g_Price.color);
+            long dollars = Me.g_Dollar.m_Value;
+            Gm("usd " + (50 - dollars));
+            TownTests.Until(() => damage.g_Price.color == Color.red);
+            Gm("usd " + (dollars - 50));
+            TownTests.Until(() => damage.g_Price.color == Color.white);
+            Click("DamageState");
+            Assert.Contains("You need cost 100 dollar to remove debuff damageState?", Host.ScreenText());
+            Click("m_Btn1");
+            TownTests.Until(() => ServerAuraData.Instance().GetAuraTime(3, 3) == 0 && Me.g_Dollar.m_Value == dollars - 100);
+        });
+    }
+
+    [Fact]
+    public void OwnScreensOpenThroughLua_ReturnCloses()
+    {
+        TownTests.InTown(server =>
+        {
+            CBuilding main = Ground.GetBuildingByID(1);
+            Tap(main);
+            Click("Info");
+            TownTests.Until(() => Host.ScreenText().Contains("[OilInfo"));
+            Tap(main);
+            Click("BdInfo");
+            TownTests.Until(() => Host.ScreenText().Contains("[BdInfo"));
+            Tap(main);
+            Click("Return");
+            Assert.Null(CTown.instance.SelBuilding);
+            Assert.DoesNotContain("[CommandDlg", Host.ScreenText());
         });
     }
 }

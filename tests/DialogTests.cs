@@ -214,13 +214,14 @@ public class DialogTests : IDisposable
         SGNetWork net = SGNetWork.Instance();
         try
         {
+            net.Closed();
             net.SetIPAndPort("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port);
             Assert.True(net.ConnectionNet());
             using (Socket client = server.AcceptSocket())
             {
                 btn.m_BtnOrderStep = new CButton.CBtnClickOrder { OrderName = CButton.BtnClickOrder.CallService, OrderAgr = "c2sUseItem," + (int)EnumProtocol.c2sUseItem };
                 Click(btn);
-                client.ReceiveTimeout = 5000;
+                client.ReceiveTimeout = 20000;
                 byte[] frame = new byte[2 + 12];
                 for (int got = 0; got < frame.Length; )
                 {

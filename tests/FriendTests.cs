@@ -154,6 +154,7 @@ public class FriendTests
             using (Peer zed = Peer.Login(server, "zed"))
             {
                 Cmd("TabSearch");
+                Search(NEIGHBOUR, true);     // a reply: the panel's own requests are done
                 zed.Send("c2sFriendChat", 135, me, 0, "在吗");
                 nb.Send("c2sFriendChat", 135, me, 0, "你好");
                 Until(() => dlg.g_ChatRedPoint.activeSelf);
@@ -181,12 +182,12 @@ public class FriendTests
                 Assert.True(nbRow.g_Friend.g_ChatTag.activeSelf);
 
                 // A request to borrow staff (a line of type = grade): lending asks the server, which
-                // confirms it (no employee of that grade here, so the client says so).
+                // confirms it; the client then offers its employees of that grade (or says it has none).
                 nb.Send("c2sFriendChat", 135, me, 2, "借我一名2级员工");
                 Press(nbRow, "FriendObj/ChatBtn");
                 Until(() => dlg.g_ChatDlg.g_ChatTxt.text.Contains("Neighbour: 还在吗\nNeighbour: 借我一名2级员工"));
                 Cmd("ChatObj/LendBtn");
-                Until(() => Host.ScreenText().Contains("没有符合的雇员"));
+                Until(() => Host.ScreenText().Contains("[PersonCardLstDlg") || Host.ScreenText().Contains("没有符合的雇员"));
                 Assert.Equal(2, NetFriend.g_EmployeeGrade);
             }
         });

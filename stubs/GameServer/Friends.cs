@@ -18,7 +18,7 @@ namespace StandInServer
         public HashSet<int> GivenTo = new HashSet<int>();    // friends given a coin today
         public Dictionary<int, bool> Gifts = new Dictionary<int, bool>();  // giver -> waiting (true) or collected today (false)
         public Dictionary<int, int> Unread = new Dictionary<int, int>();   // friend -> lines not loaded yet
-        public int Hint, Drawn, Coins;
+        public int Hint, Drawn;
         public DateTime Day = DateTime.Today;
 
         /// <summary>A new day: the day's gifts and collections are counted afresh.</summary>
@@ -269,7 +269,6 @@ namespace StandInServer
             {
                 b.Gifts[id] = false;
                 b.Drawn++;
-                b.Coins++;
                 s.Send("s2cplayerattr", D("str_attrname", "DrawGiveFriend", "lon_val", (long)b.Drawn, "str_arg", ""));
             }
         }

@@ -64,7 +64,6 @@ namespace StandInServer
             }
             switch (name)
             {
-                case "c2sShowAllEmployee": s.Send("s2cAllEmployee", D("len_eLen", p.Employees)); break;
                 case "c2sEnterBag": s.Send("s2cGetBagInfo", D("len_bList", p.Bag.Select(Item))); break;
                 case "c2sgetscene": SceneInfo(s, p, I(req, "int_sceneidx")); break;
                 case "c2sgetotherlist": OtherList(s, p, I(req, "int_playerid")); break;
@@ -85,9 +84,9 @@ namespace StandInServer
                 case "c2sGM": GM(s, p, (string)req["str_cmd"]); break;
                 default:
                     // Friend requests and c2sdelHint go to Friends; the exchange's requests go to
-                    // the market (Market.cs); auras, cards and debuffs to Boosts.cs; the rest are
-                    // noted only.
-                    if (!m_Friends.Handle(s, p, name, req) && !Exchange(s, p, name, req) && !Boosts(s, p, name, req))
+                    // the market (Market.cs); employees and attribute cards to Staff.cs; auras, cards
+                    // and debuffs to Boosts.cs; the rest are noted only.
+                    if (!m_Friends.Handle(s, p, name, req) && !Exchange(s, p, name, req) && !Staff(s, p, name, req) && !Boosts(s, p, name, req))
                     {
                         Server.Log("  no reply");
                     }
@@ -147,7 +146,7 @@ namespace StandInServer
             p.Towns.ForEach(t => W.Settle(t, DateTime.Now));
             s.Send("s2cplayerinfo", D("int_pid", p.Pid, "int_lv", p.Lv, "lon_gold", p.Gold, "lon_usd", p.Usd, "lon_oil", p.Oil,
                 "lon_fc", (long)p.Towns.Sum(t => t.Buildings.Values.Sum(b => W.Level(b))), "str_name", p.Name, "int_vip", p.Vip,
-                "lon_vipExp", p.VipExp, "int_guideId", 0, "str_image", p.Image, "int_RentEmployeeCD", 0, "int_RentEmployeeCount", 0,
+                "lon_vipExp", p.VipExp, "int_guideId", 0, "str_image", p.Image, "int_RentEmployeeCD", HireCD(p), "int_RentEmployeeCount", HireCount(p),
                 "int_hint", m_Friends.Book(p).Hint, "int_GiveFriend", m_Friends.Book(p).GivenTo.Count, "int_DrawGiveFriend", m_Friends.Book(p).Drawn, "int_guildid", 0, "int_guildjob", 0,
                 "lon_guilddevote", 0L, "int_windstate", 0, "len_scene", Scenes(p)));
         }
@@ -427,10 +426,11 @@ namespace StandInServer
                 return;
             }
             var data = W.Tables.Row(b.Row) as BuildingData;
-            var emps = o.Employees.Where(e => b.Emps.Contains((int)e["int_eId"])).Select((e, i) =>
-                D("int_hole", i, "int_emId", e["int_eId"], "str_ename", e["str_name"], "str_eicon", e["str_icon"], "int_elv", e["int_level"]));
+            Emp e = Worker(b);     // one per building (Staff.cs)
+            var emps = e == null ? new object[0] : new object[] { D("int_hole", 0, "int_emId", e.Id, "str_ename", e.Name, "str_eicon", e.Icon, "int_elv", e.Level) };
             s.Send("s2cbuildinginfo", D("int_playerid", pid, "int_sceneidx", idx, "int_buildid", uid, "int_maxstaff", data != null ? data.g_MaxStaff : 0,
-                "len_emp", emps.ToList(), "len_consume", new object[0], "len_output", new object[0], "len_baseoutput", new object[0]));
+                "len_emp", emps, "len_consume", Attrs(b, e, 2000, "int_ctype", "int_cnum"), "len_output", Attrs(b, e, 1000, "int_otype", "int_onum"),
+                "len_baseoutput", Attrs(b, null, 1000, "int_baseotype", "int_baseonum")));
         }
 
         // ---- roads ----

@@ -231,6 +231,7 @@ namespace StandInServer
                         }
                     }
                     m_Handlers.MarketTick(DateTime.Now);
+                    m_Handlers.StaffTick(DateTime.Now);
                 }
             }
         }

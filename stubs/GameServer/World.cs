@@ -25,7 +25,7 @@ namespace StandInServer
         public long Gold = 200, Usd = 20000, Oil = 0, VipExp;
         public string Image = "head_1";
         public List<TownState> Towns = new List<TownState>();
-        public List<Dictionary<string, object>> Employees = new List<Dictionary<string, object>>();
+        public List<Emp> Employees = new List<Emp>();
         public List<Dictionary<string, int>> Bag = new List<Dictionary<string, int>>();
         public HashSet<int> Friends = new HashSet<int>();
         public Dictionary<int, int> Extra = new Dictionary<int, int>();     // shop extra buildings: row id -> count
@@ -141,11 +141,12 @@ namespace StandInServer
 
         /// <summary>
         /// A new player: the city (scene 0) and one oil field, each with its main building at the
-        /// map centre, a road leaving it and one obstacle; friends with the neighbour.
+        /// map centre, a road leaving it and one obstacle; friends with the neighbour; five employees.
         /// </summary>
         public Account CreateAccount(string key, string name, string pwd)
         {
             var p = new PlayerState { Pid = m_NextPid++, Name = name };
+            p.Employees.AddRange(Emp.Starters(p));
             p.Towns.Add(NewTown(0, Tables.CityMap));
             p.Towns.Add(NewTown(1, Tables.OilMap));
             foreach (PlayerState other in Players.Values)

@@ -10,7 +10,8 @@
 //   Host.Run(seconds);           frames for that long.
 //   Host.Command(line)           typed command: click NAME | type NAME TEXT | select NAME INDEX | toggle NAME | tap X Y |
 //                                drag X1 Y1 X2 Y2 | wait SECONDS | show | quit. Returns false on quit (or Application.Quit).
-//                                NAME = an active object's name, or a path suffix like LoginDlg/m_LoginBtn when names repeat.
+//                                NAME = an active object's name, or a path suffix like LoginDlg/m_LoginBtn when names repeat;
+//                                NAME#N picks the Nth match.
 //                                Commands other than wait/show run Host.CommandFrames frames afterwards.
 //   Host.ScreenText()            the active UI as text (what `show` prints to Host.Out).
 //   Host.SceneText = () => "...";   what the 3D view shows, as text, appended to ScreenText (the start program sets it).
@@ -126,9 +127,12 @@ namespace UnityEngine
                 if (t == null || t.name != parts[i]) return false;
             return true;
         }
-        // An active object by name or path suffix; among several, the ones carrying `want` count; more than one is an error.
+        // An active object by name or path suffix; among several, the ones carrying `want` count; more than one is an error,
+        // unless NAME#N picks the Nth of them (from 1, in hierarchy order, as `show` lists them).
         static GameObject Find(string name, Type want)
         {
+            int pick = 0, hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out pick)) name = name.Substring(0, hash);
             string[] parts = name.Trim('/').Split('/');
             List<GameObject> found = ActiveObjects().FindAll(g => PathMatches(g.transform, parts));
             if (found.Count > 1 && want != null)
@@ -137,6 +141,7 @@ namespace UnityEngine
                 if (withC.Count > 0) found = withC;
             }
             if (found.Count == 0) throw new CommandError("no active object named " + name);
+            if (pick > 0) return pick <= found.Count ? found[pick - 1] : throw new CommandError(name + " has " + found.Count + " matches");
             if (found.Count > 1) throw new CommandError(name + " is ambiguous: " + string.Join(", ", found.ConvertAll(g => g.transform.Path()).ToArray()));
             return found[0];
         }
