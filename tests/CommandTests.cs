@@ -1,8 +1,5 @@
-using System;
 using System.Linq;
-using StandInServer;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The building command bar (CCommandDlg, opened by a tap on an own building) against the server
@@ -27,7 +24,7 @@ public class CommandTests
         Assert.True(before.Contains(name + ": button"), name + " not on\n" + before);
     }
 
-    // The bar's buttons as "Name: label" lines.
+    // The bar's buttons as "Name:label[price]", in order.
     static string Bar()
     {
         CCommandDlg dlg = CGame._instance.m_BottomUI.GetComponentInChildren<CCommandDlg>();
@@ -46,7 +43,7 @@ public class CommandTests
         TownTests.Until(() => CTownMainDlg.gmres != "");
     }
 
-    // An oil well (60 s build) at a free cell, built now.
+    // An oil well placed at a free cell by request (its 60 s build running).
     static CBuilding Well(int x, int y)
     {
         int uid = Ground.GetBuildingByID(3) == null ? 3 : 4;
@@ -91,6 +88,14 @@ public class CommandTests
             Click("CreateCancel");
             Assert.DoesNotContain("placing", Host.ScreenText());
             Assert.Equal("", Bar());
+            // Ok on a blocked spot: a tip, the preview goes, nothing is sent.
+            Click("SignBtn");
+            TownTests.Until(() => Host.ScreenText().Contains("Buy140101"));
+            Click("Buy140101");
+            CTown.instance.SelBuilding.Move(44, 22);
+            Click("Create");
+            Assert.Contains("m_Text: \"格子未开启/格子已被占用\"", Host.ScreenText());
+            Assert.DoesNotContain("placing", Host.ScreenText());
 
             // A road piece next to the road's end: c2sroadbuild.
             Click("SignBtn");
@@ -103,26 +108,31 @@ public class CommandTests
     }
 
     [Fact]
-    public void UpgradeCountsDownAndEnds_FinishWithGemsOrCard()
+    public void UpgradeCountsDown_FinishedWithACardOrGems_TheBarFollows()
     {
         TownTests.InTown(server =>
         {
+            Gm("card 10201 1");
+            TownTests.Until(() => ToolsCard.Instance().FindDataByType(2, 3, 10201) != null);
             CBuilding main = Ground.GetBuildingByID(1);
             Tap(main);
             Assert.Equal("BdInfo:BdInfo|Info:Info|Upgrade:升级[5,000]|Return:Return", Bar());
             Click("Upgrade");
             TownTests.Until(() => main.InUpgrading() && Me.g_Dollar.m_Value == 15000);
             Tap(main);
-            // The countdown label ticks on late slot 1; the price follows the tiers (11 minutes: 10.4 -> 11).
-            Assert.Equal("BdInfo:BdInfo|Info:Info|UpgradeImmediately:升级:10M [011]|Return:Return", Bar());
-            Host.Run(2f);
-            Has("UpgradeImmediately:升级：9M 5");
-            // The server's timer ends: the bar rebuilds without the countdown (no next level).
-            Gm("finish");
-            TownTests.Until(() => !main.InUpgrading() && Bar() == "BdInfo:BdInfo|Info:Info|Return:Return");
-            Assert.Equal("main_2", main.g_BaseData.g_ModelId);
+            // The countdown label ticks on late slot 1 (in wall-clock seconds); the price follows
+            // the tiers (11 minutes: 10.4 -> 11).
+            Assert.Equal("BdInfo:BdInfo|Info:Info|UpgradeImmediately:升级:10M [011]|UpTimeCD:UpTimeCD|Return:Return", Bar());
+            TownTests.Until(() => Bar().Contains("UpgradeImmediately:升级：9M 5"));
+            // The clear-CD card ends it: the bar rebuilds without a countdown (no next level).
+            Click("UpTimeCD");
+            TownTests.Until(() => !main.InUpgrading() && main.g_BaseData.g_ModelId == "main_2");
+            Tap(main);
+            Assert.Equal("BdInfo:BdInfo|Info:Info|Return:Return", Bar());
+            Assert.Null(ToolsCard.Instance().FindDataByType(2, 3, 10201));
+            Assert.Equal(200, Me.g_Gold.m_Value);
 
-            // A new well: its build finished with gems after a yes in the box.
+            // A new well: its build finished with gems after a yes in the box; the open bar follows.
             CBuilding well = Well(47, 18);
             Tap(well);
             Has("UpgradeImmediately:1M [002]");
@@ -130,24 +140,11 @@ public class CommandTests
             Assert.Contains("m_Content: \"You need cost 2 dimond to finish this work immediately?\"", Host.ScreenText());
             Click("m_Btn1");
             TownTests.Until(() => !well.InUpgrading() && Me.g_Gold.m_Value == 198);
-
-            // Its upgrade finished with a clear-CD card.
-            Gm("card 10201 1");
-            TownTests.Until(() => ToolsCard.Instance().FindDataByType(2, 3, 10201) != null);
-            Tap(well);
-            Click("Upgrade");
-            TownTests.Until(() => well.InUpgrading());
-            Tap(well);
-            Has("UpTimeCD:UpTimeCD");
-            Click("UpTimeCD");
-            TownTests.Until(() => !well.InUpgrading() && well.g_BaseData.g_ID == 140102);
-            Assert.Null(ToolsCard.Instance().FindDataByType(2, 3, 10201));
-            Assert.Equal(198, Me.g_Gold.m_Value);
         });
     }
 
     [Fact]
-    public void RemoveTheObstacle_DismantleABuilding_Rotate()
+    public void RemoveTheObstacle_DismantleARoadAndABuilding_Rotate()
     {
         TownTests.InTown(server =>
         {
@@ -162,6 +159,15 @@ public class CommandTests
             Click("Obstacle");
             Click("m_Btn1");
             TownTests.Until(() => Ground.GetBuildingByID(2) == null && Me.g_Gold.m_Value == 0);
+
+            // The road's end piece: c2sroaddismantle.
+            CBuilding road = Ground.GetRoad(TownTests.Grid(43, 20));
+            Vector3 rp = Camera.main.WorldToScreenPoint(road.transform.position);
+            Assert.True(Host.Command("tap " + rp.x + " " + rp.y));
+            Assert.Same(road, CTown.instance.SelBuilding);
+            Click("Dismantle");
+            Click("m_Btn1");
+            TownTests.Until(() => Ground.GetGridType(TownTests.Grid(43, 20)) == 0);
 
             CBuilding well = Well(47, 18);
             Gm("finish");
@@ -199,9 +205,9 @@ public class CommandTests
             Click("m_Btn1");
             TownTests.Until(() => ServerAuraData.Instance().GetAuraTime(3, 1) > 0 && Me.g_Gold.m_Value == 199);
             Tap(well);
-            Has("InUpProduct:加产:10M ");
-            Host.Run(2f);
+            string boost = Bar();
             Has("InUpProduct:加产:9M 5");
+            TownTests.Until(() => Bar() != boost && Bar().Contains("InUpProduct:加产:9M 5"));
             Assert.False(Bar().Replace("InUpProduct", "").Contains("UpProduct"), Bar());
 
             // A card: the boost without gems.
@@ -211,6 +217,10 @@ public class CommandTests
             Click("UpProduct");
             TownTests.Until(() => ServerAuraData.Instance().GetAuraTime(4, 1) > 0);
             Assert.Equal(199, Me.g_Gold.m_Value);
+            // c2sGetBuff lists the town's live auras again (as on entering it).
+            ServerAuraData.Instance().Clear();
+            NetPlayer.C2S_GetBuff();
+            TownTests.Until(() => ServerAuraData.Instance().GetAuraTime(3, 1) > 0 && ServerAuraData.Instance().GetAuraTime(4, 1) > 0);
 
             // Damage on the first well: its price (1000 * 10% = 100 dollars) turns red when dollars
             // fall short and back when they return; cleared for dollars.

@@ -599,9 +599,13 @@ namespace StandInServer
             {
                 res = BoostGM(s, p, args);
             }
+            else if (verb == "askrent" || verb == "lend")
+            {
+                res = StaffGM(p, args);
+            }
             else
             {
-                res = "commands: gold N, usd N, oil N, futures N, ItemCls, addscene, finish, road S E, debuff UID TYPE, card BUFF N";
+                res = "commands: gold N, usd N, oil N, futures N, ItemCls, addscene, finish, road S E, debuff UID TYPE, card BUFF N, askrent GRADE, lend";
             }
             s.Send("s2cGM", D("str_res", res));
         }

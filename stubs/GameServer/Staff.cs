@@ -117,7 +117,7 @@ namespace StandInServer
                 case "c2sSingleInfo": SingleInfo(s, p, I(req, "int_emId")); return true;
                 case "c2sEmReplace": Replace(s, p, I(req, "int_sceneId"), I(req, "int_buildId"), I(req, "int_emId")); return true;
                 case "c2sRentEmployee": Rent(s, p, I(req, "int_oil"), I(req, "int_buildid"), I(req, "int_type")); return true;
-                case "c2sRentEmployeeRes": Lend(s, p, I(req, "int_playerid"), I(req, "int_eid"), (string)req["str_chat"]); return true;
+                case "c2sRentEmployeeRes": Lend(p, I(req, "int_playerid"), I(req, "int_eid"), (string)req["str_chat"]); return true;
                 case "c2sFrindFire": Fire(s, p, I(req, "int_oil"), I(req, "int_buildid")); return true;
                 case "c2sUseSubItemByType":
                     if (I(req, "int_type") == 2 && I(req, "int_type2") == 4)
@@ -147,7 +147,7 @@ namespace StandInServer
 
         int HireCount(PlayerState p) { return StaffOf(p).Hires; }
         int HireCD(PlayerState p) { return Left(StaffOf(p).HireCDEnd, DateTime.Now); }
-        static int Left(DateTime end, DateTime now) { return Math.Max(0, (int)Math.Ceiling((end - now).TotalSeconds)); }
+        static int Left(DateTime end, DateTime now) { return end <= now ? 0 : (int)Math.Ceiling((end - now).TotalSeconds); }
 
         IEnumerable<Emp> AllEmps() { return W.Players.Values.SelectMany(o => o.Employees); }
         Emp FindEmp(int id) { return AllEmps().FirstOrDefault(e => e.Id == id); }
@@ -473,7 +473,7 @@ namespace StandInServer
         /// A friend's answer to the borrower's open request (the same chat text): a free card of
         /// the asked grade goes to work in the requested building for the term.
         /// </summary>
-        void Lend(Session s, PlayerState p, int borrowerId, int eid, string chat)
+        void Lend(PlayerState p, int borrowerId, int eid, string chat)
         {
             PlayerState o;
             RentRequest r = W.Players.TryGetValue(borrowerId, out o) ? StaffOf(o).Request : null;
@@ -482,12 +482,12 @@ namespace StandInServer
             Emp e = p.Employees.FirstOrDefault(x => x.Id == eid);
             if (r == null || r.Text != chat || !p.Friends.Contains(o.Pid) || t == null || !t.Buildings.TryGetValue(r.Bid, out b) || (Worker(b) != null && Worker(b).Owner != o))
             {
-                Tip(s, p, RENT_LOSE);
+                PushTip(p, RENT_LOSE, "");
                 return;
             }
             if (e == null || e.State != Emp.Free || e.Level != r.Grade)
             {
-                Tip(s, p, e == null ? RENT_NONE : e.State != Emp.Free ? RENT_WORK : RENT_LV);
+                PushTip(p, e == null ? RENT_NONE : e.State != Emp.Free ? RENT_WORK : RENT_LV, "");
                 return;
             }
             StaffOf(o).Request = null;
@@ -502,9 +502,36 @@ namespace StandInServer
             e.Borrower = o;
             e.End = DateTime.Now.AddSeconds(RentTerm);
             b.Emps.Add(e.Id);
-            s.Send("s2cAddRecruit", Added(e, p, -1, 0));
+            Push(p, "s2cAddRecruit", Added(e, p, -1, 0));
             Push(o, "s2cAddRecruit", Added(e, o, r.Town, r.Bid));
             Push(o, "s2cbuildAttrChange", D("int_oid", r.Town, "int_bid", r.Bid, "str_attr", "employeeId", "int_val", e.Id));
+        }
+
+        /// <summary>
+        /// GM: "askrent GRADE" has the first friend ask this player (in chat) for a card of GRADE for
+        /// the friend's main building; "lend" has the first friend holding a free card of the asked
+        /// grade answer this player's open request.
+        /// </summary>
+        string StaffGM(PlayerState p, string[] args)
+        {
+            List<PlayerState> friends = p.Friends.Select(id => W.Players[id]).OrderBy(o => o.Pid).ToList();
+            int grade;
+            if (args[0] == "askrent" && args.Length > 1 && int.TryParse(args[1], out grade) && friends.Count > 0)
+            {
+                PlayerState f = friends[0];
+                string text = string.Format("请租给我{0}级{1}一个{2}品质的雇员，谢谢", W.Level(f.Town(0).Main), W.Tables.Row(f.Town(0).Main.Row).g_Name, Employee.Instance().Level[grade]);
+                StaffOf(f).Request = new RentRequest { Town = 0, Bid = 1, Grade = grade, Text = text };
+                m_Friends.Chat(f, p.Pid, grade, text);
+                return f.Name + " asks for grade " + grade;
+            }
+            RentRequest r = StaffOf(p).Request;
+            PlayerState lender = r == null ? null : friends.FirstOrDefault(o => o.Employees.Any(e => e.State == Emp.Free && e.Level == r.Grade));
+            if (args[0] == "lend" && lender != null)
+            {
+                Lend(lender, p.Pid, lender.Employees.First(e => e.State == Emp.Free && e.Level == r.Grade).Id, r.Text);
+                return lender.Name + " lends a grade " + r.Grade + " card";
+            }
+            return "usage: askrent GRADE (a friend asks you), lend (a friend answers your request)";
         }
 
         /// <summary>The borrower dismisses the borrowed card working in `bid`: it goes back to its owner.</summary>
