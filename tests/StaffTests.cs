@@ -49,7 +49,7 @@ public class StaffTests
             Until(() => dlg.g_RVal[0].text == worked.ToString());
             Assert.Equal(best.Name, dlg.g_RPerson.g_Name.text);
             Assert.Equal(EmployeData.EMPLOYEE_STATE_WORK, Employee.Instance().FindDataByID(best.Id).nState);
-            Assert.Contains("RBtnOk: button \"撤下\"", Host.ScreenText());
+            Seen("RBtnOk: button \"撤下\"");
 
             // Removed: the slot is empty and the card free again.
             Click("RBtnOk");
@@ -71,7 +71,7 @@ public class StaffTests
             // The request goes to the friends as a chat line, counted for the day; the cool-down shows.
             Click("HireBtn");
             Click("Grade2Btn");
-            Assert.Contains("请租给我1级油田一个工程师品质的雇员，谢谢", Host.ScreenText());
+            Seen("请租给我1级油田一个工程师品质的雇员，谢谢");
             Click("BorrowSendBtn");
             Until(() => CWorld.g_instance.g_MyPlayerData.g_RentEmployeeCount.m_Value == 1 && dlg.g_CDObj.activeSelf);
             Assert.NotEqual("", dlg.g_CDTime.text);
@@ -86,9 +86,9 @@ public class StaffTests
 
             // Another card put in its place asks first to dismiss it, with the term left; OK sends it home.
             Click("AddPersonBtn");
-            Click("MainPersonItem(Clone)#1");
+            Click("MainPersonItem(Clone)#2");                        // the first is the borrowed one, pinned
             Click("LBtnOK");
-            Assert.Contains("当前雇员工作时间还剩00:29:", Host.ScreenText());
+            Seen("当前雇员工作时间还剩30:,确定执行解聘操作吗？");     // the term of 30 minutes, as the client writes it
             Click("FireOkBtn");
             Until(() => !dlg.g_RPerson.g_PersonObj.activeSelf && Employee.Instance().FindDataByID(borrowed.nId) == null);
             lock (server.World)
@@ -127,22 +127,23 @@ public class StaffTests
                 }
                 me.Bag.Add(new Dictionary<string, int> { { "idx", 501 }, { "type", 2 }, { "type2", 4 }, { "num", 1 }, { "restTime", -1 }, { "quality", 1 } });
             }
+            Employee.Instance().ClearEmployData();      // the cards added above come with the next fetch
             NetPlayer.C2S_EnterBag();
             Until(() => ToolsCard.Instance().GetCount() == 1);
             CPersonListDlg.SetShow(true);
             Until(() => CPersonListDlg.Instance() != null && Items().Count == 10);
             CPersonListDlg dlg = CPersonListDlg.Instance();
             Assert.Equal("专家", Attr(Items()[0], "m_Level"));            // highest level first
-            Assert.Contains("m_TextR: \"2\"", Host.ScreenText());
+            Seen("m_TextR: \"2\"");
             Click("NextPageBtn");
             Assert.Equal(3, Items().Count);
-            Assert.Contains("m_TextL: \"2\"", Host.ScreenText());
+            Seen("m_TextL: \"2\"");
             Click("LvBBtn");
             Assert.Single(Items());
             Assert.Equal("工程师", Attr(Items()[0], "m_Level"));
             Click("LvCBtn");
             Assert.Equal(10, Items().Count);
-            Assert.Contains("m_TextL: \"1\"", Host.ScreenText());
+            Seen("m_TextL: \"1\"");
 
             // Details: where the card works and its attribute sum.
             Click("PersonItem(Clone)#1");
@@ -157,7 +158,9 @@ public class StaffTests
             Click("UpAbilityBtn");
             Click("m_Btn1");
             Until(() => dlg.MergeScoll.activeSelf);
-            Assert.Contains("m_TEC: \"" + card.Tech + "\"", Host.ScreenText());
+            Host.Run(1.2f);                                               // the card flips over
+            Assert.Equal(card.Tech.ToString(), Attr(dlg.MergeScoll.GetComponentInChildren<CPersonItem>(), "m_TEC"));
+            Seen("PersonItem(Clone): button \"职员 " + card.Id + " " + card.Tech);
             Assert.Equal(card.Tech, Employee.Instance().FindDataByID(card.Id).nTech);
             Assert.Equal(0, ToolsCard.Instance().GetCount());
             Click("MergeCloseBtn");
@@ -180,7 +183,7 @@ public class StaffTests
             Click("SeniorOneBtn");
             Until(() => dlg.m_OneScorll.activeSelf);
             Host.Run(1.2f);
-            Assert.Contains("m_Time: \"00:09:5", Host.ScreenText());
+            Seen("m_Time: \"00:09:5");
             Emp drawn;
             lock (server.World)
             {
@@ -238,13 +241,20 @@ public class StaffTests
                 Assert.Equal(19500, me.Usd);
             }
             Assert.Equal(3, Employee.Instance().GetCount());
-            Assert.Contains("m_Level: \"工程师\"", Host.ScreenText());
+            Host.Run(1.2f);
+            Seen("PersonItem(Clone): button \"工程师 ");
             Click("MergeOkBtn");
             Assert.False(dlg.MergeScoll.activeSelf);
         });
     }
 
     // ---- helpers ----
+
+    static void Seen(string text)
+    {
+        string screen = Host.ScreenText();
+        Assert.True(screen.Contains(text), "not on the screen: " + text + "\n" + screen);
+    }
 
     static List<CPersonItem> Items()
     {

@@ -121,6 +121,25 @@ public class TownTests
     }
 
     [Fact]
+    public void TownList_OneButtonPerTown_GoesThereAndBack()
+    {
+        InTown(server =>
+        {
+            XLua.LuaFunction show = CGame.Instance().luaenv.Global.Get<XLua.LuaFunction>("showTownLstDlg");
+            show.Call(true);
+            Host.Step();
+            Assert.Contains("Town1: button \"油田 Lv1\"", Host.ScreenText());
+            Host.Command("click Town1");
+            Until(() => CTown.instance is COilField && CGround.g_Instance.GetBuildingByID(1) != null);
+            Assert.DoesNotContain("[TownLst", Host.ScreenText());
+            show.Call(true);
+            Host.Step();
+            Host.Command("click Town0");
+            Until(() => CTown.instance is CCity && CGround.g_Instance.GetBuildingByID(1) != null);
+        });
+    }
+
+    [Fact]
     public void GridChecks_RoadsAddAndDelete_PowerFollows()
     {
         InTown(server =>
