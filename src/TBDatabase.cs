@@ -40,19 +40,7 @@ public class TBDatabase
     {
         foreach (JsonObject jdata in LoadRows(PATH_Building))
         {
-            BuildingBaseData data;
-            if (ReadInt(jdata, "int_type") == (int)EBuildingType.Obstacle)
-            {
-                ObstacleData obstacle = new ObstacleData();
-                obstacle.Init(jdata);
-                data = obstacle;
-            }
-            else
-            {
-                BuildingData building = new BuildingData();
-                building.Init(jdata);
-                data = building;
-            }
+            BuildingBaseData data = ReadBuilding(jdata);
             m_Buildings[data.g_ID] = data;
         }
 
@@ -69,6 +57,22 @@ public class TBDatabase
             data.Init(jdata);
             m_Buffs[data.g_ID] = data;
         }
+    }
+
+    /// <summary>
+    /// One row of the building table: an obstacle or a building, by its type.
+    /// </summary>
+    public static BuildingBaseData ReadBuilding(JsonObject jdata)
+    {
+        if (ReadInt(jdata, "int_type") == (int)EBuildingType.Obstacle)
+        {
+            ObstacleData obstacle = new ObstacleData();
+            obstacle.Init(jdata);
+            return obstacle;
+        }
+        BuildingData building = new BuildingData();
+        building.Init(jdata);
+        return building;
     }
 
     /// <summary>

@@ -78,19 +78,7 @@ namespace StandInServer
             }
             foreach (JsonObject row in ReadRows(Path.Combine(dir, "cfg_building.json")))
             {
-                BuildingBaseData b;
-                if (TBDatabase.ReadInt(row, "int_type") == (int)EBuildingType.Obstacle)
-                {
-                    var o = new ObstacleData();
-                    o.Init(row);
-                    b = o;
-                }
-                else
-                {
-                    var d = new BuildingData();
-                    d.Init(row);
-                    b = d;
-                }
+                BuildingBaseData b = TBDatabase.ReadBuilding(row);
                 t.Rows[b.g_ID] = b;
             }
             if (t.Maps.Count == 0 || !t.Rows.ContainsKey(1))
