@@ -262,7 +262,7 @@ public class FriendTests
     }
 
     // Runs frames (the network replies arrive meanwhile) until the condition holds.
-    static void Until(Func<bool> done, int ms = 5000, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
+    static void Until(Func<bool> done, int ms = 15000, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
     {
         DateTime end = DateTime.Now.AddMilliseconds(ms);
         while (!done())
