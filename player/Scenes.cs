@@ -57,6 +57,8 @@ public static class Scenes
         rt.anchorMin = Vector2.zero;
         rt.anchorMax = Vector2.one;
         rt.sizeDelta = Vector2.zero;
+        // Its Canvas placed it as a root on the screen's centre; under the root canvas it lies on that canvas.
+        rt.anchoredPosition = Vector2.zero;
         return root;
     }
 

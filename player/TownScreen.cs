@@ -3,7 +3,8 @@ using System.Text;
 using UnityEngine;
 
 // What the 3D view shows, as text for `show`: the town on screen, its buildings and road pieces
-// (grid cell = the lower-left cell of the footprint) and the ground cell under the camera.
+// (grid cell = the lower-left cell of the footprint; a building being placed or moved shows its
+// Confirm or Unqualified sign), the ground cell under the camera and the camera's distance.
 public static class TownScreen
 {
     public static string Text()
@@ -18,6 +19,9 @@ public static class TownScreen
         {
             Vector2 c = ground.GetTilePos(town.TownCamera.m_MyTran.position, Vector2.zero);
             at = ", camera over " + c.x + "," + c.y;
+            RPG_Camera orbit = town.TownCamera.GetComponentInChildren<RPG_Camera>();
+            if (orbit != null)
+                at += " at distance " + orbit.distance.ToString("0.##");
         }
         sb.AppendFormat("[Town {0}: scene {1} of player {2}{3}]\n", town.name, town.TownID, town.g_PlayerId, at);
         List<string> roads = new List<string>();
@@ -35,7 +39,7 @@ public static class TownScreen
             sb.AppendFormat("  {0} \"{1}\" Lv{2} id {3} grid {4} size {5}x{6}", model != null ? model.g_ModelId : "-", b.g_BaseData.g_Name,
                 b.g_BaseData.g_Level, b.g_BuildingId, cell, b.tileSize.x, b.tileSize.y);
             if (!b.g_Landed)
-                sb.Append(b.g_Landable ? " placing (free)" : " placing (blocked)");
+                sb.Append(b.g_Landable ? " placing (free): Confirm" : " placing (blocked): Unqualified");
             else if (!b.IsNeedElectricity())
                 sb.Append(b.m_ElectricityState ? " powered" : " no power");
             if (b.InUpgrading())

@@ -137,8 +137,8 @@ public class COperate3DCamera : OperateBase
 
 	/// <summary>
 	/// Routes the pointer in the town (points over UI are left to the UI): a tap picks the building
-	/// under it (CTown.BuildingSelect, null on bare ground); a drag moves the selected building that
-	/// has not landed, or else pans the camera root over the ground (CTown keeps it in the map's
+	/// under it (CTown.BuildingSelect, null on bare ground); a drag moves the selected own building
+	/// that can be moved, or else pans the camera root over the ground (CTown keeps it in the map's
 	/// bounds); the wheel and two fingers go to CClickCamera.
 	/// </summary>
 	void Update()
@@ -192,8 +192,10 @@ public class COperate3DCamera : OperateBase
 			PickMap(m_LastPos, out from);
 			PickMap(screenpos, out to);
 			CBuilding building = firstevent as CBuilding;
-			if (building != null && building == town.SelBuilding && !building.g_Landed && building.Dragable())
+			if (building != null && building == town.SelBuilding && town.g_IsMy && building.Dragable())
 			{
+				// A built building is lifted off its cell first; its Confirm sign then sends the move.
+				building.Land(false, false);
 				building.Move(to + m_GrabOffset);
 			}
 			else

@@ -170,7 +170,7 @@ public class CTown : CObjectBase
 
     /// <summary>
     /// Selects a building and opens its command bar, or closes it for null. A building without an
-    /// id is the placement preview.
+    /// id is the placement preview; a built one lifted and left unconfirmed is put back.
     /// </summary>
     public void BuildingSelect(CBuilding building)
     {
@@ -179,6 +179,11 @@ public class CTown : CObjectBase
             return;
         }
         m_Selecting = true;
+        if (m_SelBuilding != null && m_SelBuilding != building && m_SelBuilding.g_BuildingId > 0 && !m_SelBuilding.g_Landed)
+        {
+            // A built building lifted by a drag and not confirmed goes back to its cell.
+            m_SelBuilding.ResetPos();
+        }
         m_SelBuilding = building;
         if (building != null && building.g_BuildingId <= 0)
         {

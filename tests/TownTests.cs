@@ -120,6 +120,65 @@ public class TownTests
         });
     }
 
+    // Moving a built oil field by touch: a drag from it when selected lifts it; onto the main building
+    // Unqualified shows and nothing can be confirmed; deselected it goes back; on a free spot its
+    // Confirm sign sends c2smovbuilding and the server's push lands it there.
+    [Fact]
+    public void DragLiftsABuiltBuilding_ConfirmMovesIt_BlockedOrDeselectedGoesBack()
+    {
+        InTown(server =>
+        {
+            CGround ground = CGround.g_Instance;
+            NetTown.C2S_AddBuilding(0, 140101, Grid(47, 18), 2);
+            Until(() => ground.GetBuildingByID(3) != null);
+            CBuilding well = ground.GetBuildingByID(3);
+            ground.SetCamereObjPos(well.transform.position);
+            Host.Step();
+            Vector3 p = ScreenOf(well), off = p - Camera.main.WorldToScreenPoint(well.transform.position);
+            Vector3 to = Camera.main.WorldToScreenPoint(ground.GetBuildingByID(1).transform.position);
+            Host.Command("tap " + p.x + " " + p.y);
+            Host.Command("drag " + p.x + " " + p.y + " " + to.x + " " + to.y);
+            Assert.Contains("grid " + well.tilePos.x + "," + well.tilePos.y + " size 3x3 placing (blocked): Unqualified", Host.ScreenText());
+            Assert.False(well.g_ComfirmBtn.activeInHierarchy);
+            CTown.instance.BuildingSelect(null);
+            Assert.True(well.g_Landed);
+            Assert.Equal(new Vector2(47, 18), well.tilePos);
+
+            to = Camera.main.WorldToScreenPoint(ground.TilePosToWorldPos(new Vector2(49, 24), well.tileSize)) + off;
+            Host.Command("tap " + p.x + " " + p.y);
+            Host.Command("drag " + p.x + " " + p.y + " " + to.x + " " + to.y);
+            Vector2 at = well.tilePos;
+            Assert.True(Vector2.Distance(at, new Vector2(49, 24)) < 2 && well.g_Landable && !well.g_Landed, at.ToString());
+            Host.Command("click Confirm");
+            Until(() => well.g_Landed);
+            Assert.Equal(at, well.tilePos);
+
+            // The server refuses an occupied spot and a closed one with their tip codes.
+            NetTown.C2S_MoveHouse(0, 3, Grid(44, 24), 2);
+            Until(() => Host.ScreenText().Contains("格子已占用"));
+            NetTown.C2S_MoveHouse(0, 3, Grid(10, 10), 2);
+            Until(() => Host.ScreenText().Contains("格子未解锁"));
+        });
+    }
+
+    // The tap at 300,500, where the closed side menu once took taps, reaches the town: it
+    // selects the building under it.
+    [Fact]
+    public void TapOnTheClosedSideMenusPlace_ReachesTheTown()
+    {
+        InTown(server =>
+        {
+            CBuilding main = CGround.g_Instance.GetBuildingByID(1);
+            Vector3 at;
+            COperate3DCamera.Instance().PickMap(new Vector3(300, 500, 0), out at);
+            CTown.instance.TownCamera.m_MyTran.position += main.transform.position - at;
+            Host.Step();
+            Host.Command("tap 300 500");
+            Assert.Same(main, CTown.instance.SelBuilding);
+            Assert.DoesNotContain("[CamelGame", Host.ScreenText());
+        });
+    }
+
     [Fact]
     public void TownList_OneButtonPerTown_GoesThereAndBack()
     {

@@ -9,7 +9,8 @@
 //                                with Host.RealTime each frame also lasts that long on the wall clock (network replies arrive).
 //   Host.Run(seconds);           frames for that long.
 //   Host.Command(line)           typed command: click NAME | type NAME TEXT | select NAME INDEX | toggle NAME | tap X Y |
-//                                drag X1 Y1 X2 Y2 | wait SECONDS | show | quit. Returns false on quit (or Application.Quit).
+//                                drag X1 Y1 X2 Y2 | wheel N (the mouse wheel's axis for a frame) | wait SECONDS | show | quit.
+//                                Returns false on quit (or Application.Quit).
 //                                NAME = an active object's name, or a path suffix like LoginDlg/m_LoginBtn when names repeat;
 //                                NAME#N picks the Nth match.
 //                                Commands other than wait/show run Host.CommandFrames frames afterwards.
@@ -93,6 +94,7 @@ namespace UnityEngine
                     case "select": SelectCmd(Arg(w, 1), int.Parse(Arg(w, 2))); break;
                     case "tap": { float[] n = Nums(line, 2); Tap(n[0], n[1]); break; }
                     case "drag": { float[] n = Nums(line, 4); Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3])); break; }
+                    case "wheel": { float[] n = Nums(line, 1); s_InputFrames.Enqueue(() => Input.s_Scroll = n[0]); break; }
                     default: Report("unknown command: " + cmd); return true;
                 }
             }

@@ -12,10 +12,13 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         RenderMode m_RenderMode;
-        public Camera worldCamera;
+        Camera m_WorldCamera;
         public int sortingOrder;
         public float planeDistance = 100f;
-        public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; FitScreen(); } }
+        // A nested canvas draws with its root canvas: render mode and camera are the root's, as in Unity.
+        public Canvas rootCanvas { get { Canvas p = transform.parent == null ? null : transform.parent.GetComponentInParent<Canvas>(); return p == null ? this : p.rootCanvas; } }
+        public RenderMode renderMode { get { return rootCanvas.m_RenderMode; } set { m_RenderMode = value; FitScreen(); } }
+        public Camera worldCamera { get { return rootCanvas.m_WorldCamera; } set { m_WorldCamera = value; } }
         // A screen-space root canvas covers the screen, as Unity places it: overlay = centre at (w/2, h/2) in pixels;
         // camera mode = in front of worldCamera at planeDistance, scaled so w x h canvas units fill the view. Refitted every frame.
         internal void FitScreen()
@@ -25,7 +28,7 @@ namespace UnityEngine
             rt.anchorMin = rt.anchorMax = new Vector2(0.5f, 0.5f);
             rt.pivot = new Vector2(0.5f, 0.5f);
             rt.sizeDelta = new Vector2(Screen.width, Screen.height);
-            Camera cam = worldCamera;
+            Camera cam = m_WorldCamera;
             if (m_RenderMode == RenderMode.ScreenSpaceCamera && cam != null)
             {
                 Transform ct = cam.transform;
