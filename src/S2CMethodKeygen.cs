@@ -15,7 +15,7 @@ class S2CMethodKeygen
 		S2CMethodHandler.s_NetFun.Add(6, NetLogin.S2C_EnterFaild);
 		S2CMethodHandler.s_NetFun.Add(7, NetPlayer.S2C_PlayerInfo);
 		// Entries need not be in numeric order: lookup is by key, so 10 before 9 changes nothing.
-		// Numbers with no entry, such as 8, 20 or 107, have no handler here.
+		// Numbers with no entry, such as 8 or 20, have no handler here.
 		S2CMethodHandler.s_NetFun.Add(10, NetTown.S2C_SceneInfo);
 		S2CMethodHandler.s_NetFun.Add(9, NetTown.S2C_AddBuilding);
 		S2CMethodHandler.s_NetFun.Add(11, NetTown.S2C_MovBuilding);
@@ -37,6 +37,7 @@ class S2CMethodKeygen
 		S2CMethodHandler.s_NetFun.Add(104, NetPlayer.S2C_Earning);
 		S2CMethodHandler.s_NetFun.Add(105, NetPlayer.S2C_UpdateOil);
 		S2CMethodHandler.s_NetFun.Add(106, NetPlayer.S2C_HistoryPriceInfo);
+		S2CMethodHandler.s_NetFun.Add(107, NetPlayer.S2C_FuInfo);
 		S2CMethodHandler.s_NetFun.Add(108, NetPlayer.S2C_SystemInfo);
 		S2CMethodHandler.s_NetFun.Add(109, NetPlayer.S2C_DealState);
 		S2CMethodHandler.s_NetFun.Add(110, NetPlayer.S2C_EnterInfo);

@@ -4,9 +4,9 @@ using XLua;
 
 /// <summary>
 /// The static building tables: buildings and obstacles (cfg_building.json, keyed by table id; the
-/// main city keeps ids 1..10, other rows are tid*100+level, so the next level is id+1), the gem
-/// price tiers for clearing a timer (cfg_clearcd.json) and the buffs (cfg_buff.json). Each file is
-/// {"data":[row, ...]}.
+/// main city keeps ids 1..10, other rows are tid*100+level, a remould keeping its level, so the
+/// next row is id+1), the gem price tiers for clearing a timer (cfg_clearcd.json) and the buffs
+/// (cfg_buff.json). Each file is {"data":[row, ...]}.
 /// </summary>
 [LuaCallCSharp]
 public class TBDatabase

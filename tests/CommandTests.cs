@@ -43,7 +43,7 @@ public class CommandTests
         TownTests.Until(() => CTownMainDlg.gmres != "");
     }
 
-    // An oil well placed at a free cell by request (its 60 s build running).
+    // An oil well placed at a free cell by request (its 300 s build running).
     static CBuilding Well(int x, int y)
     {
         int uid = Ground.GetBuildingByID(3) == null ? 3 : 4;
@@ -135,11 +135,18 @@ public class CommandTests
             // A new well: its build finished with gems after a yes in the box; the open bar follows.
             CBuilding well = Well(47, 18);
             Tap(well);
-            Has("UpgradeImmediately:1M [002]");
+            Has("UpgradeImmediately:5M [006]");
             Click("UpgradeImmediately");
-            Assert.Contains("m_Content: \"You need cost 2 dimond to finish this work immediately?\"", Host.ScreenText());
+            Assert.Contains("m_Content: \"You need cost 6 dimond to finish this work immediately?\"", Host.ScreenText());
             Click("m_Btn1");
-            TownTests.Until(() => !well.InUpgrading() && Me.g_Gold.m_Value == 198);
+            TownTests.Until(() => !well.InUpgrading() && Me.g_Gold.m_Value == 194);
+            // Another well's build (300 s, so it has a gem price) ends with the clear-CD card.
+            Gm("card 10201 1");
+            TownTests.Until(() => ToolsCard.Instance().FindDataByType(2, 3, 10201) != null);
+            CBuilding well2 = Well(40, 18);
+            Tap(well2);
+            Click("UpTimeCD");
+            TownTests.Until(() => !well2.InUpgrading() && ToolsCard.Instance().FindDataByType(2, 3, 10201) == null);
         });
     }
 
@@ -239,6 +246,28 @@ public class CommandTests
             Assert.Contains("You need cost 100 dollar to remove debuff damageState?", Host.ScreenText());
             Click("m_Btn1");
             TownTests.Until(() => ServerAuraData.Instance().GetAuraTime(3, 3) == 0 && Me.g_Dollar.m_Value == dollars - 100);
+        });
+    }
+
+    // A kind from the shop (the futures exchange): bought, placed and built, its own button opens
+    // its screen.
+    [Fact]
+    public void KindBoughtAndPlaced_ItsButtonOpensItsScreen()
+    {
+        TownTests.InTown(server =>
+        {
+            Click("SignBtn");
+            TownTests.Until(() => Host.ScreenText().Contains("Buy260101"));
+            Click("Buy260101");
+            Click("Create");
+            TownTests.Until(() => Ground.GetBuildingByID(3) != null);
+            CBuilding house = Ground.GetBuildingByID(3);
+            Gm("finish");
+            TownTests.Until(() => !house.InUpgrading());
+            Tap(house);
+            Assert.Equal("BdInfo:BdInfo|Dismantle:Dismantle|FutureDeal:FutureDeal|Return:Return", Bar());
+            Click("FutureDeal");
+            TownTests.Until(() => Host.ScreenText().Contains("[FuCardDealDlg"));
         });
     }
 

@@ -105,6 +105,30 @@ public class ExchangeTests : IDisposable
         Assert.DoesNotContain(DescData.TradeUnreasonable, Host.ScreenText());
     }
 
+    // GM oil: the open rows show the new amount (s2cUpdateOil).
+    [Fact]
+    public void GmOilReachesTheRows()
+    {
+        NetPlayer.C2S_GM("oil 10");
+        Until(() => Text(m_Dlg.m_Dictionary[1], "m_OilNum") == "510" && Text(m_Dlg.m_Dictionary[2], "m_OilNum") == "510");
+    }
+
+    // A futures contract's end (GM futures, then finish): s2cFuInfo (107) pays, shows the tip and
+    // closes the futures screen (opened as the futures exchange's button opens it).
+    [Fact]
+    public void FuturesEnd_TipAndTheScreenCloses()
+    {
+        CFuturesCardDealDlg.SetShow(true);
+        Until(() => CFuturesCardDealDlg.Instance() != null);
+        long usd = m_Player.Usd;
+        NetPlayer.C2S_GM("futures 120");
+        Until(() => m_Player.Oil == 380);
+        NetPlayer.C2S_GM("finish");
+        Until(() => CFuturesCardDealDlg.Instance() == null);
+        Assert.Contains("的期货卡交易完成!价格为", Host.ScreenText());
+        Assert.Contains("量为120赚了" + (m_Player.Usd - usd), Host.ScreenText());
+    }
+
     // The refresh button asks the cost, OK pays 10 gold; the new price restarts the countdown and
     // the button stays off until the next period.
     [Fact]

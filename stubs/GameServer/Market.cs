@@ -264,7 +264,7 @@ namespace StandInServer
         /// <summary>
         /// Once a second: the periodic price move (each player may pay for a refresh again), the
         /// ended sale cool-downs (s2cDealState) and the futures deliveries (s2cFuCardProcess; a
-        /// finished contract pays its dollars).
+        /// finished contract pays its dollars and is reported by s2cFuInfo).
         /// </summary>
         public void MarketTick(DateTime now)
         {
@@ -299,6 +299,7 @@ namespace StandInServer
                     if (p.Session != null)
                     {
                         AddMoney(p.Session, p, "usd", (long)f.Price * f.Count);
+                        p.Session.Send("s2cFuInfo", D("int_id", f.Id, "int_price", f.Price, "int_count", f.Count, "int_earning", f.Price * f.Count));
                     }
                     else
                     {
