@@ -445,6 +445,9 @@ public class CMainPersonDlg : CUnityDialog, IEventListener
     private void _FireEmployee()
     {
         SetData(0,m_BuildId,string.Empty,string.Empty,0);
+        // As after a replace: the dismissed card leaves the picker, and the candidate is chosen anew.
+        LeftCard.SetActive(false);
+        CPersonCardLstDlg.Refresh();
     }
 
     static public void FireEmployee()

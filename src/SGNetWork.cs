@@ -300,7 +300,7 @@ public class SGNetWork
                     CheckBigPackage(_serverData, _recv_bytes,0);
 
             }
-        }while(m_DoRecieve);
+        }while(m_DoRecieve && _serverData > 0);    // 0: the server closed the connection
     }
 
     public void ReSendOldPack()
@@ -460,6 +460,9 @@ public class SGNetWork
 
     public bool CheckConnect()
     {
+        // The receive thread would take the bytes between Poll and Available; it ends when the server closes.
+        if (m_receiveThread != null && m_receiveThread.IsAlive)
+            return true;
 
         try
         {

@@ -34,18 +34,27 @@ public class FriendTests
             Search(99999, false);
             Assert.Contains("NotFound: \"没有找到该玩家\"", Host.ScreenText());
 
-            // Already friends: refused; once Neighbour has dropped us, the request reaches them.
+            // Already friends (a new account and the neighbour): refused; another new player gets
+            // the request and accepts it.
             Search(NEIGHBOUR, true);
             Assert.Contains("Name: \"Neighbour\"", Host.ScreenText());
             Cmd("SearchObj/Result/AddBtn");
             Until(() => Host.ScreenText().Contains("已经是好友了"));
-            nb.Send("c2sdelFriend", 137, me);
-            nb.Next("s2ctipscode");
-            Cmd("SearchObj/Result/AddBtn");
-            Until(() => Host.ScreenText().Contains("成功发送好友申请"));
-            Assert.Equal((long)GeTipsRedType.Gt_FriendAdd, nb.Next("s2cplayerattr")["lon_val"]);
-            nb.Send("c2sGetFriendApply", 132);
-            Assert.Equal(me, ((Dictionary<string, object>)((object[])nb.Next("s2cFriendApply")["len_lenlst"])[0])["int_id"]);
+            Peer.Register(server, "zed");
+            int zedId = server.World.Accounts["zed"].Player.Pid;
+            using (Peer zed = Peer.Login(server, "zed"))
+            {
+                Search(zedId, true);
+                Cmd("SearchObj/Result/AddBtn");
+                Until(() => Host.ScreenText().Contains("成功发送好友申请"));
+                Assert.Equal((long)GeTipsRedType.Gt_FriendAdd, zed.Next("s2cplayerattr")["lon_val"]);
+                zed.Send("c2sGetFriendApply", 132);
+                Assert.Equal(me, ((Dictionary<string, object>)((object[])zed.Next("s2cFriendApply")["len_lenlst"])[0])["int_id"]);
+                zed.Send("c2sAddFriendRes", 133, me, 1);
+                Until(() => Host.ScreenText().Contains("zed已添加你为好友"));
+                Cmd("TabFriend");
+                Until(() => Rows().Count == 2 && Rows().Any(r => r.g_Data.g_ID == zedId));
+            }
         });
     }
 
@@ -95,7 +104,7 @@ public class FriendTests
         {
             for (int i = 0; i < 6; i++)
             {
-                Peer.Register(server, "friend" + i);
+                Peer.Register(server, "friend" + i, me);
             }
             nb.Send("c2sGiveFriend", 138, me);
             nb.Next("s2cplayerattr");
@@ -150,7 +159,7 @@ public class FriendTests
         WithFriends((server, me, nb) =>
         {
             CFriendDlg dlg = Dlg();
-            Peer.Register(server, "zed");
+            Peer.Register(server, "zed", me);
             using (Peer zed = Peer.Login(server, "zed"))
             {
                 Cmd("TabSearch");
@@ -290,13 +299,22 @@ public class FriendTests
             return game;
         }
 
-        // A new account (a friend of every player, as the stand-in makes them).
-        public static void Register(Server server, string key)
+        // A new account (a friend of the neighbour, as the stand-in makes them), and of `friend` if given.
+        public static void Register(Server server, string key, int friend = 0)
         {
             using (Peer login = new Peer(server.LoginPort))
             {
                 login.Send("c2sregister", Wire.RegisterId, key, "pwd");
                 login.Next("s2cchecksucc");
+            }
+            lock (server.World)
+            {
+                PlayerState p = server.World.Accounts[key].Player;
+                if (friend > 0)
+                {
+                    p.Friends.Add(friend);
+                    server.World.Players[friend].Friends.Add(p.Pid);
+                }
             }
         }
 

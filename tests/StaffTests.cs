@@ -35,7 +35,7 @@ public class StaffTests
             List<int> admins = Cards(picker.g_CardParent).Select(c => int.Parse(c.m_Adm.text)).ToList();
             Assert.Equal(admins.OrderByDescending(a => a), admins);
 
-            // A card previews the output change; OK places it.
+            // A card previews the change of each line (output by tech, power by admin); OK places it.
             Emp best;
             lock (server.World)
             {
@@ -44,9 +44,12 @@ public class StaffTests
             Click("MainPersonItem(Clone)#1");
             Assert.True(dlg.LeftCard.activeSelf);
             int worked = (int)((1f + (2f * best.Level + best.Tech) / 100f) * 10);
+            int power = (int)((1f + best.Admin / 100f) * 5);
             Assert.Equal("+" + (worked - 10), dlg.g_LVal[0].text);
+            Assert.Equal((power > 5 ? "+" : "") + (power - 5), dlg.g_LVal[1].text);
             Click("LBtnOK");
             Until(() => dlg.g_RVal[0].text == worked.ToString());
+            Assert.Equal(power.ToString(), dlg.g_RVal[1].text);
             Assert.Equal(best.Name, dlg.g_RPerson.g_Name.text);
             Assert.Equal(EmployeData.EMPLOYEE_STATE_WORK, Employee.Instance().FindDataByID(best.Id).nState);
             Seen("RBtnOk: button \"撤下\"");
@@ -91,6 +94,8 @@ public class StaffTests
             Seen("当前雇员工作时间还剩30:,确定执行解聘操作吗？");     // the term of 30 minutes, as the client writes it
             Click("FireOkBtn");
             Until(() => !dlg.g_RPerson.g_PersonObj.activeSelf && Employee.Instance().FindDataByID(borrowed.nId) == null);
+            // At once: the base output, the own cards to pick from, no stale preview.
+            Until(() => dlg.g_RVal[0].text == "10" && Cards(CPersonCardLstDlg.g_Instance.g_CardParent).Count == 5 && !dlg.LeftCard.activeSelf);
             lock (server.World)
             {
                 Assert.Equal(Emp.Free, neighbour.Employees.First(e => e.Id == borrowed.nId).State);

@@ -430,7 +430,7 @@ namespace StandInServer
             var emps = e == null ? new object[0] : new object[] { D("int_hole", 0, "int_emId", e.Id, "str_ename", e.Name, "str_eicon", e.Icon, "int_elv", e.Level) };
             s.Send("s2cbuildinginfo", D("int_playerid", pid, "int_sceneidx", idx, "int_buildid", uid, "int_maxstaff", data != null ? data.g_MaxStaff : 0,
                 "len_emp", emps, "len_consume", Attrs(b, e, 2000, "int_ctype", "int_cnum"), "len_output", Attrs(b, e, 1000, "int_otype", "int_onum"),
-                "len_baseoutput", Attrs(b, null, 1000, "int_baseotype", "int_baseonum")));
+                "len_baseoutput", Attrs(b, null, 1000, "int_baseotype", "int_baseonum", 2000)));   // every key, as the client reads them: 1000 + type
         }
 
         // ---- roads ----
@@ -563,6 +563,10 @@ namespace StandInServer
             if ((verb == "gold" || verb == "usd" || verb == "oil") && args.Length > 1 && long.TryParse(args[1], out n))
             {
                 AddMoney(s, p, verb, n);
+                if (verb == "oil" && m_Market.Of(p).InExchange)
+                {
+                    PushOil(s, p);      // an open exchange's rows show the new amount
+                }
                 res = verb + " " + (verb == "gold" ? p.Gold : verb == "usd" ? p.Usd : p.Oil);
             }
             else if (verb == "futures" && args.Length > 1 && long.TryParse(args[1], out n))
@@ -593,6 +597,7 @@ namespace StandInServer
                     t.Buildings.Values.ToList().ForEach(b => b.End = DateTime.Now);
                     PushFinished(s, t);
                 }
+                m_Market.Of(p).Futures.ForEach(f => f.End = DateTime.Now);     // delivered on the next market tick
                 res = "timers finished";
             }
             else if (verb == "debuff" || verb == "card")

@@ -1,5 +1,5 @@
 // Stand-in for the game's login and game server: staff. Each player's employees (a few to start
-// with), one per building and the outputs they raise (the rates of cfg_buildinginfo.json, by the
+// with), one per building and the attributes they change (the rates of cfg_buildinginfo.json, by the
 // client's BuildingInfoDB formula), the personnel office (one or ten recruits for dollars or gold,
 // a free single draw each countdown), the university's merge of three cards of a level into one of
 // the next, attribute cards, and borrowing from friends: a request posted to them as a chat line
@@ -213,11 +213,11 @@ namespace StandInServer
         }
 
         /// <summary>
-        /// The building's attributes of one kind (offset 1000 outputs, 2000 consumptions) as
-        /// {typeKey, numKey} rows: the base value, an output raised by the worker `e` by
-        /// 1 + (rates · (level, tech, admin, business)) / 100, truncated.
+        /// The building's attributes with keys from `offset` to `offset + span` (1000 outputs, 2000
+        /// consumptions) as {typeKey: key - offset, numKey} rows: the base value, changed by the
+        /// worker `e` by 1 + (rates · (level, tech, admin, business)) / 100, truncated.
         /// </summary>
-        List<Dictionary<string, object>> Attrs(BuildingState b, Emp e, int offset, string typeKey, string numKey)
+        List<Dictionary<string, object>> Attrs(BuildingState b, Emp e, int offset, string typeKey, string numKey, int span = 1000)
         {
             LoadStaffTables();
             BuildingBaseData row = W.Tables.Row(b.Row);
@@ -226,10 +226,10 @@ namespace StandInServer
             {
                 return new List<Dictionary<string, object>>();
             }
-            return keys.Where(k => k / 1000 == offset / 1000).Select(k =>
+            return keys.Where(k => k >= offset && k < offset + span).Select(k =>
             {
                 int value = BaseValue(b, row, k);
-                if (e != null && offset == 1000)
+                if (e != null)
                 {
                     float[] r = m_Rates[k];
                     value = (int)((1f + (r[0] * e.Level + r[1] * e.Tech + r[2] * e.Admin + r[3] * e.Busi) / 100f) * value);
@@ -551,7 +551,7 @@ namespace StandInServer
             Tip(s, p, RENT_FIRED);
         }
 
-        /// <summary>A lent card goes home: off the borrower's building and lists, free at its owner's.</summary>
+        /// <summary>A lent card goes home: off the borrower's building and lists (the staff panel redraws), free at its owner's.</summary>
         void GiveBack(Emp e, BuildingState b)
         {
             PlayerState borrower = e.Borrower;
@@ -560,26 +560,24 @@ namespace StandInServer
             e.Leave();
             Push(borrower, "s2cDelRecruit", D("int_eId", e.Id));
             Push(borrower, "s2cbuildAttrChange", D("int_oid", town, "int_bid", bid, "str_attr", "employeeId", "int_val", 0));
+            if (borrower.Session != null)
+            {
+                BuildingInfo(borrower.Session, borrower, borrower.Pid, town, bid);
+            }
             Push(e.Owner, "s2cAddRecruit", Added(e, e.Owner, -1, 0));
             PushTip(e.Owner, RENT_BACK, e.Name);
         }
 
-        /// <summary>Once a second: lent cards whose term is over go home; the borrower's panel redraws.</summary>
+        /// <summary>Once a second: lent cards whose term is over go home.</summary>
         public void StaffTick(DateTime now)
         {
             foreach (Emp e in AllEmps().Where(x => x.State == Emp.Lent && x.End <= now).ToList())
             {
-                PlayerState borrower = e.Borrower;
-                TownState t = borrower.Town(e.Town);
+                TownState t = e.Borrower.Town(e.Town);
                 BuildingState b;
-                int town = e.Town;
                 if (t != null && t.Buildings.TryGetValue(e.Bid, out b))
                 {
                     GiveBack(e, b);
-                    if (borrower.Session != null)
-                    {
-                        BuildingInfo(borrower.Session, borrower, borrower.Pid, town, b.Uid);
-                    }
                 }
                 else
                 {

@@ -60,7 +60,7 @@ namespace StandInServer
 
     /// <summary>
     /// The static rows: maps by id, buildings by row id (main city 1..10 = its level, other rows
-    /// tid*100+level, so the next level is row+1).
+    /// tid*100+level, a remould keeping its level, so the next row is row+1).
     /// </summary>
     class Tables
     {
@@ -137,10 +137,11 @@ namespace StandInServer
             p.Employees.AddRange(Emp.Starters(p));
             p.Towns.Add(NewTown(0, Tables.CityMap));
             p.Towns.Add(NewTown(1, Tables.OilMap));
-            foreach (PlayerState other in Players.Values)
+            Account n;
+            if (Accounts.TryGetValue("neighbour", out n))
             {
-                other.Friends.Add(p.Pid);
-                p.Friends.Add(other.Pid);
+                n.Player.Friends.Add(p.Pid);
+                p.Friends.Add(n.Player.Pid);
             }
             Players[p.Pid] = p;
             var a = new Account { Key = key, Pwd = pwd, Player = p };
