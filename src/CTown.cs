@@ -184,6 +184,11 @@ public class CTown : CObjectBase
             // A built building lifted by a drag and not confirmed goes back to its cell.
             m_SelBuilding.ResetPos();
         }
+        if (building != null && m_SelBuilding != null && m_SelBuilding != building)
+        {
+            // The open bar is reused for the new building; its staff panel is opened anew for it.
+            CMainPersonDlg.SetShow(false);
+        }
         m_SelBuilding = building;
         if (building != null && building.g_BuildingId <= 0)
         {

@@ -58,6 +58,9 @@ public class StaffTests
             Click("RBtnOk");
             Until(() => dlg.g_RVal[0].text == "10");
             Assert.False(dlg.g_RPerson.g_PersonObj.activeSelf);
+            // Another building picked with the bar open (the city, which has no panel): it closes.
+            CTown.instance.BuildingSelect(CGround.g_Instance.GetBuildingByID(1));
+            Assert.Null(CMainPersonDlg.Instance());
             Assert.Equal(Emp.Free, best.State);
             Assert.Equal(EmployeData.EMPLOYEE_STATE_FREE, Employee.Instance().FindDataByID(best.Id).nState);
         });
