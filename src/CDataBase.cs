@@ -170,27 +170,19 @@ public class CDataBase
         //首先调用回调函数,该接口更加的灵活
         Dictionary<string, CCBForGameObj> hash = null;
 
-        //先调用立即执行的回调
-        if (this.m_ProCB.ContainsKey(proname))
+        //先调用立即执行的回调, 再调用后置的回调
+        foreach (Dictionary<string, Dictionary<string, CCBForGameObj>> table in new[] { this.m_ProCB, this.m_ProLateCB })
         {
-            // Only one table runs: the normal one whenever it has an entry for proname, even an
-            // empty one. Late callbacks run only when there is no normal entry.
-            hash = this.m_ProCB[proname];
-        }
-        else if (this.m_ProLateCB.ContainsKey(proname))
-        {
-            hash = this.m_ProLateCB[proname];
-        }
-
-        if (hash != null && hash.Count > 0)
-        {
-            // A callback must not add or remove entries in this same table, since changing a
-            // dictionary while enumerating it throws.
-            foreach (string key in hash.Keys)
+            if (table.TryGetValue(proname, out hash) && hash.Count > 0)
             {
-                if (!hash.ContainsKey(key)) continue;
-                CCBForGameObj cobj = hash[key];
-                cobj.m_Cbfgb(oldValue, newValue);
+                // A callback must not add or remove entries in this same table, since changing a
+                // dictionary while enumerating it throws.
+                foreach (string key in hash.Keys)
+                {
+                    if (!hash.ContainsKey(key)) continue;
+                    CCBForGameObj cobj = hash[key];
+                    cobj.m_Cbfgb(oldValue, newValue);
+                }
             }
         }
     }

@@ -89,7 +89,7 @@ public class CDataCoroutinue
     private void _SetServiceId(string paramStr)
     {
         object value ;
-        if (m_ServiceData.TryGetValue(paramStr, out value))
+        if (m_ServiceData.TryGetValue(paramStr, out value) && value != null)
         {
             this.m_ID = value.ToString();
         }
@@ -168,7 +168,7 @@ public class CDataCoroutinue
     private void _GetValueByService(string paramStr)
     {
         object value;
-        if (m_ServiceData.TryGetValue(paramStr, out value))
+        if (m_ServiceData.TryGetValue(paramStr, out value) && value != null)
         {
             m_Rs = value.ToString();
         }

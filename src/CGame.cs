@@ -417,6 +417,8 @@ public class CGame : MonoBehaviour
         CWaitingDlg.SetShow(false);
         CSingleton<CEventMessageManager>.Instance.Notify(GEventType.ConnetServer, GEventTypeState.ConnectServerLost, new object[] { true });
         m_IsConnect = false;
+        // The heartbeat stops until a connect succeeds again (ConnectLoginSucces, ConnectGameSuccess).
+        m_isHeart = false;
         SGNetWork.Instance().Closed();
         ReConnect();
 

@@ -16,7 +16,7 @@ public class CGameLuaAgent : MonoBehaviour,IEventListener
     void Update () {
     }
 
-    void Destory()
+    void OnDestroy()
     {
         CSingleton<CEventMessageManager>.Instance.RemoveListener(this);
 

@@ -53,8 +53,6 @@ public class CLoginDlg : CUnityDialog
         SetAttrVal("m_Tips", "Text", "Please Wait For Connect");
         if (msgid == Cmsgid_Login.LOGIN)
         {
-            pass = "debug";
-
             // The name is saved so SetShow can refill the field on the next launch.
             PlayerPrefs.SetString("LoginUserName", loginName);
 
@@ -62,7 +60,6 @@ public class CLoginDlg : CUnityDialog
         }
         else if (msgid == Cmsgid_Login.REGISTER)
         {
-            pass = "debug";
             NetLogin.C2S_Rregister(loginName, pass);
         }       
     }

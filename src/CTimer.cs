@@ -57,6 +57,7 @@ public class CTimer : CObjectBase
     private bool m_bInitialized = false;
     private int m_CurServerTime = 0;
     private int m_OldServerTime = 0;
+    private float m_SerSyncTime = 0f;   // CTool.GetCurrentTime() at the last SetSerTime
     private List<int> m_removeList = new List<int>();
     private Dictionary<int, TimeFunData> m_addUpdateList;
     private Dictionary<int, TimeFunData> m_addLateUpdateList;
@@ -147,15 +148,15 @@ public class CTimer : CObjectBase
                     if (data.g_Loop || data.g_TotalTime > 0f)
                     {
                         data.g_TotalTime = data.g_TotalTime - time;
-                        // A one-shot entry that runs out calls complete once, then is released and
-                        // queued for removal.
+                        // A one-shot entry that runs out is queued for removal, calls complete once
+                        // (which may add the same type afresh), then is released.
                         if (!data.g_Loop && data.g_TotalTime <= 0f)
                         {
+                            m_removeList.Add(data.g_Type);
                             if (data.g_CompleteFun != null)
                             {
                                 data.g_CompleteFun(data.g_Params);
                             }
-                            m_removeList.Add(data.g_Type);
                             data.Release();
                             data = null;
                         }
@@ -262,8 +263,8 @@ public class CTimer : CObjectBase
     public void RemoveUpdateFun(int type)
     {
         TimeFunData data;
-        // Only live entries are found here. One still staged is left alone and joins on the next
-        // tick.
+        // A staged entry is dropped before it joins on the next tick.
+        m_addUpdateList.Remove(type);
         if (m_UpdateLst.TryGetValue(type, out data))
         {
             // Release also marks the entry finished, so UpdateData drops it even after it clears
@@ -277,6 +278,7 @@ public class CTimer : CObjectBase
     public void RemoveLateUpdateFun(int type)
     {
         TimeFunData data;
+        m_addLateUpdateList.Remove(type);
         if (m_LateUpdateLst.TryGetValue(type, out data))
         {
             data.Release();
@@ -371,6 +373,7 @@ public class CTimer : CObjectBase
             m_CurServerTime = serTime;
             m_DeltaTime = CTool.GetCurrentTime();
         }
+        m_SerSyncTime = m_DeltaTime;
     }
 
     public float GetSerLeftTime()
@@ -382,7 +385,8 @@ public class CTimer : CObjectBase
 
     public float GetCurSerTime()
     {
-        return (float)m_CurServerTime + GetLeftTime();
+        // The last synced time plus the time since that sync.
+        return (float)m_CurServerTime + (CTool.GetCurrentTime() - m_SerSyncTime);
     }
 
     #endregion

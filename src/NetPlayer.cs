@@ -744,15 +744,12 @@ public class NetPlayer
         // The new total replaces the current stacks of this id instead of adding to them.
         if (_type == 2 && _restTime == -1)
         {
-            // num/99 + 1 entries with this id are removed. For example, num 250 removes up to 3
-            // and then re-adds 99, 99 and 52. The loop stops removing once none are left.
-            for (int i = 0; i <= _num / 99; i++)
+            // Every entry with this id is removed, then the total is re-added in stacks of 99:
+            // num 250 gives 99, 99 and 52.
+            ToolsCardData data;
+            while ((data = ToolsCard.Instance().FindDataByID(id)) != null)
             {
-                ToolsCardData data = ToolsCard.Instance().FindDataByID(id);
-                if (data != null)
-                {
-                    ToolsCard.Instance().RemoveToolsCardData(data);
-                }
+                ToolsCard.Instance().RemoveToolsCardData(data);
             }
             while (_num > 99)
             {

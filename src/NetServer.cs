@@ -57,7 +57,7 @@ class NetServer
 		// between beats, so the distance is measured across the wrap.
 		if(m_NowTime > 0x00000fff && diff1 < 0x00000fff)
 		{
-			diff = 0x00ffffff - m_NowTime - diff1;
+			diff = 0x00ffffff - m_NowTime + diff1;
 		}
 		else if (diff1 > 0x00000fff && m_NowTime < 0x00000fff)
 		{

@@ -194,7 +194,9 @@ public class CTownData
 			g_Lv.Release();
 			g_State.Release();
 			g_Tid.Release();
-			g_State.Release();
+			g_Dir.Release();
+			g_Conn.Release();
+			g_Staff.Release();
 		}
 
 		//获取建筑的信息

@@ -75,9 +75,10 @@ class Procnetpack
             if (stype =="cho")
             {
                 //判断   需要西列化那种类型
-                int choidx = (int)valuelist[i];
+                // The index is 1-based, as Unpackex reads it.
+                int choidx = System.Convert.ToInt32(valuelist[i]);
                 object[] subprotoarr = (object[])parr[i + 1];
-                object subproto = subprotoarr[choidx];
+                object subproto = subprotoarr[choidx - 1];
                 int tt = ProcPackex(buf,subproto, valuelist[i+1]);
                 datalen += tt;
                 i++;
@@ -158,18 +159,18 @@ class Procnetpack
         }
         else if (stype.Equals("sht"))
         {
-            buf.WriteShort((Int16)protolist);
+            buf.WriteShort(System.Convert.ToInt16(protolist));
             return len_sht;
         }
         else if (stype.Equals("byt"))
         {
-            buf.WriteByte((byte)protolist);
+            buf.WriteByte(System.Convert.ToByte(protolist));
             return len_byt;
         }
         else if (stype.Equals("cho"))
         {
             //为了处理循环和cho包中index 对应会报错问题
-            buf.WriteByte(System.BitConverter.GetBytes(((int)protolist))[0]);
+            buf.WriteByte(System.BitConverter.GetBytes(System.Convert.ToInt32(protolist))[0]);
             return len_byt;
         }
         else if (stype.Equals("len"))

@@ -49,7 +49,6 @@ public class S2CMethodHandler
     public static void Release()
     {
         s_NetFun.Clear();
-        s_NetFun = null;
     }
 
 }

@@ -312,7 +312,7 @@ public class SGNetWork
 
         foreach (string key in temp_dic.Keys)
         {
-            object temp = temp_dic[key];
+            object[] temp = temp_dic[key];
             SendObject(key, temp);
         }
     }
@@ -382,7 +382,10 @@ public class SGNetWork
                 int ret = clientSocket.Send(stream, packSize, SocketFlags.None);
                 if (ret <= SOCKET_ERROR)
                 {
-                    _sendList.Add(ss);
+                    lock (m_sendQueueLocker)
+                    {
+                        _sendList.Add(ss);
+                    }
 
                     Closed();
                     ConnectLost();
@@ -407,8 +410,11 @@ public class SGNetWork
             
             while (_sendList.Count > 0)
             {
-                 
-                SendStruct ss = _sendList[0];
+                SendStruct ss;
+                lock (m_sendQueueLocker)
+                {
+                    ss = _sendList[0];
+                }
                 byte[] stream = ss.senddata;
                 string methon = ss.methon;
                 ushort packSize = (ushort)stream.Length;
@@ -578,10 +584,12 @@ public class SGNetWork
         _big_pack_size = 0;
         _big_pack_length = 0;
 
-        if (null != m_receiveThread)
+        // A network thread that closes the connection itself is not aborted, so it goes on to
+        // report the loss.
+        if (null != m_receiveThread && m_receiveThread != Thread.CurrentThread)
             m_receiveThread.Abort();
         m_receiveThread = null;
-        if (null != m_sendThread)
+        if (null != m_sendThread && m_sendThread != Thread.CurrentThread)
             m_sendThread.Abort();
         m_sendThread = null;
         Utility.Log("------------socket close-----"+index++);

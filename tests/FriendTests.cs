@@ -114,6 +114,7 @@ public class FriendTests
             Assert.Equal(NEIGHBOUR, Rows()[0].g_Data.g_ID);      // online first
             Cmd("FriendObj/NextBtn");
             Until(() => Rows().Count == 2);
+            Assert.True(Rows()[0].g_Data.g_ID < Rows()[1].g_Data.g_ID);     // equals keep the server's order
             Cmd("FriendObj/PrevBtn");
             Until(() => Rows().Count == 5);
 
@@ -304,7 +305,7 @@ public class FriendTests
         {
             using (Peer login = new Peer(server.LoginPort))
             {
-                login.Send("c2sregister", Wire.RegisterId, key, "pwd");
+                login.Send("c2sregister", Wire.RegisterId, key, "debug");     // the password Login sends
                 login.Next("s2cchecksucc");
             }
             lock (server.World)

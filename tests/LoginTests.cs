@@ -79,7 +79,31 @@ public class LoginTests
             Host.Command("click m_RregisterBtn");
             Assert.True(Until(() => MyTown() != null, 20));
             Assert.Equal("alice", Global.Name);
-            Assert.True(server.World.Accounts.ContainsKey("alice"));
+            Assert.Equal("123456", server.World.Accounts["alice"].Pwd);
+        });
+    }
+
+    // The debug dialog's login sends the typed password: a wrong one is refused, the account's own
+    // gets in.
+    [Fact]
+    public void DebugLoginNeedsTheAccountsPassword()
+    {
+        Run((server, persist) =>
+        {
+            server.World.CreateAccount("bob", "bob", "123456");
+            BootTests.StartGame(persist);
+            Environment.SetEnvironmentVariable("GAME_DEBUG_LOGIN", "1");
+            CChoceServiceDlg.SetShow(true);
+            Assert.True(Until(() => Host.ScreenText().Contains("m_Tips: \"Complete\""), 10));
+            Host.Command("click m_ExitBtn");
+            Host.Command("type m_LoginName bob");
+            Host.Command("type m_Pwd 654321");
+            Host.Command("click m_LoginBtn");
+            Assert.False(Until(() => MyTown() != null, 3));
+            Host.Command("type m_Pwd 123456");
+            Host.Command("click m_LoginBtn");
+            Assert.True(Until(() => MyTown() != null, 20));
+            Assert.Equal("bob", Global.Name);
         });
     }
 

@@ -32,4 +32,19 @@ public class ProtocolTests
         Assert.Equal(0, pack["len_output"]);
         Assert.Equal(25, ((Dictionary<string, object>)((object[])pack["len_baseoutputlst"])[0])["int_baseonum"]);
     }
+
+    // A short given as an int packs, and a choice packs the layout of its 1-based index, as
+    // Upackex reads them.
+    [Fact]
+    public void ShortFromIntAndChoiceUnpackAsPacked()
+    {
+        object[] layout = { "sht_n", "cho_c", new object[] { "int_a", "str_b" } };
+        CNetProtocol.AddInterface("testchoice", new ProtocolObj(9001, layout));
+        CNetProtocol.AddS2CIndex(9001, new[] { "NetTest", "testchoice" });
+        byte[] frame = new Procnetpack().Packex(new object[] { "int_protoidx" }.Concat(layout).ToArray(), new object[] { 9001, 7, 2, "hi" });
+
+        Dictionary<string, object> pack = new Procnetpack().Upackex(frame.Skip(2).ToArray());
+        Assert.Equal((short)7, pack["sht_n"]);
+        Assert.Equal("hi", ((Dictionary<string, object>)pack["cho_ctab"])["str_b"]);
+    }
 }

@@ -106,10 +106,16 @@ namespace StandInServer
             Account a;
             if (!W.Accounts.TryGetValue(key, out a))
             {
-                // A fast login makes the account on first use; from the sign-in SDK the second
-                // field is the player's name, from the debug dialog it is "debug".
+                // A fast login makes the account on first use, the second field its password; from
+                // the sign-in SDK that field is the player's name, from the debug dialog the typed
+                // password, from the client's debug branch "debug".
                 a = W.CreateAccount(key, string.IsNullOrEmpty(type) || type == "debug" ? key : type, type);
                 Server.Log("  new account " + key + " (player " + a.Player.Pid + ")");
+            }
+            else if (a.Pwd != type)
+            {
+                s.Send("s2ccheckfaild", D("int_error", SYSTEM_ERROR));
+                return;
             }
             LoggedIn(s, a);
         }
