@@ -75,7 +75,7 @@ public class CAsyncLoad : MonoBehaviour
                     CConstString.s_SB.Append(package);
                     pinfo.filename = CConstString.s_SB.ToString();
                     //先找包里
-                    ret = CResources.Instance().GetPackGObjAsync("BasePrefab", path);
+                    ret = CResources.Instance().GetPackGObjAsync("BasePrefab", package);
                     while (ret.MoveNext()) yield return 1;
                     pinfo.prefab = ret.Current as GameObject;
                     if (pinfo.prefab != null)
@@ -107,7 +107,7 @@ public class CAsyncLoad : MonoBehaviour
         IEnumerator ret = FindPrefabAsync(path, package);
         while (ret.MoveNext()) yield return 1;
         PrefabInfo pinfo = ret.Current as PrefabInfo;
-        if (pinfo == null)
+        if (pinfo == null || pinfo.prefab == null)
         {
             yield return null;
             yield break;

@@ -161,9 +161,7 @@ public class CGObjManager<T> where T : CObjectBase
                     CConstString.s_SB.Append("/");
                     CConstString.s_SB.Append(package);
                     filename = CConstString.s_SB.ToString();
-                    // Unlike FindPrefab, this step asks the "BasePrefab" pack for path, while
-                    // filename is still built from the package name.
-                    packGObjAsync = CResources.Instance().GetPackGObjAsync("BasePrefab", path);
+                    packGObjAsync = CResources.Instance().GetPackGObjAsync("BasePrefab", package);
                     while (packGObjAsync.MoveNext())
                     {
                     }

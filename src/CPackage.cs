@@ -290,7 +290,7 @@ public class CPackage : MonoBehaviour
             //一般解压会比较耗时间，等下一帧来做
             yield return new WaitForSeconds(0.1f);
             m_UnpackFile = savepath;
-            m_UnPackThread = new Thread(DoUnPack);
+            m_UnPackThread = new Thread(() => DoUnPack(savepath, CPackage.GetFileRoot() + "/" + packname, packname));
             m_UnPackThread.IsBackground = true;
             if (!m_UnPackThread.IsAlive)
             {
@@ -300,7 +300,7 @@ public class CPackage : MonoBehaviour
         }
         if (!inthread)
         {
-            m_WWWProgress[m_NowProgName] = 1.0f;
+            m_WWWProgress[packname] = 1.0f;
             m_InitCount--;
         }
     }
@@ -610,7 +610,7 @@ public class CPackage : MonoBehaviour
 
         m_NowProgName = filename;
         m_NowSaveName = watchfs;
-        m_UnPackThread = new Thread(DoAddNewLua);
+        m_UnPackThread = new Thread(() => DoAddNewLua(filename));
         m_UnPackThread.IsBackground = true;
         if (!m_UnPackThread.IsAlive)
         {
@@ -619,9 +619,9 @@ public class CPackage : MonoBehaviour
         return true;
     }
 
-    void DoAddNewLua()
+    void DoAddNewLua(string progName)
     {
-        m_WWWProgress[m_NowProgName] = 1.0f;
+        m_WWWProgress[progName] = 1.0f;
         m_InitCount--;
     }
     /// <summary>
@@ -649,7 +649,8 @@ public class CPackage : MonoBehaviour
 
         m_NowProgName = filename;
         m_UnpackFile = watchfs;
-        m_UnPackThread = new Thread(DoUnPack);
+        string unpackRoot = m_RootName;
+        m_UnPackThread = new Thread(() => DoUnPack(watchfs, unpackRoot, filename));
         m_UnPackThread.IsBackground = true;
         if (!m_UnPackThread.IsAlive)
         {
@@ -658,11 +659,13 @@ public class CPackage : MonoBehaviour
         return true;
     }
 
-    void DoUnPack()
+    // Each unpack thread gets its own file, root and progress name, so a later pack started meanwhile
+    // does not change them.
+    void DoUnPack(string unpackFile, string rootName, string progName)
     {
-        print("unpack file:" + m_UnpackFile);
-        ZipUtil.Unzip(m_UnpackFile, m_RootName);
-        m_WWWProgress[m_NowProgName] = 1.0f;
+        print("unpack file:" + unpackFile);
+        ZipUtil.Unzip(unpackFile, rootName);
+        m_WWWProgress[progName] = 1.0f;
         m_InitCount--;
     }
 }

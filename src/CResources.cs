@@ -99,7 +99,7 @@ public class CResources : MonoBehaviour
         CConstString.s_SB.Append("/Assets/shadre");
         string filepath = CConstString.s_SB.ToString();
         AssetBundle depab = AssetBundle.LoadFromFile(filepath);
-        AssetBundleManifest m_ManiFest = depab.LoadAsset("shadre.manifest") as AssetBundleManifest;
+        m_ManiFest = depab.LoadAsset("shadre.manifest") as AssetBundleManifest;
     }
 
     public void InitABDep()
@@ -158,9 +158,8 @@ public class CResources : MonoBehaviour
     #region private
 
     /// <summary>
-    /// Dependency keys carry an "Assets/" prefix, and DelDepAB expects the same prefixed key. Each
-    /// call adds one reference, so every load of a dependent bundle must be balanced by one
-    /// DelDepAB.
+    /// Dependency keys carry an "Assets/" prefix, which DelDepAB adds in the same way. Each call
+    /// adds one reference, so every load of a dependent bundle must be balanced by one DelDepAB.
     /// </summary>
     void CreateDepAB(string filename)
     {
@@ -213,11 +212,12 @@ public class CResources : MonoBehaviour
     }
 
     /// <summary>
-    /// The dictionary lookup uses the key exactly as given, so the filename must already carry the
-    /// "Assets/" prefix that CreateDepAB added.
+    /// Takes the dependency name as the manifest gives it and adds the "Assets/" prefix that
+    /// CreateDepAB added to its key.
     /// </summary>
     void DelDepAB(string filename)
     {
+        filename = "Assets/" + filename;
         CABInfo ab;
         if (m_AssetDict.TryGetValue(filename, out ab))
         {
@@ -351,7 +351,6 @@ public class CResources : MonoBehaviour
                 }
             }
 
-            filepath = filepath.ToLower();
             ab = new CABInfo();
             ab.m_AB = AssetBundle.LoadFromFile(filepath);
             if (ab.m_AB == null)
@@ -383,7 +382,10 @@ public class CResources : MonoBehaviour
         {
             // Unload(false) frees only the bundle data; objects already loaded or instantiated
             // from it stay alive.
-            m_AssetDict[key].m_AB.Unload(false);
+            if (m_AssetDict[key].m_AB != null)
+            {
+                m_AssetDict[key].m_AB.Unload(false);
+            }
             m_AssetDict.Remove(key);
             m_AssetCacheCount--;
         }

@@ -138,7 +138,7 @@ public class HotUpdateManager : MonoBehaviour
         string packPath = ResourceManager.Instance().getPersistentPath("nowverinfo.info");
         if (File.Exists(resPath))
         {
-            CPackage.Instance().PakVerInfo(resPath);
+            CPackage.Instance().PakVerInfo(savefilepath);
         }
         else
         {
@@ -162,7 +162,7 @@ public class HotUpdateManager : MonoBehaviour
             }
 
             File.WriteAllBytes(resPath, www.bytes);
-            CPackage.Instance().PakVerInfo(resPath);
+            CPackage.Instance().PakVerInfo(savefilepath);
 
             string[] lines = { "0", "0", "0" };
             File.WriteAllLines(packPath, lines);
@@ -221,7 +221,7 @@ public class HotUpdateManager : MonoBehaviour
         }
         else
         {
-            CPackage.Instance().NowVerInfo("pakverinfo.info");
+            CPackage.Instance().PakVerInfo("pakverinfo.info");
             CPackage.Instance().NowVerInfo("nowverinfo.info");
             m_curUpdateStep = UpdateStep.CompareRes;
         }
@@ -292,13 +292,14 @@ public class HotUpdateManager : MonoBehaviour
         for (int i = 0; i < m_DownLoadList.Count; i++)
         {
             string partFile = m_DownLoadList[i];
-            WWW wwwUpdateInfo = new WWW(url + partFile);
+            // The bundled package is listed by its full pack-root address, the rest by name on the update server.
+            WWW wwwUpdateInfo = new WWW(partFile.Contains("://") ? partFile : url + partFile);
             yield return wwwUpdateInfo;
 
-            if (wwwUpdateInfo == null)
+            if (wwwUpdateInfo == null || string.IsNullOrEmpty(wwwUpdateInfo.error) == false)
             {
                 errrorCount++;
-                m_DownLoadList.Add(url);
+                m_DownLoadList.Add(partFile);
                 Utility.LogError("Update Resource Fail" + wwwUpdateInfo.error);
                 if (errrorCount >= 5)
                 {
@@ -306,6 +307,10 @@ public class HotUpdateManager : MonoBehaviour
                     yield break;
                 }
                 continue;
+            }
+            if (partFile.Contains("://"))
+            {
+                partFile = Path.GetFileName(partFile);
             }
             int index = partFile.IndexOf('_');
             string portRes = partFile.Substring(0,index);
@@ -320,9 +325,8 @@ public class HotUpdateManager : MonoBehaviour
             }
             File.WriteAllBytes(filePath, wwwUpdateInfo.bytes);
             CPackage.Instance().AddNewAssetPack(partFile);
-            
-            StartCoroutine(CheckInitOver());
         }
+        StartCoroutine(CheckInitOver());
     }
 
     private static bool IsInsideFolder(string folder, string path)
@@ -357,10 +361,10 @@ public class HotUpdateManager : MonoBehaviour
             WWW wwwUpdateInfo = new WWW(url + updateFileName);
             yield return wwwUpdateInfo;
 
-            if (wwwUpdateInfo == null)
+            if (wwwUpdateInfo == null || string.IsNullOrEmpty(wwwUpdateInfo.error) == false)
             {
                 errrorCount++;
-                m_HttpDownList.Add(url);
+                m_HttpDownList.Add(updateFileName);
                 Utility.LogError("Update Resource Fail" + wwwUpdateInfo.error);
                 if (errrorCount >= 5)
                 {
@@ -460,6 +464,7 @@ public class HotUpdateManager : MonoBehaviour
         {
             Utility.LogError("Update Resource Fail" + wwwUpdate.error);
             UpdateFinished(UpdateResult.Error);
+            yield break;
         }
         else
         {

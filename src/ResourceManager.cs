@@ -60,7 +60,7 @@ public class ResourceManager
         dict.Add("resversion", GameDefines.ResVersion);
         url = GameDefines.AddUrlParam(GameDefines.URL + "UpdateCheck", dict);
         // The value returned is this fixed base address.
-        url = "http://cdn.gamehost.example/br/hot/";
+        url = "https://cdn.gamehost.example/br/hot/";
         return url;
     }
 }

@@ -18,7 +18,8 @@ public class ZipUtil
     public static void Zip(string zipFileName, params string[] files)
     {
         string zipPath = Path.GetDirectoryName(zipFileName);
-        Directory.CreateDirectory(zipPath); using (ZipFile zip = new ZipFile())
+        if (zipPath != string.Empty) Directory.CreateDirectory(zipPath);
+        using (ZipFile zip = new ZipFile())
         {
             foreach (string file in files)
             {

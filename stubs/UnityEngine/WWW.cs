@@ -15,6 +15,8 @@ namespace UnityEngine
         volatile string m_Error;
         byte[] m_Bytes;
         long m_Downloaded, m_Total = -1;
+        // When set, an http(s) address's scheme and host are replaced by it (e.g. file:///DIR), so a run can serve a coded address.
+        public static string s_Redirect;
 
         public WWW(string url) : this(url, null) { }
         public WWW(string url, byte[] postData)
@@ -55,7 +57,8 @@ namespace UnityEngine
         {
             try
             {
-                string local = LocalPath(m_Url);
+                string url = s_Redirect == null ? m_Url : System.Text.RegularExpressions.Regex.Replace(m_Url, "^https?://[^/]*", s_Redirect);
+                string local = LocalPath(url);
                 if (local != null)
                 {
                     if (!File.Exists(local)) { m_Error = "Couldn't open file " + local; return; }
@@ -65,7 +68,7 @@ namespace UnityEngine
                     m_Bytes = b;
                     return;
                 }
-                HttpWebRequest req = (HttpWebRequest)WebRequest.Create(m_Url);
+                HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
                 req.Timeout = 30000;
                 if (postData != null)
                 {
