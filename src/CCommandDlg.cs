@@ -957,10 +957,10 @@ public class CCommandDlg:CUnityDialog
             }
 		}
 		BuffData buffData = TBDatabase.GetBuffData(buffId);
-		// The null is only logged. The buffData.g_BuffClearPercentage access below still runs with
-		// it.
+		// No row for this effect: logged, and removing the debuff is priced at 0.
 		if (buffData == null) {
 			Utility.Log("buffData=null");
+			return 0;
 			}
 		// A town id of 0 is passed here, so the safe-firm lookup never depends on the current
 		// town. A bank index of 0 means no safehouse and no discount.
@@ -991,10 +991,10 @@ public class CCommandDlg:CUnityDialog
 						float currentTime = CTool.GetCurrentTime() - m_timesStart;
 						if(bHasstrikeState)
 						{
-							// The strike effect is a percentage. Subtracting 1 keeps only the
-							// extra rate above normal. Example: 150 gives 0.5, so 0.5 s is removed
-							// per real second on top of the server's own countdown.
-							float  _strike = (ServerAuraData.Instance().GetAuarEffect (m_Building.g_BuildingId,m_auraType)/100F)-1;
+							// The strike effect is a percentage of the normal rate. Example: 150
+							// gives 1.5, so 1.5 s is removed from the local countdown per real
+							// second.
+							float  _strike = ServerAuraData.Instance().GetAuarEffect (m_Building.g_BuildingId,m_auraType)/100F;
 							m_showTimes -= _strike*currentTime;
 
 							// Clamped so the label never shows a negative time while the server

@@ -96,7 +96,7 @@ public class CFriendList : MonoBehaviour
             {
                 return -1;
             }
-            return 1;
+            return data1.g_MsgNum < data2.g_MsgNum ? 1 : 0;
         }
         else if(data1.g_State < data2.g_State)
         {

@@ -98,7 +98,10 @@ public class CMyMainDlg : MonoBehaviour
 
     private void ChangeHead(string oldV, string newV)
     {
-        g_MainHead.UpdateImage(newV);
+        if (g_MainHead != null)
+        {
+            g_MainHead.UpdateImage(newV);
+        }
     }
 
     /// <summary>
@@ -300,7 +303,7 @@ public class CMyMainDlg : MonoBehaviour
                 m_CurOil = newV;
                 m_Value = 0;
                 m_NextOil = -1;
-                m_OilTxt.text = "" + m_CurOil;
+                m_OilTxt.text = "" + (long)m_CurOil;
                 return;
             }
             m_NextOil = newV;
@@ -312,13 +315,13 @@ public class CMyMainDlg : MonoBehaviour
             m_NextOil = -1;
             m_CurOil = newV;
             m_Value = 0;
-            m_OilTxt.text = "" + m_CurOil;
+            m_OilTxt.text = "" + (long)m_CurOil;
             return;
         }
         m_CurOil = m_NextOil;
         m_NextOil = newV;
         m_Value = (m_NextOil - m_CurOil) / 600f;
-        m_OilTxt.text = "" + m_CurOil;
+        m_OilTxt.text = "" + (long)m_CurOil;
     }
 
     /// <summary>

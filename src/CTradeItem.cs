@@ -85,9 +85,9 @@ public class CTradeItem : CUnityDialog, IEventListener
 
     public void UpdateOilAttr(int oilId, int oilCount)
     {
-        m_OilID = oilId;
         if (oilId > -1)
         {
+            m_OilID = oilId;
             SetAttrVal("m_OliName", "Text", oilId.ToString());
         }
         if (oilCount > -1)
@@ -102,9 +102,9 @@ public class CTradeItem : CUnityDialog, IEventListener
     /// </summary>
     public void UpdateAttr(int oilId, int cdTime, int maxDealCount, int oilCount, Color color)
     {
-        m_OilID = oilId;
         if (oilId > -1)
         {
+            m_OilID = oilId;
             SetAttrVal("m_OliName", "Text", oilId.ToString());
         }
         if (maxDealCount > -1)
@@ -245,7 +245,8 @@ public class CTradeItem : CUnityDialog, IEventListener
         {
             case 1:
                 ToolsCardData tool = ToolsCard.Instance().FindDataByType(2, 2, 0);
-                if (tool != null)
+                // The card is offered only while this row cools down; otherwise the deal goes on.
+                if (tool != null && m_CDTimeFlag == 1)
                 {
                     CDealMessage.Instance().ShowDealMessage("是否使用一张刷新CD卡来刷新交易？", 2, 2, 0);
                     CTradeDlg.SetShow(true);

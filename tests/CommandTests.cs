@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +36,25 @@ public class CommandTests
     static void Has(string button)
     {
         Assert.True(Bar().Contains(button), button + " not in " + Bar());
+    }
+
+    // Seconds left on the upgrade button's countdown label ("升级：4M 58S").
+    static int Left()
+    {
+        Match m = Regex.Match(Bar(), @"UpgradeImmediately:升级：(\d+)M (\d*)");
+        Assert.True(m.Success, Bar());
+        return int.Parse(m.Groups[1].Value) * 60 + (m.Groups[2].Value == "" ? 0 : int.Parse(m.Groups[2].Value));
+    }
+
+    // A server message as the network hands it to its handler.
+    static void Push(int id, params object[] kv)
+    {
+        Dictionary<string, object> d = new Dictionary<string, object> { { "int_protoidx", id } };
+        for (int i = 0; i < kv.Length; i += 2)
+        {
+            d[(string)kv[i]] = kv[i + 1];
+        }
+        S2CMethodHandler.callFun(d);
     }
 
     static void Gm(string cmd)
@@ -144,6 +165,15 @@ public class CommandTests
             Gm("card 10201 1");
             TownTests.Until(() => ToolsCard.Instance().FindDataByType(2, 3, 10201) != null);
             CBuilding well2 = Well(40, 18);
+            // An upgrade-speed aura (type 2) of 300%: the countdown runs three times as fast.
+            Push(127, "int_buffId", 900, "int_buffType", 2, "int_effect", 300, "int_scope", 0, "int_restTime", 600, "int_sceneId", 0, "int_buildId", 4);
+            Tap(well2);
+            Host.Step();
+            float t0 = CTool.GetCurrentTime();
+            int left0 = Left();
+            TownTests.Until(() => CTool.GetCurrentTime() - t0 > 4);
+            Assert.InRange((left0 - Left()) / (CTool.GetCurrentTime() - t0), 2.5f, 3.5f);
+            Push(128, "int_buffId", 900);
             Tap(well2);
             Click("UpTimeCD");
             TownTests.Until(() => !well2.InUpgrading() && ToolsCard.Instance().FindDataByType(2, 3, 10201) == null);
@@ -246,6 +276,11 @@ public class CommandTests
             Assert.Contains("You need cost 100 dollar to remove debuff damageState?", Host.ScreenText());
             Click("m_Btn1");
             TownTests.Until(() => ServerAuraData.Instance().GetAuraTime(3, 3) == 0 && Me.g_Dollar.m_Value == dollars - 100);
+
+            // Damage of an effect that no buff row lists: the bar is still built, its price 0.
+            Push(127, "int_buffId", 900, "int_buffType", 3, "int_effect", 150, "int_scope", 0, "int_restTime", 600, "int_sceneId", 0, "int_buildId", 4);
+            Tap(well2);
+            Has("DamageState:DamageState[000]");
         });
     }
 

@@ -77,13 +77,16 @@ public class ExchangeTests : IDisposable
         Click(CMessageBox.Instance(), "Panel/m_OkBtn");
     }
 
-    // Row 1 sells 60 of the 500 oil: the fee box (one gold per started 100), OK, and only that row
-    // deals: the server took the oil and the fee and paid the price, both rows show the oil left,
-    // row 1 cools down and the total shows the dollars.
+    // Row 1 sells 60 of the 500 oil, with a trade refresh card held that no cooldown calls for:
+    // the fee box (one gold per started 100), OK, and only that row deals: the server took the oil
+    // and the fee and paid the price, both rows show the oil left, row 1 cools down and the total
+    // shows the dollars.
     [Fact]
     public void SaleThroughTheConfirmBox()
     {
         CTradeItem row1 = m_Dlg.m_Dictionary[1], row2 = m_Dlg.m_Dictionary[2];
+        ToolsCardData card = new ToolsCardData(9001, 2, 2, 1, 0, 0, 0, 0, 0, -1, 0);
+        ToolsCard.Instance().AddToolsCardData(card);
         Assert.Equal("500", Text(row1, "m_OilNum"));
         Assert.Equal("上限:100", Text(row1, "m_MaxTradeNum"));
         long usd = m_Player.Usd, gold = m_Player.Gold;
@@ -103,6 +106,7 @@ public class ExchangeTests : IDisposable
         Assert.Equal(Color.red, row1.m_SaleBtn.GetComponent<Image>().color);
         Assert.Equal(Color.green, row2.m_SaleBtn.GetComponent<Image>().color);
         Assert.DoesNotContain(DescData.TradeUnreasonable, Host.ScreenText());
+        ToolsCard.Instance().RemoveToolsCardData(card);
     }
 
     // GM oil: the open rows show the new amount (s2cUpdateOil).

@@ -69,6 +69,10 @@ public class TopBarTests
             Assert.Equal("20,300", my.m_DollarTxt.text);
             Tick(bar, 301);
             Assert.Equal("20,600", my.m_DollarTxt.text);
+            // Oil falling back below a pending rise shows at once, as a whole number.
+            Push(15, "str_attrname", "oil", "lon_val", 20000000L, "str_arg", "");
+            Push(15, "str_attrname", "oil", "lon_val", 10000000L, "str_arg", "");
+            Assert.Equal("10000000", my.m_OilTxt.text);
 
             // The GM reply shows in the debug panel.
             Push(199, "str_res", "usd 20600");
@@ -88,6 +92,10 @@ public class TopBarTests
             Assert.Contains("CarnieBtn: button \"嘉年华\"", screen);
             Assert.DoesNotContain("DollarTxt", screen);
             Assert.DoesNotContain("GiftBtn", screen);
+            // Another friend's town of the same map: the bar names the new owner.
+            CWorld.g_instance.CreateOtherPlayerData(new PlayerData(NEIGHBOUR + 1, "路人", 5, 0, "head_3"));
+            bar.InitTown(NEIGHBOUR + 1, 0, 1);
+            Assert.Contains("OilNameTxt: \"路人的沙漠小镇\"", Host.ScreenText());
         });
     }
 
