@@ -820,8 +820,11 @@ public partial class CGround : MonoBehaviour
 
     public void SetWorkingBuildingWorker()
     {
-        // Site types 0 to 9 are read directly, so each of those keys must be in m_Buildings.
+        // Site types 0 to 9; a type the town has no building of is skipped.
         for (int i = 0; i < 10; i++) {
+            if (!m_Buildings.ContainsKey(i)) {
+                continue;
+            }
             for (int j = 0; j < m_Buildings[i].Count; j++) {
                 if (!m_Buildings[i][j].InUpgrading()) {
                     continue;

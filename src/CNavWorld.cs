@@ -143,8 +143,7 @@ public class NavWorldManager
     {
         navworldManager = CNavWorld.createNavWorldManager();
         navworldManagerId = CNavWorld.getNewManagerId();
-        CNavWorld.init(navworldManager, data, maxAgents, width, height, centerX, centerY, opendis);
-        initialized = true;
+        initialized = CNavWorld.init(navworldManager, data, maxAgents, width, height, centerX, centerY, opendis);
     }
     public void ReleaseMesh()
     {

@@ -207,15 +207,16 @@ public class CObjectBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// ToAngleAxis returns the angle about whatever axis the rotation has, not just Y. Only a
-	/// rotation that is purely about Y gets an exact set.
+	/// ToAngleAxis returns the angle about whatever axis the rotation has, not just Y, and a
+	/// positive angle about -Y for a negative turn, so the angle takes the sign of the axis's Y.
+	/// Only a rotation that is purely about Y gets an exact set.
 	/// </summary>
 	public void SetRotateY(int angle)
 	{
 		float num;
 		Vector3 up;
 		this.m_MyTran.localRotation.ToAngleAxis(out num, out up);
-		this.m_MyTran.Rotate(Vector3.up, angle - num);
+		this.m_MyTran.Rotate(Vector3.up, angle - num * Mathf.Sign(up.y));
 	}
 
 	public void SetRotateZ(int angle)
@@ -307,13 +308,12 @@ public class CObjectBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Children are listed after the root is set, so deactivating the root first leaves its
-	/// inactive children out of the list.
+	/// Children are listed with the inactive ones, so each one's own flag is set either way.
 	/// </summary>
 	public void SetAllActive(Transform obj, bool active)
 	{
 		obj.gameObject.SetActive(active);
-		Transform[] componentsInChildren = obj.GetComponentsInChildren<Transform>();
+		Transform[] componentsInChildren = obj.GetComponentsInChildren<Transform>(true);
 		int num = componentsInChildren.Length;
 		for (int i = 0; i < num; i++)
 		{

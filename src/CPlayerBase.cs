@@ -56,18 +56,15 @@ public class CPlayerBase : CObjectBase
     }
 
     /// <summary>
-    /// The getter moves the transform to lastPosition before returning, so reading this property
-    /// has a side effect on position.
+    /// The move from lastPosition to the transform's position over the frame time.
     /// </summary>
     public Vector3 m_Velocity
     {
         get
         {
-            Vector3 direction = this.lastPosition;
-            this.m_MyTran.position = direction;
-            // Scales the stored position, not a difference of positions, by the frame time; e.g.
-            // lastPosition (2,0,4) at deltaTime 0.02 gives (0.04,0,0.08).
-            return direction * Time.deltaTime;
+            Vector3 direction = this.m_MyTran.position - this.lastPosition;
+            // e.g. a move of (0.04,0,0.08) at deltaTime 0.02 gives (2,0,4).
+            return direction / Time.deltaTime;
         }
     }
 

@@ -69,12 +69,11 @@ public class CRoad : CBuilding
 
 		if (goArrowRoot != null)
 		{
-			// All four arrows use tileSize.x for their offset, so on a non-square footprint the Z
-			// arrows sit by the X size.
+			// The X arrows sit by the footprint's X size, the Z arrows by its Z size.
 			goArrowXMinus.transform.localPosition = new Vector3(-(2 + tileSize.x / 2), 0.01f, 0);
 			goArrowXPlus.transform.localPosition = new Vector3(2 + tileSize.x / 2, 0.01f, 0);
-			goArrowZMinus.transform.localPosition = new Vector3(0, 0.01f, -(2 + tileSize.x / 2));
-			goArrowZPlus.transform.localPosition = new Vector3(0, 0.01f, +(2 + tileSize.x / 2));
+			goArrowZMinus.transform.localPosition = new Vector3(0, 0.01f, -(2 + tileSize.y / 2));
+			goArrowZPlus.transform.localPosition = new Vector3(0, 0.01f, +(2 + tileSize.y / 2));
 
 		}
 

@@ -62,9 +62,8 @@ public class CSound : MonoBehaviour
         for (int i = 0; i < this.m_AudioClips.Count; i++)
         {
             AudioInfo info = this.m_AudioClips[i];
-            // The clip's name is read before its null check, so every entry is expected to hold a
-            // clip.
-            if (info.m_AudioClip.name == name)
+            // Entries are found by their name; one without a clip stops the sound.
+            if (info.m_AudioName == name)
             {
                 if (info.m_AudioClip != null)
                 {

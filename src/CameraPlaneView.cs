@@ -35,8 +35,9 @@ public class CameraPlaneView : MonoBehaviour {
         Vector3[] corners;
         if(GetPlaneCorners(viewCamera,out corners))
         {
-            float xmin = corners[0].x;
-            float xmax = corners[1].x;
+            // The far edge (corners 2 and 3) of a tilted camera is wider than the near one.
+            float xmin = Mathf.Min(corners[0].x, corners[3].x);
+            float xmax = Mathf.Max(corners[1].x, corners[2].x);
             float zmin = corners[0].z;
             float zmax = corners[2].z;
             if (xmin < _list[0].x)

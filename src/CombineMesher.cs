@@ -26,6 +26,8 @@ public class CombineMesher : MonoBehaviour
         int countUV = 0;
 
         List<Vector2[]> uvAs = new List<Vector2[]>();
+        // The atlas rect of each UV array, -1 for a part without a main texture.
+        List<int> uvRects = new List<int>();
 
         // Strips "(Clone)" so the mesh, material and atlas names built from it read "Body_mesh"
         // rather than "Body(Clone)_mesh".
@@ -50,19 +52,27 @@ public class CombineMesher : MonoBehaviour
             }
 
             // combine meshes
-
-            for ( int sub = 0; sub < smr.sharedMesh.subMeshCount; sub++ )
+            // CombineMeshes copies a mesh's whole vertex list for each instance, so a part with
+            // several submeshes is first made one (assigning its triangles leaves one submesh).
+            Mesh mesh = smr.sharedMesh;
+            if ( mesh.subMeshCount > 1 )
+            {
+                mesh = Instantiate( mesh );
+                mesh.triangles = mesh.triangles;
+            }
+            for ( int sub = 0; sub < mesh.subMeshCount; sub++ )
             {
                 CombineInstance combineInstance = new CombineInstance();
-                combineInstance.mesh = smr.sharedMesh;
+                combineInstance.mesh = mesh;
                 combineInstance.subMeshIndex = sub;
                 combineInstances.Add( combineInstance );
             }
 
-            // uvAs keeps one UV array per renderer in renderer order; the remap below indexes
-            // rects by that same order.
+            // uvAs keeps one UV array per renderer in renderer order; the remap below finds each
+            // one's atlas rect through uvRects.
             uvAs.Add( smr.sharedMesh.uv );
             countUV+= smr.sharedMesh.uv.Length;
+            uvRects.Add( smr.material.mainTexture != null ? textures.Count : -1 );
             // --------------------------------------
             // merge atlas
 
@@ -98,8 +108,10 @@ public class CombineMesher : MonoBehaviour
             }
 
             // The source part is removed right after it is read, while its sharedMesh is still
-            // referenced by the combine instances.
-            DestroyImmediate( smr.gameObject );
+            // referenced by the combine instances; a renderer on the root itself stays and takes
+            // the result.
+            if ( smr.transform != root )
+                DestroyImmediate( smr.gameObject );
         }
 
         smrs = null;
@@ -155,13 +167,15 @@ public class CombineMesher : MonoBehaviour
         {
             for ( int i = 0; i < uvAs.Count; i++ )
             {
+                // A part without a texture has no rect and keeps its UVs.
+                Rect rect = uvRects[i] < 0 ? new Rect( 0, 0, 1, 1 ) : rects[uvRects[i]];
                 for ( int j = 0; j < uvAs[i].Length; j++ )
                 {
                     Vector2 uv = uvAs[i][j];
                     // Maps each UV into that part's atlas rect, e.g. rect x 0.5–1.0 with uv.x 0.2
                     // gives 0.6.
-                    uvs_new[countI].x = Mathf.Lerp( rects[i].xMin, rects[i].xMax, uv.x );
-                    uvs_new[countI].y = Mathf.Lerp( rects[i].yMin, rects[i].yMax, uv.y );
+                    uvs_new[countI].x = Mathf.Lerp( rect.xMin, rect.xMax, uv.x );
+                    uvs_new[countI].y = Mathf.Lerp( rect.yMin, rect.yMax, uv.y );
                     countI++;
                 }
             }
@@ -204,6 +218,8 @@ public class CombineMesher : MonoBehaviour
         int countUV = 0;
 
         List<Vector2[]> uvAs = new List<Vector2[]>();
+        // The atlas rect of each UV array, -1 for a part without a main texture.
+        List<int> uvRects = new List<int>();
 
         string name = gameObject.name;
         name = name.Replace("(Clone)", string.Empty);
@@ -224,17 +240,24 @@ public class CombineMesher : MonoBehaviour
             }
 
             // combine meshes
-
-            for (int sub = 0; sub < smr.sharedMesh.subMeshCount; sub++)
+            // A part with several submeshes is first made one, as in Combine.
+            Mesh mesh = smr.sharedMesh;
+            if (mesh.subMeshCount > 1)
+            {
+                mesh = Instantiate(mesh);
+                mesh.triangles = mesh.triangles;
+            }
+            for (int sub = 0; sub < mesh.subMeshCount; sub++)
             {
                 CombineInstance combineInstance = new CombineInstance();
-                combineInstance.mesh = smr.sharedMesh;
+                combineInstance.mesh = mesh;
                 combineInstance.subMeshIndex = sub;
                 combineInstances.Add(combineInstance);
             }
 
             uvAs.Add(smr.sharedMesh.uv);
             countUV += smr.sharedMesh.uv.Length;
+            uvRects.Add(smr.material.mainTexture != null ? textures.Count : -1);
             // --------------------------------------
             // merge atlas
 
@@ -314,11 +337,12 @@ public class CombineMesher : MonoBehaviour
         {
             for (int i = 0; i < uvAs.Count; i++)
             {
+                Rect rect = uvRects[i] < 0 ? new Rect(0, 0, 1, 1) : rects[uvRects[i]];
                 for (int j = 0; j < uvAs[i].Length; j++)
                 {
                     Vector2 uv = uvAs[i][j];
-                    uvs_new[countI].x = Mathf.Lerp(rects[i].xMin, rects[i].xMax, uv.x);
-                    uvs_new[countI].y = Mathf.Lerp(rects[i].yMin, rects[i].yMax, uv.y);
+                    uvs_new[countI].x = Mathf.Lerp(rect.xMin, rect.xMax, uv.x);
+                    uvs_new[countI].y = Mathf.Lerp(rect.yMin, rect.yMax, uv.y);
                     countI++;
                 }
             }
@@ -392,10 +416,17 @@ public class CombineMesher : MonoBehaviour
             }
 
             List<CombineInstance> combineInstances = new List<CombineInstance>();
-            for ( int sub = 0; sub < smr.sharedMesh.subMeshCount; sub++ )
+            // A part with several submeshes is first made one, as in Combine.
+            Mesh mesh = smr.sharedMesh;
+            if ( mesh.subMeshCount > 1 )
+            {
+                mesh = Instantiate( mesh );
+                mesh.triangles = mesh.triangles;
+            }
+            for ( int sub = 0; sub < mesh.subMeshCount; sub++ )
             {
                 CombineInstance combineInstance = new CombineInstance();
-                combineInstance.mesh = smr.sharedMesh;
+                combineInstance.mesh = mesh;
                 combineInstance.subMeshIndex = sub;
                 combineInstances.Add( combineInstance );
             }
@@ -448,10 +479,17 @@ public class CombineMesher : MonoBehaviour
                 }
 
                 List<CombineInstance> combineInstances = new List<CombineInstance>();
-                for (int sub = 0; sub < smr.sharedMesh.subMeshCount; sub++)
+                // A part with several submeshes is first made one, as in Combine.
+                Mesh mesh = smr.sharedMesh;
+                if (mesh.subMeshCount > 1)
+                {
+                    mesh = Instantiate(mesh);
+                    mesh.triangles = mesh.triangles;
+                }
+                for (int sub = 0; sub < mesh.subMeshCount; sub++)
                 {
                     CombineInstance combineInstance = new CombineInstance();
-                    combineInstance.mesh = smr.sharedMesh;
+                    combineInstance.mesh = mesh;
                     combineInstance.subMeshIndex = sub;
                     combineInstances.Add(combineInstance);
                 }

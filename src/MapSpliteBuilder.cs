@@ -113,9 +113,10 @@ public class MapSpliteBuilder : MonoBehaviour
 
 
                     //  判断该地图对象出自那个地图数据小块的范围
-                    int i = (int)((go2.transform.localPosition.x - offset.x) / cellWidth);
-                    // Cell index example: x 45, terrain x 5, cellWidth 20 gives (45 - 5) / 20 = 2.
-                    int j = (int)((go2.transform.localPosition.z - offset.z) / cellHeight);
+                    int i = Mathf.Clamp((int)((go2.transform.localPosition.x - offset.x) / cellWidth), 0, width - 1);
+                    // Cell index example: x 45, terrain x 5, cellWidth 20 gives (45 - 5) / 20 = 2;
+                    // a mesh at or past the map's edge, or before the terrain, goes to the edge cell.
+                    int j = Mathf.Clamp((int)((go2.transform.localPosition.z - offset.z) / cellHeight), 0, height - 1);
 
                     Utility.Log("-------------------------   " + go2.name + "         " + i + "    " + j);
 

@@ -198,6 +198,36 @@ public class TownTests
         });
     }
 
+    // The town objects' helpers on a plain object: SetAllActive reaches inactive children, SetRotateY
+    // from a negative turn, the velocity read; a grid whose native init fails is not initialized.
+    [Fact]
+    public void ObjectHelpers_ActiveRotateVelocity_FailedGridInit()
+    {
+        GameObject root = new GameObject("player"), child = new GameObject("part");
+        child.transform.SetParent(root.transform);
+        child.SetActive(false);
+        CPlayerBase obj = root.AddComponent<CPlayerBase>();
+        obj.InitAll();
+        obj.SetAllActive(root.transform, true);
+        Assert.True(child.activeSelf);
+
+        obj.SetRotateYImm(-90);
+        obj.SetRotateY(30);
+        Assert.InRange(root.transform.localEulerAngles.y, 29.9f, 30.1f);
+
+        Host.Step();
+        root.transform.position = new Vector3(2, 0, 4);
+        obj.m_LastPosition = new Vector3(1, 0, 4);
+        Assert.True((obj.m_Velocity - new Vector3(1 / Time.deltaTime, 0, 0)).magnitude < 0.01f);
+        Assert.Equal(new Vector3(2, 0, 4), root.transform.position);
+        UnityEngine.Object.DestroyImmediate(root);
+
+        new CNavWorld();
+        NavWorldManager nav = new NavWorldManager();
+        nav.InitMesh(new byte[1], 1, 0, 0, 0, 0, 0);
+        Assert.False(nav.initialized);
+    }
+
     [Fact]
     public void GridChecks_RoadsAddAndDelete_PowerFollows()
     {
@@ -221,6 +251,7 @@ public class TownTests
             Assert.True(well.g_UpgradeTimeLeft < left);
             Assert.False(well.m_ElectricityState);
             Assert.Contains("no power building", Host.ScreenText());
+            ground.SetWorkingBuildingWorker();      // the city has no building of most site types
 
             // Road pieces laid from previews up to the well: it gets power.
             for (int x = 44; x <= 46; x++)

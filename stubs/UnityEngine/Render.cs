@@ -149,6 +149,8 @@ namespace UnityEngine
         public Vector2[] uv = new Vector2[0];
         List<int[]> m_Sub = new List<int[]> { new int[0] };
         public int subMeshCount { get { return m_Sub.Count; } }
+        // Every submesh's triangles; assigning leaves one submesh.
+        public int[] triangles { get { List<int> t = new List<int>(); foreach (int[] s in m_Sub) t.AddRange(s); return t.ToArray(); } set { m_Sub = new List<int[]> { value }; } }
         // Concatenates the meshes' vertices, uvs and triangles (indices offset per mesh); one submesh when merging.
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
         {
