@@ -107,10 +107,11 @@ public class CPersonCardLstDlg : CUnityDialog, IEventListener
             m_ShowData = Employee.Instance().GetEmplpyeAllData();
             m_ShowData = m_ShowData.FindAll(FindState);
             // The pinned staff member is put at index 0 even if its state failed the filter; when
-            // it passed, it appears twice.
+            // it passed, it is moved there, so it appears once.
             EmployeData data = Employee.Instance().FindDataByID(m_PersonId);
             if(data != null)
             {
+                m_ShowData.Remove(data);
                 m_ShowData.Insert(0, data);
             }
         }

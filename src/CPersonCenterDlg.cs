@@ -227,9 +227,8 @@ public class CPersonCenterDlg : CUnityDialog
     public void UpdateSeniorTime(int ticks)
     {
         ToParseTime(ticks,ref m_SeniorTime);
+        // A running chain is stopped first, so only one ticks the TimeData.
         StopCoroutine("CountDownSenior");
-        // A countdown started while one is running leaves both running, and each ticks the same
-        // TimeData, so it counts down faster.
         StartCoroutine("CountDownSenior");
     }
     //更新精英倒计时

@@ -48,11 +48,15 @@ public class CPersonItem:CUnityDialog
     public void UpdateUpGrade(int tech, int manage, int business, int level)
     {
         // The badge shows when the three stats total under 210 and an attribute card exists for
-        // this level; it is never hidden here.
+        // this level; otherwise it is hidden, since the card may have shown another employee.
         ToolsCardData data = ToolsCard.Instance().FindDataByType(2, 4, level);
         if ((tech + manage + business) < 210 && data != null)
         {
             g_ImageUp.SetActive(true);
+        }
+        else
+        {
+            g_ImageUp.SetActive(false);
         }
     }
 

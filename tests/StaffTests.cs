@@ -129,7 +129,7 @@ public class StaffTests
             lock (server.World)
             {
                 var rnd = new System.Random(1);
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < 16; i++)
                 {
                     me.Employees.Add(Emp.New(me, 1, rnd));
                 }
@@ -142,14 +142,18 @@ public class StaffTests
             Until(() => CPersonListDlg.Instance() != null && Items().Count == 10);
             CPersonListDlg dlg = CPersonListDlg.Instance();
             Assert.Equal("专家", Attr(Items()[0], "m_Level"));            // highest level first
-            Seen("m_TextR: \"2\"");
+            Seen("m_TextR: \"3\"");
             Click("NextPageBtn");
-            Assert.Equal(3, Items().Count);
-            Seen("m_TextL: \"2\"");
+            Click("NextPageBtn");
+            Assert.Single(Items());
+            Seen("m_TextL: \"3\"");
+            Assert.True(Items()[0].g_ImageUp.activeSelf);               // a clerk, with a card of its level
             Click("LvBBtn");
             Assert.Single(Items());
             Assert.Equal("工程师", Attr(Items()[0], "m_Level"));
+            Assert.False(Items()[0].g_ImageUp.activeSelf);              // the same card, no card of its level
             Click("LvCBtn");
+            Click("PrevPageBtn");                                        // a filter starts at page 1
             Assert.Equal(10, Items().Count);
             Seen("m_TextL: \"1\"");
 
@@ -173,7 +177,7 @@ public class StaffTests
             Assert.Equal(0, ToolsCard.Instance().GetCount());
             Click("MergeCloseBtn");
             Assert.False(dlg.MergeScoll.activeSelf);
-            Assert.Equal(13, Employee.Instance().GetCount());
+            Assert.Equal(21, Employee.Instance().GetCount());
         });
     }
 
@@ -191,7 +195,7 @@ public class StaffTests
             Click("SeniorOneBtn");
             Until(() => dlg.m_OneScorll.activeSelf);
             Host.Run(1.2f);
-            Seen("m_Time: \"00:09:5");
+            Seen("m_Time: \"00:09:59\"");                                  // one countdown, not also the one from opening
             Emp drawn;
             lock (server.World)
             {
@@ -231,6 +235,13 @@ public class StaffTests
             Until(() => Cards(dlg.CardParent).Count == 1);                 // the highest level with free cards: the expert
             Click("Lv1Btn");
             Assert.Equal(3, Cards(dlg.CardParent).Count);
+            // Two clerks locked, then the engineer: the clerks' slots are emptied.
+            Click("MainPersonItem(Clone)#1");
+            Click("MainPersonItem(Clone)#1");
+            Click("Lv2Btn");
+            Click("MainPersonItem(Clone)#1");
+            Assert.Equal(1, dlg.GetLockCount());
+            Click("Lv1Btn");
             for (int i = 0; i < 3; i++)
             {
                 Click("MainPersonItem(Clone)#1");                         // each locked card leaves the list
