@@ -60,7 +60,7 @@ public class CMainPersonItem : CUnityDialog   {
         int colorR = int.Parse(cArray[0]);
         int colorG = int.Parse(cArray[1]);
         int colorB = int.Parse(cArray[2]);
-        m_ShowName.color = new Color(colorR, colorG, colorB, 255);
+        m_ShowName.color = new Color(colorR / 255f, colorG / 255f, colorB / 255f, 1);
 
         m_ShowName.text = data.sName;
         SetSelected(false);

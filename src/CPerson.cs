@@ -18,7 +18,7 @@ public class CPerson : MonoBehaviour {
             int colorR = int.Parse(cArray[0]);
             int colorG = int.Parse(cArray[1]);
             int colorB = int.Parse(cArray[2]);
-            g_Name.color = new Color(colorR,colorG,colorB,255);
+            g_Name.color = new Color(colorR / 255f,colorG / 255f,colorB / 255f,1);
             g_Name.text = data.sName;
             g_PersonImg.UpdateImage(data.g_Icon);
             g_PersonFrame.UpdateImage("grade_" + data.nLevel);

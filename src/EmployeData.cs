@@ -17,8 +17,7 @@ public class EmployeData
     public static int EMPLOYEE_STATE_GUILD_FREE = 6;
     public static int EMPLOYEE_STATE_GUILD_WORK = 7;
 
-    //Name colour per level as r,g,b text; components stay 0 or 255 because callers build the
-    //colour from the parsed values as they stand.
+    //Name colour per level as r,g,b text, each 0 to 255.
     private static readonly string[][] s_Colors = new string[][]
     {
         new string[] { "255", "255", "255" },

@@ -43,6 +43,10 @@ public class StaffTests
             }
             Click("MainPersonItem(Clone)#1");
             Assert.True(dlg.LeftCard.activeSelf);
+            // Names take the level's colour, 0-255 in the table: white, white, green, blue.
+            Color colour = new[] { Color.white, Color.white, new Color(0, 1, 0), new Color(0, 0, 1) }[best.Level];
+            Assert.Equal(colour, Cards(picker.g_CardParent).First(c => c.m_ShowName.text == best.Name).m_ShowName.color);
+            Assert.Equal(colour, dlg.g_LPerson.g_Name.color);
             int worked = (int)((1f + (2f * best.Level + best.Tech) / 100f) * 10);
             int power = (int)((1f + best.Admin / 100f) * 5);
             Assert.Equal("+" + (worked - 10), dlg.g_LVal[0].text);
