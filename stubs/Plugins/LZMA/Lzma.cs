@@ -1,4 +1,4 @@
-// Stands in for the LZMA SDK types that src/SevenZip/Compression/RangeCoder/Sevenz.cs and
+// Stands in for the LZMA SDK types that src/SevenZip/Compression/RangeCoder/BitTreeDecoder.cs and
 // CPackage.DecompressStreamLZMA name: the range decoder, the adaptive bit decoder and the LZMA
 // stream decoder ("LZMA alone" streams: 5 property bytes, then the packed data).
 using System.IO;
