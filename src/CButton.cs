@@ -108,7 +108,7 @@ public class CButton : CComponentBase
             string[] orders = str.Split(',');
             string name = orders[0];
 
-            int msg = (int)int.Parse(orders[1].ToString());
+            int msg = int.Parse(orders[1]);
 
             //需要提取的服务器请求数据
             List<CUIOrder[]> ListCUIOrders = new List<CUIOrder[]>();

@@ -66,7 +66,7 @@ public class CImage : CComponentBase
             foreach(string agr in funAgrs)
             {
                 string[] prm = agr.Split(',');
-                imageMap[prm[0]] = prm[1].ToString();
+                imageMap[prm[0]] = prm[1];
             }
             string pictureName;
             if (imageMap.TryGetValue(result.ToString(), out pictureName))

@@ -118,7 +118,7 @@ public class CPackage : MonoBehaviour
             }
             lenbytes = new byte[4];
             decpstream.Read(lenbytes, 0, 4);
-            namelen = (int)(System.BitConverter.ToInt32(lenbytes, 0));
+            namelen = System.BitConverter.ToInt32(lenbytes, 0);
             if (namelen == 0) break;        //结尾
 
             lenbytes = new byte[namelen];
