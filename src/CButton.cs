@@ -125,8 +125,7 @@ public class CButton : CComponentBase
                 }
                 else
                 {
-                    CUIOrder[] CUIOrders = cs.ToArray();
-                    ListCUIOrders.Add(CUIOrders);
+                    ListCUIOrders.Add(cs.ToArray());
                     cs = new List<CUIOrder>();
                 }
             }

@@ -196,17 +196,16 @@ public class CComponentBase : CObjectBase
         List<CUIOrder[]> tList = new List<CUIOrder[]>();
         List<CUIOrder> tOrderList = new List<CUIOrder>();
 
-        foreach (CUIOrder tOrder2 in m_OrderStep)
+        foreach (CUIOrder tOrder in m_OrderStep)
         {
-            if (tOrder2.OrderName != UIDataOrder.End)
+            if (tOrder.OrderName != UIDataOrder.End)
             {
-                tOrderList.Add(tOrder2);
+                tOrderList.Add(tOrder);
             }
             else
             {
                 // Steps after the last End marker are not placed in any group.
-                CUIOrder[] tOrder1 = tOrderList.ToArray();
-                tList.Add(tOrder1);
+                tList.Add(tOrderList.ToArray());
                 tOrderList = new List<CUIOrder>();
             }
         }

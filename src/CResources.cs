@@ -345,8 +345,7 @@ public class CResources : MonoBehaviour
                 m_LoadCount = depfiles.Count + 1;
                 for (int idx = 0; idx < depfiles.Count; ++idx)
                 {
-                    string filename1 = depfiles[idx];
-                    CreateDepAB(filename1);
+                    CreateDepAB(depfiles[idx]);
                     m_LoadNowCount++;
                 }
             }
@@ -413,11 +412,10 @@ public class CResources : MonoBehaviour
         {
             for (int idx = 0; idx < depfiles.Count; ++idx)
             {
-                string filename1 = depfiles[idx];
                 // The dependency coroutine is drained in a loop without yielding to Unity, so the
                 // WaitForEndOfFrame and the request object are passed over without waiting; m_AB
                 // may still be null when this returns.
-                IEnumerator enumer = CreateDepABAsync(filename1);
+                IEnumerator enumer = CreateDepABAsync(depfiles[idx]);
                 while (enumer.MoveNext()) ;
             }
         }
@@ -526,8 +524,7 @@ public class CResources : MonoBehaviour
                 {
                     for (int idx = 0; idx < depfiles.Count; ++idx)
                     {
-                        string filename1 = depfiles[idx];
-                        DelDepAB(filename1);
+                        DelDepAB(depfiles[idx]);
                     }
                 }
                 DelAssetBundle(filekey);
@@ -553,8 +550,7 @@ public class CResources : MonoBehaviour
                 {
                     for (int idx = 0; idx < depfiles.Count; ++idx)
                     {
-                        string filename1 = depfiles[idx];
-                        DelDepAB(filename1);
+                        DelDepAB(depfiles[idx]);
                     }
                 }
                 DelAssetBundle(filekey);
