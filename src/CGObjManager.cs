@@ -212,28 +212,28 @@ public class CGObjManager<T> where T : CObjectBase
     /// </summary>
     public static T Create(GameObject parent, string path, string package)
     {
-        string text;
+        string filename;
         PrefabStyle style;
-        GameObject gameObject = CGObjManager<T>.FindPrefab(path, package, out text, out style);
-        if (gameObject == null)
+        GameObject prefab = CGObjManager<T>.FindPrefab(path, package, out filename, out style);
+        if (prefab == null)
         {
             return null;
         }
-        GameObject gameObject2 = CGObjManager<T>.NewObjectForFile(text, gameObject, style);
-        if (gameObject2 == null)
+        GameObject instance = CGObjManager<T>.NewObjectForFile(filename, prefab, style);
+        if (instance == null)
         {
             return null;
         }
         // This SetParent call keeps the world position, so the local values set in
         // NewObjectForFile can change unless the parent has an identity transform.
-        gameObject2.transform.SetParent(parent.transform);
-        T t = gameObject2.GetComponent<T>();
+        instance.transform.SetParent(parent.transform);
+        T t = instance.GetComponent<T>();
         if (t == null)
         {
-            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + text);
+            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + filename);
             return null;
         }
-        t.m_PrefabFilename = text;
+        t.m_PrefabFilename = filename;
         t.InitAll();
         t.Reload();
         return t;
@@ -245,26 +245,26 @@ public class CGObjManager<T> where T : CObjectBase
     /// </summary>
     public static T CreatePlayer(GameObject parent, string path, string package)
     {
-        string text;
+        string filename;
         PrefabStyle style;
-        GameObject gameObject = CGObjManager<T>.FindPrefab(path, package, out text, out style);
-        if (gameObject == null)
+        GameObject prefab = CGObjManager<T>.FindPrefab(path, package, out filename, out style);
+        if (prefab == null)
         {
             return null;
         }
-        GameObject gameObject2 = CGObjManager<T>.NewObjectForFile(text, gameObject, style);
-        if (gameObject2 == null)
+        GameObject instance = CGObjManager<T>.NewObjectForFile(filename, prefab, style);
+        if (instance == null)
         {
             return null;
         }
-        gameObject2.transform.SetParent(parent.transform);
-        T t = gameObject2.AddComponent<T>();
+        instance.transform.SetParent(parent.transform);
+        T t = instance.AddComponent<T>();
         if (t == null)
         {
-            Utility.Log("CreatePlayer Create Component faild!!! " + text);
+            Utility.Log("CreatePlayer Create Component faild!!! " + filename);
             return null;
         }
-        t.m_PrefabFilename = text;
+        t.m_PrefabFilename = filename;
         t.InitAll();
         t.Reload();
         return t;
@@ -277,18 +277,18 @@ public class CGObjManager<T> where T : CObjectBase
     /// </summary>
     public static T CreateDialog(GameObject parent, string path, string package)
     {
-        string text;
+        string filename;
         PrefabStyle style;
-        GameObject gobj = CGObjManager<T>.FindPrefab(path, package, out text, out style);
-        GameObject gameObject = CGObjManager<T>.NewObjectForFile(text, gobj, style);
-        gameObject.transform.SetParent(parent.transform, false);
-        T t = gameObject.GetComponent<T>();
+        GameObject prefab = CGObjManager<T>.FindPrefab(path, package, out filename, out style);
+        GameObject instance = CGObjManager<T>.NewObjectForFile(filename, prefab, style);
+        instance.transform.SetParent(parent.transform, false);
+        T t = instance.GetComponent<T>();
         if (t == null)
         {
-            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + text);
+            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + filename);
             return null;
         }
-        t.m_PrefabFilename = text;
+        t.m_PrefabFilename = filename;
         t.InitAll();
         t.Reload();
         return t;
@@ -300,35 +300,35 @@ public class CGObjManager<T> where T : CObjectBase
     /// </summary>
     public static T CreateLuaDialog(GameObject parent, string path, string package)
     {
-        string text;
+        string filename;
         PrefabStyle style;
-        GameObject gobj = CGObjManager<T>.FindPrefab(path, package, out text, out style);
-        GameObject gameObject = CGObjManager<T>.NewObjectForFile(text, gobj, style);
-        gameObject.transform.SetParent(parent.transform, false);
-        T t = gameObject.GetComponent<T>();
+        GameObject prefab = CGObjManager<T>.FindPrefab(path, package, out filename, out style);
+        GameObject instance = CGObjManager<T>.NewObjectForFile(filename, prefab, style);
+        instance.transform.SetParent(parent.transform, false);
+        T t = instance.GetComponent<T>();
         if (t == null)
         {
-            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + text);
+            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + filename);
             return null;
         }
-        t.m_PrefabFilename = text;
+        t.m_PrefabFilename = filename;
         return t;
     }
 
     public static T CreateDialogModel(GameObject parent, string path, string package)
     {
-        string text;
+        string filename;
         PrefabStyle style;
-        GameObject gobj = CGObjManager<T>.FindPrefab(path, package, out text, out style);
-        GameObject gameObject = CGObjManager<T>.NewObjectForFile(text, gobj, style);
-        gameObject.transform.SetParent(parent.transform, false);
-        T t = gameObject.GetComponent<T>();
+        GameObject prefab = CGObjManager<T>.FindPrefab(path, package, out filename, out style);
+        GameObject instance = CGObjManager<T>.NewObjectForFile(filename, prefab, style);
+        instance.transform.SetParent(parent.transform, false);
+        T t = instance.GetComponent<T>();
         if (t == null)
         {
-            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + text);
+            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + filename);
             return null;
         }
-        t.m_PrefabFilename = text;
+        t.m_PrefabFilename = filename;
         t.InitAll();
         t.Reload();
         return t;
@@ -341,22 +341,22 @@ public class CGObjManager<T> where T : CObjectBase
     public static T CreateAsync(GameObject parent, string path, string package)
     {
         T t = null;
-        string text;
+        string filename;
         PrefabStyle style;
-        GameObject gameObject = CGObjManager<T>.FindPrefabAsync(path, package, out text, out style);
-        if (gameObject == null)
+        GameObject prefab = CGObjManager<T>.FindPrefabAsync(path, package, out filename, out style);
+        if (prefab == null)
         {
             return null;
         }
-        GameObject gameObject2 = CGObjManager<T>.NewObjectForFile(text, gameObject, style);
-        gameObject2.transform.SetParent(parent.transform);
-        t = gameObject2.GetComponent<T>();
+        GameObject instance = CGObjManager<T>.NewObjectForFile(filename, prefab, style);
+        instance.transform.SetParent(parent.transform);
+        t = instance.GetComponent<T>();
         if (t == null)
         {
-            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + text);
+            Utility.Log("BaseObj does not have CUnityBase Script Error!!! " + filename);
             return null;
         }
-        t.m_PrefabFilename = text;
+        t.m_PrefabFilename = filename;
         t.InitAll();
         t.Reload();
         return t;
