@@ -23,9 +23,9 @@ public class CBar : CComponentBase
     /// </summary>
     protected override void DataCB( object result )
     {
-        object[] dd = (object[])result;
-        int curVal= (int)dd[0];
-        int allVal= (int)dd[1];
+        object[] values = (object[])result;
+        int curVal= (int)values[0];
+        int allVal= (int)values[1];
         if ( m_Text != null )
         {
             m_Text.text = curVal+"/"+allVal;
@@ -76,15 +76,15 @@ public class CBar : CComponentBase
         
         for (int i = 0; i < info.m_SpriteAsset.listSpriteAssetInfor.Count; i++)
         {
-            SpriteAssetInfor info2 = info.m_SpriteAsset.listSpriteAssetInfor[i];
-            if (info2.name == info.m_ImageName)
+            SpriteAssetInfor spriteInfo = info.m_SpriteAsset.listSpriteAssetInfor[i];
+            if (spriteInfo.name == info.m_ImageName)
             {
-                if (info2.sprite == null)
+                if (spriteInfo.sprite == null)
                 {
                     return;
                 }
 
-                m_Img.sprite = info2.sprite;
+                m_Img.sprite = spriteInfo.sprite;
             }
         }
     }

@@ -40,15 +40,15 @@ public class CButtonAsset : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
         for (int i = 0; i < info.m_SpriteAsset.listSpriteAssetInfor.Count; i++)
         {
-            SpriteAssetInfor info2 = info.m_SpriteAsset.listSpriteAssetInfor[i];
-            if (info2.name == info.m_ImageName)
+            SpriteAssetInfor spriteInfo = info.m_SpriteAsset.listSpriteAssetInfor[i];
+            if (spriteInfo.name == info.m_ImageName)
             {
-                if (info2.sprite == null)
+                if (spriteInfo.sprite == null)
                 {
                     return;
                 }
 
-                m_Img.sprite = info2.sprite;
+                m_Img.sprite = spriteInfo.sprite;
             }
         }
 

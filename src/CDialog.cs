@@ -32,8 +32,8 @@ public class CDialog : CUnityDialog
     private void UpdateData(string tableKey, Dictionary<string, object> result)
     {
         CDataManager.Instance().RemoveServiceCB(m_DlgId, tableKey);
-        string ss = m_DlgId + "_" + m_CurrentTab;
-        if(ss == tableKey)
+        string currentKey = m_DlgId + "_" + m_CurrentTab;
+        if(currentKey == tableKey)
         {
             UpdateUIData(result);
         }
@@ -148,12 +148,12 @@ public class CDialog : CUnityDialog
                     m_Comps.Add(child.gameObject, list);
                     list.InitAll();
                 }
-                CEffectNum ssm = child.GetComponent<CEffectNum>();
-                if (ssm != null)
+                CEffectNum effectNum = child.GetComponent<CEffectNum>();
+                if (effectNum != null)
                 {
-                    ssm.SetName(child.name);
-                    m_Comps.Add(child.gameObject, ssm);
-                    ssm.InitAll();
+                    effectNum.SetName(child.name);
+                    m_Comps.Add(child.gameObject, effectNum);
+                    effectNum.InitAll();
                 }
                 CRoleModel modle = child.GetComponent<CRoleModel>();
                 if (modle != null)

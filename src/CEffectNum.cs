@@ -33,8 +33,8 @@ public class CEffectNum : CComponentBase
         // the list is empty.
         for (int i = 0; i < m_ImgObjs.Count;++i)
         {
-            CObjectBase ss = m_ImgObjs[i];
-            CGObjManager<CObjectBase>.Release(ss.m_MyObj);
+            CObjectBase imgObj = m_ImgObjs[i];
+            CGObjManager<CObjectBase>.Release(imgObj.m_MyObj);
             m_ImgObjs.RemoveAt(i);
             i--;
         }
@@ -45,32 +45,32 @@ public class CEffectNum : CComponentBase
     public void ShowPower(string power)
     {
         int i = 0;
-        CObjectBase oo;
+        CObjectBase imgObj;
         for (; i < power.Length; ++i)
         {
             if (m_ImgObjs.Count > i)
             {
-                oo = m_ImgObjs[i];
+                imgObj = m_ImgObjs[i];
             }else
             {
-                oo = CGObjManager<CObjectBase>.CreateDialog(m_MyObj, m_ImageObjPath, "Dialog");
-                m_ImgObjs.Add(oo);
+                imgObj = CGObjManager<CObjectBase>.CreateDialog(m_MyObj, m_ImageObjPath, "Dialog");
+                m_ImgObjs.Add(imgObj);
             }
             // Maps the characters '0' to '9' to indices 0 to 9, e.g. '7' gives 7; any other
             // character keeps its slot but leaves the old image state. m_Infos needs ten entries.
             int val = System.Convert.ToInt32(power[i]) - 48;
             if (val >= 0 && val <= 9 )
             {
-                oo.GetComponent<CImageAsset>().UpdateImage(m_Infos[val].m_SpriteAsset, m_Infos[val].m_ImageName);
-                oo.m_MyObj.SetActive(true);
+                imgObj.GetComponent<CImageAsset>().UpdateImage(m_Infos[val].m_SpriteAsset, m_Infos[val].m_ImageName);
+                imgObj.m_MyObj.SetActive(true);
             }
         }
         // Slots beyond the string length are hidden, not destroyed, so a later, longer value can
         // reuse them.
         for (; i < m_ImgObjs.Count; ++i)
         {
-            oo = m_ImgObjs[i];
-            oo.m_MyObj.SetActive(false);
+            imgObj = m_ImgObjs[i];
+            imgObj.m_MyObj.SetActive(false);
         }
     }
 
