@@ -122,19 +122,19 @@ public class DialogManager
 
         for (int k = delIdxList.Count - 1; k >= 0; k--) DelDlgIdx(delIdxList[k]);
 
-        int removeIdx = m_AllDlgs.Count - 1;
-        if(removeIdx < 0) removeIdx = 0;
+        int topIdx = m_AllDlgs.Count - 1;
+        if(topIdx < 0) topIdx = 0;
 
         if (m_AllDlgs.Count > 0)
         {
-            dlgs = m_AllDlgs[removeIdx];
+            dlgs = m_AllDlgs[topIdx];
 
             // The new dialog joins the top group when that group's first dialog has the same
             // layer. For example, if the top group is at index 1 on layer 3 and the new dialog is
             // on layer 3, it joins that group and its DLG_IDX becomes 1.
             if (dlgs != null && dlgs.Count > 0 && dlgs[0].m_Layer == dlg.m_Layer)
             {
-                dlg.DLG_IDX = removeIdx;
+                dlg.DLG_IDX = topIdx;
                 dlgs.Add(dlg);
             }
             else
@@ -391,10 +391,10 @@ public class DialogManager
 
             GameObject parent = GetParent(dlgId);
             string url = m_DlgTag.GetUrl(dlgId);
-            CDialog dlg2 = CDialogBase.CreateDialog<CDialog>(parent, url);
-            dlg2.m_DlgId = dlgId;
-            AddDlg(dlg2);
-            dlg = dlg2;
+            CDialog newDlg = CDialogBase.CreateDialog<CDialog>(parent, url);
+            newDlg.m_DlgId = dlgId;
+            AddDlg(newDlg);
+            dlg = newDlg;
         }
 
         ((CDialog)dlg).ChangeTab(tabIndexs);

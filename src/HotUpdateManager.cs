@@ -113,16 +113,16 @@ public class HotUpdateManager : MonoBehaviour
     public static string GetMD5Hash(string pathName)
     {
         string result = string.Empty;
-        string str2 = string.Empty;
+        string hex = string.Empty;
         try
         {
             FileStream stream = new FileStream(pathName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             MD5CryptoServiceProvider provider = new MD5CryptoServiceProvider();
             byte[] buffer = provider.ComputeHash(stream);
             stream.Close();
-            str2 = BitConverter.ToString(buffer);
-            str2 = str2.Replace("-", string.Empty);
-            result = str2;
+            hex = BitConverter.ToString(buffer);
+            hex = hex.Replace("-", string.Empty);
+            result = hex;
         }
             catch (Exception e)
         {
