@@ -219,7 +219,7 @@ public class CCommandDlg:CUnityDialog
 					if(m_Building.GetBuildingType () == (int)BuildingType.Road)
 					{
 						// Roads are sent as the whole road-net data rather than one grid index.
-						NetTown.C2S_RoadBuild(CTown.instance.TownID,1151,CTown.instance.GetRoadNetData());
+						NetTown.C2S_RoadBuild(CTown.instance.TownID,CRoad.ROAD,CTown.instance.GetRoadNetData());
 					}else
 					{
 						var testbd = (BuildingData)m_BuildingData;
