@@ -93,7 +93,6 @@ public class CCommandDlg:CUnityDialog
 		for(int i=0;i<nCount;i++)
 		{
 			Vector3 vPos0 = new Vector3(fPosion, 80, 0);
-			Vector3 vPos1 = new Vector3(fPosion, -100, 0);
 			m_Buttons[i].m_MyTran.localPosition = vPos0;
 			fPosion += 160;
 		}
@@ -409,7 +408,6 @@ public class CCommandDlg:CUnityDialog
 				CTown.instance.BuildingSelect (null);
 			}else if(ct == CommandType.Dismantle)	//拆除
 			{
-				long	nPrice = m_Building.GetSellPrice();
 					CTipsWindow.Show("Dismantle current building ?","Yes,No","Dismantle ?",
 						delegate(int result) {
 							MessageBoxResultDelHouse(result);
@@ -764,7 +762,6 @@ public class CCommandDlg:CUnityDialog
 						if(bHasstrikeState)
 						{
 							m_auraType = 2;
-							float  _strike = (ServerAuraData.Instance().GetAuarEffect (m_Building.g_BuildingId, m_auraType)/100F);
 							AddButton("升级:"+timeStr,PayType.Dimond,by,CommandType.UpgradeImmediately);
 							m_timesStart = CTool.GetCurrentTime();
 							float fAuraTime = ServerAuraData.Instance().GetAuraTime(m_Building.g_BuildingId,m_auraType) - CTool.GetCurrentTime();
@@ -794,7 +791,6 @@ public class CCommandDlg:CUnityDialog
 						if(bHasstrikeState){
 							AddButton(timeStr,PayType.Dimond,by,CommandType.UpgradeImmediately);
 							m_auraType = 2;
-							float  _strike = (ServerAuraData.Instance().GetAuarEffect (m_Building.g_BuildingId, m_auraType)/100F);
 							m_timesStart = CTool.GetCurrentTime();
 							float fAuraTime = ServerAuraData.Instance().GetAuraTime(m_Building.g_BuildingId,m_auraType) - CTool.GetCurrentTime();
 							CWorld.g_instance.g_Timer.AddLateUpdateFun(1,fAuraTime,0,UpdateMy,null);
@@ -1112,7 +1108,6 @@ public class CCommandDlg:CUnityDialog
         // Lua tables are 1-based, so indexes run from 1 to Length inclusive.
         for (int max = listBd.Length + 1; i < max; i++)
         {
-            object j = listBd[i];
             // Lua integers come back boxed as Int64, so they are unboxed as Int64 before the cast
             // to int.
             Int64 nbdid = (Int64)listBd[i];
