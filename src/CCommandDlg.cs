@@ -221,8 +221,8 @@ public class CCommandDlg:CUnityDialog
 						NetTown.C2S_RoadBuild(CTown.instance.TownID,CRoad.ROAD,CTown.instance.GetRoadNetData());
 					}else
 					{
-						var testbd = (BuildingData)m_BuildingData;
-						NetTown.C2S_AddBuilding(CTown.instance.TownID,testbd.g_ID,m_Building.GetGridIndex(),(int)m_Building.m_Dir);
+						var bdData = (BuildingData)m_BuildingData;
+						NetTown.C2S_AddBuilding(CTown.instance.TownID,bdData.g_ID,m_Building.GetGridIndex(),(int)m_Building.m_Dir);
 					}
 					CTown.instance.BuildingDelete();
 				}else{
@@ -444,9 +444,9 @@ public class CCommandDlg:CUnityDialog
 				}
 			}else if(ct == CommandType.UpProductImmediately)
 			{
-				var testgold = CWorld.g_instance.g_MyPlayerData.g_Gold.m_Value;
+				var gold = CWorld.g_instance.g_MyPlayerData.g_Gold.m_Value;
 				int by = GetUpProductCost();
-				if (testgold > by)
+				if (gold > by)
 				{
 					CTipsWindow.Show(string.Format("You need cost {0} dimond to finish this work immediately?",by),"Yes,No","Finish this building immediately ?",
 						delegate(int result) {
@@ -514,22 +514,22 @@ public class CCommandDlg:CUnityDialog
 			{
 				LuaEnv luaenv = CGame.Instance ().luaenv;
 				LuaFunction mCallback = luaenv.Global.Get<LuaFunction>("showBdInfoDlg");
-				var testbd = (BuildingData)m_BuildingData;
+				var bdData = (BuildingData)m_BuildingData;
 				// The next-level data is taken as the next id. The top level has no next row, so
 				// the current data is passed for both.
-				int nextId = testbd.g_ID+1;
+				int nextId = bdData.g_ID+1;
 				BuildingData nextbdData = (BuildingData)TBDatabase.GetBuildingData(nextId);
 				if(nextbdData == null)
 				{
-					nextbdData = testbd;
+					nextbdData = bdData;
 				}
 				mCallback.Call(m_BuildingData,nextbdData);
 			}else if(ct == CommandType.SpecialBd)
 			{
-				var testbd = (BuildingData)m_BuildingData;
+				var bdData = (BuildingData)m_BuildingData;
 				LuaEnv luaenv = CGame.Instance ().luaenv;
 				LuaFunction mCallback = luaenv.Global.Get<LuaFunction>("showSpecialDlg");
-				mCallback.Call(DialogManager.Instance().GetUIRequire(testbd.g_UiID),DialogManager.Instance().GetUITabName(testbd.g_UiID));
+				mCallback.Call(DialogManager.Instance().GetUIRequire(bdData.g_UiID),DialogManager.Instance().GetUITabName(bdData.g_UiID));
 			}else if(ct == CommandType.Return)
 			{
                 CTown.instance.BuildingSelect (null);
@@ -964,18 +964,18 @@ public class CCommandDlg:CUnityDialog
 		// g_BuffClearPercentage and the safe-firm value are both percentages, so the product is
 		// divided by 10000. Example: 50% clear with safe firm 20 gives 50*80/10000 = 0.4 of
 		// g_Coin.
-		float rage = buffData.g_BuffClearPercentage * (100 - safeFirmLevel) / 10000F;
-		long costBuffValue = (long)(m_BuildingData.g_Coin * rage);
+		float rate = buffData.g_BuffClearPercentage * (100 - safeFirmLevel) / 10000F;
+		long costBuffValue = (long)(m_BuildingData.g_Coin * rate);
 		if(m_BuildingData.g_Coin == 0)
 			Utility.Log("coin==null");
 		return costBuffValue;
 	}
-	void								UpdateMy(float leftTime,object[] g_Params)
+	void								UpdateMy(float leftTime,object[] args)
 	{
 		for(int n=0;n<m_Buttons.Count;n++)
 		{
-			CCommandButton i = m_Buttons[n];
-			if(i.g_CommandType == CommandType.UpgradeImmediately)
+			CCommandButton button = m_Buttons[n];
+			if(button.g_CommandType == CommandType.UpgradeImmediately)
 			{
 				if(m_Building.g_InUpgrade){
 					if(m_auraType == 2)
@@ -1000,24 +1000,24 @@ public class CCommandDlg:CUnityDialog
 								m_showTimes = 0;
 							}
 							string _time =  CNumber.SecToString(Mathf.CeilToInt(m_showTimes));
-							i.SetText("升级："+_time);
+							button.SetText("升级："+_time);
 							m_timesStart = CTool.GetCurrentTime();
 						}else
 						{
 							string timeStr = CNumber.SecToString(Mathf.CeilToInt(m_Building.g_UpgradeTimeLeft));
-							i.SetText("升级："+timeStr);
+							button.SetText("升级："+timeStr);
 						}
 					}else
 					{
 						string timeStr = CNumber.SecToString(Mathf.CeilToInt(m_Building.g_UpgradeTimeLeft));
-						i.SetText(timeStr);
+						button.SetText(timeStr);
 					}
 				}else{
 					// Once the upgrade is over, all buttons are rebuilt. Reset clears m_Buttons
 					// inside this loop, so the loop condition is re-read against the new list.
 					RefreshCommondBtn();
 				}
-			}else if(i.g_CommandType == CommandType.InUpProduct){
+			}else if(button.g_CommandType == CommandType.InUpProduct){
 				bool bHasFinishProduct = HasDebufferType(1);
 				if(bHasFinishProduct)
 				{
@@ -1030,7 +1030,7 @@ public class CCommandDlg:CUnityDialog
 						fAuraTime = 0;
 					}
 					string timeStr = CNumber.SecToString(Mathf.CeilToInt(fAuraTime)); 
-					i.SetText("加产:"+timeStr);
+					button.SetText("加产:"+timeStr);
 				}else
 				{
 					RefreshCommondBtn();
