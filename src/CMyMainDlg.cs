@@ -34,7 +34,7 @@ public class CMyMainDlg : MonoBehaviour
     /// <summary>
     /// Amount added to m_CurOil on each UpdateMy call while it counts up to m_NextOil.
     /// </summary>
-    private float m_Value = 0;
+    private float m_OilValue = 0;
 
     private float m_CurDollar = -1;
     private float m_NextDollar = -1;
@@ -45,7 +45,7 @@ public class CMyMainDlg : MonoBehaviour
         m_NextOil = -1;
         // Counters start from the current values, so no count-up is in progress after InitAll.
         m_CurOil = CWorld.g_instance.g_MyPlayerData.g_Oil.m_Value;
-        m_Value = 0;
+        m_OilValue = 0;
 
         m_NextDollar = -1;
         m_CurDollar = CWorld.g_instance.g_MyPlayerData.g_Dollar.m_Value;
@@ -67,7 +67,7 @@ public class CMyMainDlg : MonoBehaviour
         ChangeGiftRedPointHint(CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value);
         ChangeAchRedPointHint(CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value);
         ChangePersonRedPointHint(CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value);
-        ChangeMailPointHit(CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value);
+        ChangeMailRedPointHint(CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value);
         ChangeMissionRedPointHint(CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value);
         ChangeTouXRedPointHint(CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value);
         // These callbacks must be removed again in DeleteAll, since they are registered on every
@@ -86,7 +86,7 @@ public class CMyMainDlg : MonoBehaviour
         ChangeGiftRedPointHint(newV);
         ChangeAchRedPointHint(newV);
         ChangePersonRedPointHint(newV);
-        ChangeMailPointHit(newV);
+        ChangeMailRedPointHint(newV);
         ChangeMissionRedPointHint(newV);
         ChangeTouXRedPointHint(newV);
     }
@@ -112,7 +112,7 @@ public class CMyMainDlg : MonoBehaviour
     {
     }
 
-    private void ChangeMailPointHit(int newV)
+    private void ChangeMailRedPointHint(int newV)
     {
         if ((newV & (int)HintType.Mail) != 0)
         {
@@ -191,9 +191,9 @@ public class CMyMainDlg : MonoBehaviour
     public void UpdateMy(float leftTime)
     {
         bool isChange = false;
-        m_CurOil += m_Value;
+        m_CurOil += m_OilValue;
         // Text is rewritten only while the counter is still moving or has just reached its target.
-        if (m_Value > 0.00000001f)
+        if (m_OilValue > 0.00000001f)
         {
             isChange = true;
         }
@@ -202,7 +202,7 @@ public class CMyMainDlg : MonoBehaviour
         if (m_NextOil > -1 && m_NextOil < m_CurOil)
         {
             m_CurOil = m_NextOil;
-            m_Value = 0;
+            m_OilValue = 0;
             isChange = true;
         }
         if (isChange)
@@ -226,7 +226,7 @@ public class CMyMainDlg : MonoBehaviour
         }
         if (isChange)
         {
-            m_DollarTxt.text = CTool.GetCoin((long)m_CurDollar).ToString();
+            m_DollarTxt.text = CTool.GetCoin((long)m_CurDollar);
         }
     }
 
@@ -245,7 +245,7 @@ public class CMyMainDlg : MonoBehaviour
         // Dollar state is not reset here; InitAll sets it again before the next use.
         m_CurOil = -1;
         m_NextOil = -1;
-        m_Value = 0;
+        m_OilValue = 0;
     }
 
     /// <summary>
@@ -292,7 +292,7 @@ public class CMyMainDlg : MonoBehaviour
     }
 
     /// <summary>
-    /// Same count-up rules as ChangeDollar, applied to oil with m_Value as the step.
+    /// Same count-up rules as ChangeDollar, applied to oil with m_OilValue as the step.
     /// </summary>
     private void ChangeOil(long oldV, long newV)
     {
@@ -301,26 +301,26 @@ public class CMyMainDlg : MonoBehaviour
             if (newV < m_CurOil)
             {
                 m_CurOil = newV;
-                m_Value = 0;
+                m_OilValue = 0;
                 m_NextOil = -1;
                 m_OilTxt.text = "" + (long)m_CurOil;
                 return;
             }
             m_NextOil = newV;
-            m_Value = (m_NextOil - m_CurOil) / 600f;
+            m_OilValue = (m_NextOil - m_CurOil) / 600f;
             return;
         }
         if (newV <= m_NextOil)
         {
             m_NextOil = -1;
             m_CurOil = newV;
-            m_Value = 0;
+            m_OilValue = 0;
             m_OilTxt.text = "" + (long)m_CurOil;
             return;
         }
         m_CurOil = m_NextOil;
         m_NextOil = newV;
-        m_Value = (m_NextOil - m_CurOil) / 600f;
+        m_OilValue = (m_NextOil - m_CurOil) / 600f;
         m_OilTxt.text = "" + (long)m_CurOil;
     }
 
