@@ -71,7 +71,7 @@ public class CTownMainDlg : CUnityDialog
         return _CheckHasHint(val, HintType.ApplyFriend) || _CheckHasHint(val, HintType.Chat) || _CheckHasHint(val, HintType.Gift_Tip);
     }
 
-    private void Refsh()
+    private void RefreshHints()
     {
         ChangeHint(CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value);
         ChangeGiftRedPointHint(CWorld.g_instance.g_MyPlayerData.g_Hint.m_Value);
@@ -268,7 +268,7 @@ public class CTownMainDlg : CUnityDialog
             OpenBtn.SetActive(false);
             AllTagObj.SetActive(false);
             // On opening, the dot is hidden and each tag is redrawn from the current hint mask.
-            Refsh();
+            RefreshHints();
         }else
         {
             SidebarTransform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-93, -150);
