@@ -146,7 +146,7 @@ public class CFriendList : MonoBehaviour
         // Sorts the caller's list in place. CFriendDlg.friendDatas refers to the same list.
         lst.Sort(Compare);
         FriendData data;
-        for (int i = 0; i < (int)lst.Count; i++)
+        for (int i = 0; i < lst.Count; i++)
         {
             CFriendItem item = this.CreateItem();
             data = lst[i];

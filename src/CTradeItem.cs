@@ -184,7 +184,7 @@ public class CTradeItem : CUnityDialog, IEventListener
         {
             return;
         }
-        string inputStr = (string)m_Input.text;
+        string inputStr = m_Input.text;
 
         int num = 0;
         // More than 10 characters would overflow int, so the value is treated as out of range and
