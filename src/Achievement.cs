@@ -78,9 +78,7 @@ public class Achievement
     public AchievementData FindDataByID(int Id)
     {
         m_findId = Id;
-        AchievementData data = null;
-        data = m_ListData.Find(FindData);
-        return data;
+        return m_ListData.Find(FindData);
 
     }
     public void RemoveAchievementData(AchievementData data)
