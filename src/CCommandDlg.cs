@@ -89,12 +89,12 @@ public class CCommandDlg:CUnityDialog
 		int nCount = m_Buttons.Count;
 		// Buttons are 160 units apart, centred on x = 0. Example: 3 buttons start at -160, then 0,
 		// then 160.
-		float fPosion = (nCount-1)*160*-0.5f;
+		float fPosX = (nCount-1)*160*-0.5f;
 		for(int i=0;i<nCount;i++)
 		{
-			Vector3 vPos0 = new Vector3(fPosion, 80, 0);
-			m_Buttons[i].m_MyTran.localPosition = vPos0;
-			fPosion += 160;
+			Vector3 vPos = new Vector3(fPosX, 80, 0);
+			m_Buttons[i].m_MyTran.localPosition = vPos;
+			fPosX += 160;
 		}
 
 	}
