@@ -79,8 +79,7 @@ class Procnetpack
                 int choidx = System.Convert.ToInt32(valuelist[i]);
                 object[] subprotoarr = (object[])parr[i + 1];
                 object subproto = subprotoarr[choidx - 1];
-                int tt = ProcPackex(buf,subproto, valuelist[i+1]);
-                datalen += tt;
+                datalen += ProcPackex(buf,subproto, valuelist[i+1]);
                 i++;
             }
             //对len类型进行序列化解析
@@ -138,44 +137,44 @@ class Procnetpack
 
 
     // 打包各类型　使用st_type结构中的LCH等类型
-    int Lpackval(ByteBuffer buf,string stype, object protolist)
+    int Lpackval(ByteBuffer buf,string stype, object value)
     {
         if (stype.Equals("str"))
         {
-            buf.WriteString((string)protolist);
-            return len_int + System.Text.Encoding.UTF8.GetByteCount((string)protolist);
+            buf.WriteString((string)value);
+            return len_int + System.Text.Encoding.UTF8.GetByteCount((string)value);
         }
         else if (stype.Equals("int"))
         {
-            int  i = System.Convert.ToInt32(protolist);
+            int  i = System.Convert.ToInt32(value);
             buf.WriteInt(i);
             return len_int;
         }
         else if (stype.Equals("lon"))
         {
-            Int64 i = System.Convert.ToInt64(protolist);
+            Int64 i = System.Convert.ToInt64(value);
             buf.WriteLong(i);
             return len_lon;
         }
         else if (stype.Equals("sht"))
         {
-            buf.WriteShort(System.Convert.ToInt16(protolist));
+            buf.WriteShort(System.Convert.ToInt16(value));
             return len_sht;
         }
         else if (stype.Equals("byt"))
         {
-            buf.WriteByte(System.Convert.ToByte(protolist));
+            buf.WriteByte(System.Convert.ToByte(value));
             return len_byt;
         }
         else if (stype.Equals("cho"))
         {
             //为了处理循环和cho包中index 对应会报错问题
-            buf.WriteByte(System.BitConverter.GetBytes(System.Convert.ToInt32(protolist))[0]);
+            buf.WriteByte(System.BitConverter.GetBytes(System.Convert.ToInt32(value))[0]);
             return len_byt;
         }
         else if (stype.Equals("len"))
         {
-            int  blen = System.Convert.ToInt32(protolist);
+            int  blen = System.Convert.ToInt32(value);
             buf.WriteInt(blen);
             return len_int;
         }
@@ -303,11 +302,11 @@ class Procnetpack
                object[] subprotoarr = null;
                 if(typeof(XLua.LuaTable) == arr[i+1].GetType())
                 {
-                    XLua.LuaTable  x = (XLua.LuaTable)arr[i+1];
-                    subprotoarr = new object[x.Length];
-                    for (int n = 0; n < x.Length; n++)
+                    XLua.LuaTable  luaTable = (XLua.LuaTable)arr[i+1];
+                    subprotoarr = new object[luaTable.Length];
+                    for (int n = 0; n < luaTable.Length; n++)
                     {
-                        subprotoarr[n] = x.Get<int,object>(n + 1);
+                        subprotoarr[n] = luaTable.Get<int,object>(n + 1);
                         Utility.Log(string.Format("lua table {0},value:{1}", n, subprotoarr[n]));
                     }
                 }
@@ -387,7 +386,7 @@ class Procnetpack
         }
         else
         {
-            result = (object[])list; 
+            result = list; 
         }
     }
 
