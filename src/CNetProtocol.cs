@@ -122,7 +122,7 @@ public class CNetProtocol
                 object[] newPramTab = new object[newTable.Length];
                 // Nested tables are converted recursively, so the result holds only object[] and
                 // plain values, no LuaTable.
-                GetObject((LuaTable)pramTab[count], newPramTab);
+                GetObject(newTable, newPramTab);
                 pramTab[count] = newPramTab;
             }
         }
@@ -140,8 +140,7 @@ public class CNetProtocol
             if (pData.GetType() == typeof(LuaTable))
             {
                 LuaTable table = (LuaTable)pData;
-                int count1 = table.Length;
-                object[] pramTab = new object[count1];
+                object[] pramTab = new object[table.Length];
                 GetObject(table, pramTab);
                 values[count] = pramTab;
             }
