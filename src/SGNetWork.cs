@@ -257,12 +257,12 @@ public class SGNetWork
 
     private  void DoReceive()
     {
-        int _serverData;
+        int receivedLength;
         do{
             {
                 SocketError errorCode;
-                _serverData = clientSocket.Receive(_recv_bytes, 0, _recv_bytes.Length, SocketFlags.None, out errorCode);
-                if (_serverData < 0)
+                receivedLength = clientSocket.Receive(_recv_bytes, 0, _recv_bytes.Length, SocketFlags.None, out errorCode);
+                if (receivedLength < 0)
                 {
                     //有错
                     Closed();
@@ -272,7 +272,7 @@ public class SGNetWork
                 if (_is_sig_pack)
                 {
                     int _length = 1;
-                    for (int i = 0; i < _serverData; i++)
+                    for (int i = 0; i < receivedLength; i++)
                     {
                         _big_bytes[1 + i] = _recv_bytes[i];
                         ++_length;
@@ -284,23 +284,23 @@ public class SGNetWork
                 else if ( _big_pack_size > 0)
                 {
                     int default_length = _big_pack_length;
-                    for (int i = 0; i < _serverData; i++)
+                    for (int i = 0; i < receivedLength; i++)
                     {
                         _big_bytes[default_length + i] = _recv_bytes[i];
                         ++_big_pack_length;
                     }
 
-                    if (default_length + _serverData >= _big_pack_size)
+                    if (default_length + receivedLength >= _big_pack_size)
                     {
                         _big_pack_size = 0;
                         CheckBigPackage(_big_pack_length, _big_bytes,1);
                     }
                 }
                 else
-                    CheckBigPackage(_serverData, _recv_bytes,0);
+                    CheckBigPackage(receivedLength, _recv_bytes,0);
 
             }
-        }while(m_DoRecieve && _serverData > 0);    // 0: the server closed the connection
+        }while(m_DoRecieve && receivedLength > 0);    // 0: the server closed the connection
     }
 
     public void ReSendOldPack()
