@@ -51,17 +51,17 @@ class NetServer
 			m_NowTime = m_ServerTime;
 			return;
 		}
-		int diff1 = m_ServerTime + m_Ping;
+		int serverTimeWithPing = m_ServerTime + m_Ping;
 		int diff = m_ServerTime + m_Ping - m_NowTime;
 		// A high local time with a low server time plus ping means the 24-bit clock wrapped
 		// between beats, so the distance is measured across the wrap.
-		if(m_NowTime > 0x00000fff && diff1 < 0x00000fff)
+		if(m_NowTime > 0x00000fff && serverTimeWithPing < 0x00000fff)
 		{
-			diff = 0x00ffffff - m_NowTime + diff1;
+			diff = 0x00ffffff - m_NowTime + serverTimeWithPing;
 		}
-		else if (diff1 > 0x00000fff && m_NowTime < 0x00000fff)
+		else if (serverTimeWithPing > 0x00000fff && m_NowTime < 0x00000fff)
 		{
-			diff = 0x00ffffff - diff1 + m_NowTime;
+			diff = 0x00ffffff - serverTimeWithPing + m_NowTime;
 		}
 		// The local clock always snaps to raw server time; ping is not added.
 		m_NowTime = m_ServerTime;
