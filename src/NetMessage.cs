@@ -298,8 +298,8 @@ public class  NetMessage
             // The hire list opens only if Employee has entries for NetFriend.g_EmployeeGrade;
             // otherwise the player is told no employee matches. Either way str_Name stays
             // non-empty, so a tip is still shown alongside the opened list.
-            List<EmployeData>  tempL = Employee.Instance().GetGrade(NetFriend.g_EmployeeGrade);
-            if (tempL.Count > 0)
+            List<EmployeData>  gradeEmployees = Employee.Instance().GetGrade(NetFriend.g_EmployeeGrade);
+            if (gradeEmployees.Count > 0)
             {
                 CPersonCardLstDlg.SetShow(true);
                 // The list reuses the chat id, chat text and grade held in NetFriend statics, so
@@ -534,25 +534,25 @@ public class  NetMessage
     {
         // Looks up a global Lua function by name on each call; if the script has not defined it,
         // the lookup yields nothing and Call fails.
-        LuaEnv luaenv1 = CGame.Instance().luaenv;
-        LuaFunction changeMail = luaenv1.Global.Get<LuaFunction>("amuseAddTimes");
-        changeMail.Call();
+        LuaEnv luaenv = CGame.Instance().luaenv;
+        LuaFunction amuseAddTimes = luaenv.Global.Get<LuaFunction>("amuseAddTimes");
+        amuseAddTimes.Call();
     }
 
 
     static void StampMergeSuccess()
     {
-        LuaEnv luaenv1 = CGame.Instance().luaenv;
-        LuaFunction changeMail = luaenv1.Global.Get<LuaFunction>("stampMergeSuccess");
-        changeMail.Call();
+        LuaEnv luaenv = CGame.Instance().luaenv;
+        LuaFunction stampMergeSuccess = luaenv.Global.Get<LuaFunction>("stampMergeSuccess");
+        stampMergeSuccess.Call();
     }
 
     static void RechargeSuccess()
     {
-        LuaEnv luaenv1 = CGame.Instance().luaenv;
-        LuaFunction changeMail = luaenv1.Global.Get<LuaFunction>("showRechargeDlg");
+        LuaEnv luaenv = CGame.Instance().luaenv;
+        LuaFunction showRechargeDlg = luaenv.Global.Get<LuaFunction>("showRechargeDlg");
         // Passes true to the script's showRechargeDlg.
-        changeMail.Call(true);
+        showRechargeDlg.Call(true);
     }
 
      
@@ -562,14 +562,14 @@ public class  NetMessage
     /// s2cAddEvent; keys int_oid and int_eventid must match what the script reads. Example: payload
     /// "42" with code 136 gives int_oid 42, int_eventid 136.
     /// </summary>
-    public static void PushEventWarning(int oidid, int eventid)
+    public static void PushEventWarning(int oid, int eventid)
     {
-        LuaEnv luaenv1 = CGame.Instance().luaenv;
-        LuaFunction changeMail = luaenv1.Global.Get<LuaFunction>("s2cAddEvent");
-        Dictionary<string, object> mailInfo = new Dictionary<string, object>();
-        mailInfo["int_oid"] = oidid;
-        mailInfo["int_eventid"] = eventid;
-        changeMail.Call(mailInfo);
+        LuaEnv luaenv = CGame.Instance().luaenv;
+        LuaFunction addEvent = luaenv.Global.Get<LuaFunction>("s2cAddEvent");
+        Dictionary<string, object> eventInfo = new Dictionary<string, object>();
+        eventInfo["int_oid"] = oid;
+        eventInfo["int_eventid"] = eventid;
+        addEvent.Call(eventInfo);
     }
 
 }
