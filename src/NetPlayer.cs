@@ -34,14 +34,14 @@ public class NetPlayer
         int vip = int.Parse(result["int_vip"].ToString());         
         int xp = int.Parse(result["int_lv"].ToString());         
         string pic = result["str_image"].ToString();
-        int cd1 = int.Parse(result["int_RentEmployeeCD"].ToString());
+        int rentCD = int.Parse(result["int_RentEmployeeCD"].ToString());
         int renCard = int.Parse(result["int_RentEmployeeCount"].ToString());
-        int f1 = int.Parse(result["int_GiveFriend"].ToString());
-        int f2 = int.Parse(result["int_DrawGiveFriend"].ToString());
+        int giveFriend = int.Parse(result["int_GiveFriend"].ToString());
+        int drawGiveFriend = int.Parse(result["int_DrawGiveFriend"].ToString());
         int hintKey = int.Parse(result["int_hint"].ToString());
         long gold = (long)result["lon_gold"];         
         long dollor = (long)result["lon_usd"];         
-        long oliv = (long)result["lon_oil"];         
+        long oil = (long)result["lon_oil"];         
         long vipxp = (long)result["lon_vipExp"];
         int guildid = (int)result["int_guildid"];
         int guildrank = (int)result["int_guildjob"];
@@ -50,8 +50,8 @@ public class NetPlayer
         long fight = (long)result["lon_fc"];
         int windstate = (int)result["int_windstate"];
         // The argument order must match the PlayerData constructor. Level (xp) comes before vip
-        // here, and the rent CD (cd1) after the rent count (renCard).
-        PlayerData player_data = new PlayerData(pid, plname, xp, vip, vipxp, pic, gold, dollor, oliv, renCard, cd1, f1, f2, hintKey, guildid, guildrank, guilddevote, guideId, fight);
+        // here, and the rent CD (rentCD) after the rent count (renCard).
+        PlayerData player_data = new PlayerData(pid, plname, xp, vip, vipxp, pic, gold, dollor, oil, renCard, rentCD, giveFriend, drawGiveFriend, hintKey, guildid, guildrank, guilddevote, guideId, fight);
         CWorld.g_instance.CreateMyPlayerData(player_data);
         // This must follow CreateMyPlayerData, because it writes into the player data that call
         // just created.
@@ -188,8 +188,8 @@ public class NetPlayer
         }
         CTradeDlg.Instance().SetAttrPrice(_price, _time);
 
-        object[] _listlst = (object[])result["len_oilInfolst"];
-        foreach (Dictionary<string, object> _itmObj in _listlst)
+        object[] _oilInfolst = (object[])result["len_oilInfolst"];
+        foreach (Dictionary<string, object> _itmObj in _oilInfolst)
         {
             int _oilId = (int)_itmObj["int_oilId"];
             int _cdTime = (int)_itmObj["int_CDTimeGap"];
@@ -571,11 +571,11 @@ public class NetPlayer
     public static void S2C_EmReplace(Dictionary<string, object> result)
     {
         int _newId = (int)result["int_emId"];
-        int _type = (int)result["int_state"];
+        int _state = (int)result["int_state"];
         int _oldId = (int)result["int_oldId"];
         // Only state 1 changes anything. The new employee is marked working (1) and the old one
         // idle (0).
-        if (_type == 1)
+        if (_state == 1)
         {
             Employee.Instance().UpdateEmployDataState(_newId, 1);
             Employee.Instance().UpdateEmployDataState(_oldId, 0);
@@ -593,12 +593,12 @@ public class NetPlayer
     /// </summary>
     public static void S2C_GetBagInfo(Dictionary<string, object> result)
     {
-        object[] _listlst = (object[])result["len_bListlst"];
+        object[] _baglst = (object[])result["len_bListlst"];
         // The bag cache is rebuilt from scratch on every reply.
         ToolsCard.Instance().ClearToolsCardData();//清除原有数据
-        for (int i = 0; i < _listlst.Length; i++) 
+        for (int i = 0; i < _baglst.Length; i++) 
         {
-            Dictionary<string, object> _itmObj = (Dictionary<string, object>)_listlst[i];
+            Dictionary<string, object> _itmObj = (Dictionary<string, object>)_baglst[i];
             object[] _itemlst = (object[])_itmObj["len_iListlst"];
             Dictionary<string, object> _itemObj;
             // Each bag entry arrives as attr/value pairs. Add throws if an attr name repeats, and
@@ -1040,11 +1040,11 @@ public class NetPlayer
     /// <summary>
     ///  104交易石油
     /// </summary>
-    public static void C2S_Deal(int oliId, int delCount, int state = 0)
+    public static void C2S_Deal(int oilId, int dealCount, int state = 0)
     {
         // The state comes before the oil id and count. Changing the argument order changes how the
         // server reads them.
-        SGNetWork.Instance().SendObject("c2sDeal", new object[] { 104, state, oliId, delCount });
+        SGNetWork.Instance().SendObject("c2sDeal", new object[] { 104, state, oilId, dealCount });
     }
     /// <summary>
     /// 106请求获取历史价格
