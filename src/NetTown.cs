@@ -72,8 +72,7 @@ public class CTownData
 
     public BuildingNetData GetMainBuilding()
     {
-        BuildingNetData bd = GetBuildingData(MainCityID);
-        return bd;
+        return GetBuildingData(MainCityID);
     }
 }
 //--------------------------------------------------------------------
@@ -344,29 +343,29 @@ public class NetTown{
 		// Only changes to the town currently shown are applied; all others are ignored.
 		if(oid == CTown.instance.TownID)
 		{
-			BuildingNetData tmp = CTown.instance.GetBuildingData(bid);
+			BuildingNetData building = CTown.instance.GetBuildingData(bid);
 			// ShowItemList serves as a "no recognised attribute" marker. Attributes other than
 			// conn and employeeId return without any notification.
-			GEventTypeState eventTmp = GEventTypeState.ShowItemList;
-			if(tmp == null)
+			GEventTypeState eventState = GEventTypeState.ShowItemList;
+			if(building == null)
 			{
 				return;
 			}
 			if(attr.Equals("conn"))
 			{
-				tmp.g_Conn.m_Value = val;
-				eventTmp = GEventTypeState.BuildConnInf;
+				building.g_Conn.m_Value = val;
+				eventState = GEventTypeState.BuildConnInf;
 			}
 			else if(attr.Equals("employeeId"))
 			{
-				tmp.g_Staff.m_Value = val;
-				eventTmp = GEventTypeState.BuildStaff;
+				building.g_Staff.m_Value = val;
+				eventState = GEventTypeState.BuildStaff;
 			}
-			if(GEventTypeState.ShowItemList == eventTmp)
+			if(GEventTypeState.ShowItemList == eventState)
 			{
 				return;
 			}
-			CSingleton<CEventMessageManager>.Instance.Notify(GEventType.Xlua, eventTmp, bid, val);
+			CSingleton<CEventMessageManager>.Instance.Notify(GEventType.Xlua, eventState, bid, val);
 		}
 	}
 
@@ -418,14 +417,14 @@ public class NetTown{
 		int playerId = int.Parse(result["int_playerid"].ToString());
 		int buildId = int.Parse(result["int_buildid"].ToString());
 		int maxStaff = (int)result["int_maxstaff"];
-		object[] dataTmp = (object[])result["len_emplst"];
+		object[] empLst = (object[])result["len_emplst"];
 		
 		Dictionary<string, object> tmp;
 		List<BuildingEmployee> lstBuild = new List<BuildingEmployee>();
-		for(int i = 0; i < dataTmp.Length; i++)
+		for(int i = 0; i < empLst.Length; i++)
 		{
 			BuildingEmployee buildEm = new BuildingEmployee();
-			tmp = (Dictionary<string, object>)dataTmp[i];
+			tmp = (Dictionary<string, object>)empLst[i];
 			buildEm.hole = (int)tmp["int_hole"];
 			buildEm.emId = (int)tmp["int_emId"];
 			buildEm.ename = tmp["str_ename"].ToString();
@@ -433,28 +432,28 @@ public class NetTown{
 			buildEm.elevel = (int)tmp["int_elv"];
 			lstBuild.Add(buildEm);
 		}
-		object[] dataTmp2 = (object[])result["len_consumelst"];
+		object[] consumeLst = (object[])result["len_consumelst"];
 		Dictionary<int, int> consumeBuildData = new Dictionary<int, int>();
-		for(int i = 0; i < dataTmp2.Length; i++)
+		for(int i = 0; i < consumeLst.Length; i++)
 		{
-			tmp = (Dictionary<string, object>)dataTmp2[i];
+			tmp = (Dictionary<string, object>)consumeLst[i];
 			// Consumption and output share one dictionary, told apart by key offset. For example,
 			// ctype 3 becomes key 2003 and otype 3 becomes key 1003. A repeated type throws in
 			// Add.
 			consumeBuildData.Add(2000 + int.Parse(tmp["int_ctype"].ToString()), int.Parse(tmp["int_cnum"].ToString()));
 		} 
-		object[] dataTmp3 = (object[])result["len_outputlst"];
-		for(int i = 0; i < dataTmp3.Length; i++)
+		object[] outputLst = (object[])result["len_outputlst"];
+		for(int i = 0; i < outputLst.Length; i++)
 		{
-			tmp = (Dictionary<string, object>)dataTmp3[i];
+			tmp = (Dictionary<string, object>)outputLst[i];
 			consumeBuildData.Add(1000 + int.Parse(tmp["int_otype"].ToString()), int.Parse(tmp["int_onum"].ToString()));
 		}
 
 		Dictionary<int, int> dataBuildData = new Dictionary<int, int>();
-		object[] dataTmp4 = (object[])result["len_baseoutputlst"];
-		for(int i = 0; i < dataTmp4.Length; i++)
+		object[] baseOutputLst = (object[])result["len_baseoutputlst"];
+		for(int i = 0; i < baseOutputLst.Length; i++)
 		{
-			tmp = (Dictionary<string, object>)dataTmp4[i];
+			tmp = (Dictionary<string, object>)baseOutputLst[i];
 			// Base output goes into its own dictionary, using the same 1000 offset.
 			dataBuildData.Add(1000 + int.Parse(tmp["int_baseotype"].ToString()), int.Parse(tmp["int_baseonum"].ToString()));
 		}
@@ -546,11 +545,11 @@ public class NetTown{
 		{
 			tmp = (Dictionary<string, object>)dataTmp[i];
 			// A building with any employee gets staff value 1. A missing or empty list gives 0.
-			int[] emch = (int[])tmp["len_emplst"];
+			int[] empIds = (int[])tmp["len_emplst"];
 			int staffval = 0;
-			if(emch != null)
+			if(empIds != null)
 			{
-				staffval = emch.Length > 0? 1:0;
+				staffval = empIds.Length > 0? 1:0;
 			}
 			tmpVal = new BuildingNetData((int)tmp["int_uid"], (int)tmp["int_id"], (int)tmp["int_lv"]
 			                             , (int)tmp["int_grid"], (int)tmp["int_dir"], (int)tmp["int_uptime"]
