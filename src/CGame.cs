@@ -103,8 +103,8 @@ public class CGame : MonoBehaviour
         m_isHeart = false;
         StartCoroutine(Heart());
         StartCoroutine(Ping());
-        m_CheckTime = (CheckTime)NetServer.CheckHeart;
-        m_PingFun = (SendPing)NetServer.SendPing;
+        m_CheckTime = NetServer.CheckHeart;
+        m_PingFun = NetServer.SendPing;
 
         m_BgSound = GetComponent<CSound>();
         m_AudioListener = GetComponent<AudioListener>();
@@ -351,8 +351,8 @@ public class CGame : MonoBehaviour
         CReConnectDlg.Instance().AllHide();
         m_ReconnectTimes = 0;
         m_IsConnect = true;
-        LuaFunction ss = luaenv.Global.Get<LuaFunction>("ConnectService");
-        ss.Call(true);
+        LuaFunction connectService = luaenv.Global.Get<LuaFunction>("ConnectService");
+        connectService.Call(true);
         m_isHeart = true;
     }
 
