@@ -7,7 +7,7 @@ public class CGameTest : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        CNavWorld kk = new CNavWorld();
+        CNavWorld navWorld = new CNavWorld();
 		NavWorldManager test = new NavWorldManager();
 		// 36 characters fill a 6 by 6 grid, matching the width, height and data length passed to
 		// InitMesh.
@@ -36,8 +36,7 @@ public class CGameTest : MonoBehaviour
 			strLine=string.Empty;
 			for(int j=0;j<6;j++)
 			{
-				uint temp=datas[index];
-				strLine+=temp;
+				strLine+=datas[index];
 				index++;
 			}
 			Debug.Log(string.Empty+strLine);
