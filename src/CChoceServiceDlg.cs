@@ -81,14 +81,12 @@ public class CChoceServiceDlg : CUnityDialog
         if (succ)
         {
             SetAttrVal("m_Tips", "Text", "Complete");
-            Color cor = new Color(255, 255, 255);
-            m_Img.color = cor;
+            m_Img.color = new Color(255, 255, 255);
         }
         else
         {
             SetAttrVal("m_Tips", "Text", "Connecting...");
-            Color cor = new Color(0, 0, 0);
-            m_Img.color = cor;
+            m_Img.color = new Color(0, 0, 0);
         }
         SetAttrEnable("m_EnterBtn", "Button", succ);
         SetAttrEnable("m_ServerList", "DropDown", succ);

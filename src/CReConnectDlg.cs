@@ -104,8 +104,7 @@ public class CReConnectDlg : CUnityDialog, IEventListener
     public void ShowConneAttampt(int count)
     {
         AllHide();
-        string numbers = count.ToString();
-        m_CountImageAssets.UpdateImage(numbers);
+        m_CountImageAssets.UpdateImage(count.ToString());
         ConneAttampt.SetActive(true);
     }
 
