@@ -52,8 +52,7 @@ public class Netprotocol
 			Utility.Log("方法不存在，在NetProtocol interfaceInfo 添加方法: " + method);
 			return null;
 		}
-		ProtocolObj po = interfaceInfo[method];
-		return po.datas;
+		return interfaceInfo[method].datas;
 	}
 	
 	public ProtocolObj GetS2CObj(int id)
