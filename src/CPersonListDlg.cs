@@ -270,23 +270,23 @@ public class CPersonListDlg : CUnityDialog,IEventListener
                 break;
             case 6:
                 // Buttons 6 to 10 map to grades SS down to C.
-                m_Level = 5;
+                m_Level = (int)LEVEL.SS;
                 FindListData();
                 break;
             case 7:
-                m_Level = 4;
+                m_Level = (int)LEVEL.S;
                 FindListData();
                 break;
             case 8:
-                m_Level = 3;
+                m_Level = (int)LEVEL.A;
                 FindListData();
                 break;
             case 9:
-                m_Level = 2;
+                m_Level = (int)LEVEL.B;
                 FindListData();
                 break;
             case 10:
-                m_Level = 1;
+                m_Level = (int)LEVEL.C;
                 FindListData();
                 break;
             case 11:
