@@ -234,8 +234,8 @@ public class CMainPersonDlg : CUnityDialog, IEventListener
             {
                 CTown.instance.BuildingSelect(null);
             }
-            var luatableSHowEmployee = CGame.Instance().luaenv.Global.Get<LuaFunction>("showEmployee");
-            luatableSHowEmployee.Call(true);
+            var showEmployee = CGame.Instance().luaenv.Global.Get<LuaFunction>("showEmployee");
+            showEmployee.Call(true);
             return;
         }
         int eId = 0;

@@ -273,11 +273,11 @@ public class CPersonCardLstDlg : CUnityDialog, IEventListener
             {
                 if (data.nState == 0)
                 {
-                    LuaEnv l = CGame.Instance().luaenv;
-                    // The guild hire prompt is a Lua global; if it is not defined, Func is null
-                    // and Call throws.
-                    LuaFunction Func = l.Global.Get<LuaFunction>("showGuildHireDlg");
-                    Func.Call(data);
+                    LuaEnv luaEnv = CGame.Instance().luaenv;
+                    // The guild hire prompt is a Lua global; if it is not defined, showGuildHireDlg
+                    // is null and Call throws.
+                    LuaFunction showGuildHireDlg = luaEnv.Global.Get<LuaFunction>("showGuildHireDlg");
+                    showGuildHireDlg.Call(data);
                 }
             }
             else

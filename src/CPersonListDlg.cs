@@ -244,9 +244,9 @@ public class CPersonListDlg : CUnityDialog,IEventListener
                 break;
             case (int)CNormalBtns.P2B.BTN_PERSON_PAGE:
                 SetShow(false);
-                LuaEnv l = CGame.Instance().luaenv;
-                LuaFunction Func = l.Global.Get<LuaFunction>("showEmployee");
-                Func.Call(true);
+                LuaEnv luaEnv = CGame.Instance().luaenv;
+                LuaFunction showEmployee = luaEnv.Global.Get<LuaFunction>("showEmployee");
+                showEmployee.Call(true);
                 break;
             case (int)CNormalBtns.P2B.BTN_UNIVERSITY_PAGE:
                 SetShow(false);
@@ -328,9 +328,9 @@ public class CPersonListDlg : CUnityDialog,IEventListener
     /// </summary>
     public static void SetShow(bool show)
     {
-        LuaEnv l = CGame.Instance().luaenv;
-        LuaFunction Func = l.Global.Get<LuaFunction>("showEmployeListDlg");
-        Func.Call(show);
+        LuaEnv luaEnv = CGame.Instance().luaenv;
+        LuaFunction showEmployeListDlg = luaEnv.Global.Get<LuaFunction>("showEmployeListDlg");
+        showEmployeListDlg.Call(show);
     }
 
     public void UpdateDescAttr(int sceneId, int buildId, int abilityId)
