@@ -132,7 +132,7 @@ public class CPersonCenterDlg : CUnityDialog
     }
 
     //创建单抽卡item
-    public void CreateOneCardItem(int eld, int level, int tec, int manager, int deal, int index)
+    public void CreateOneCardItem(int eId, int level, int tech, int manage, int business, int index)
     {
         m_OneScorll.SetActive(true);
         m_TenScroll.SetActive(false);
@@ -145,7 +145,7 @@ public class CPersonCenterDlg : CUnityDialog
         CPersonItem newCard = m_OneCardList[index];
         if (newCard != null)
         {
-            newCard.UpdateAttr(eld, level, tec, manager, deal);
+            newCard.UpdateAttr(eId, level, tech, manage, business);
         }
     }
 
@@ -186,7 +186,7 @@ public class CPersonCenterDlg : CUnityDialog
     }
 
     //创建十连抽item	
-    public void CreateTenCardItem(int eld, int level, int tec, int manager, int deal, int index)
+    public void CreateTenCardItem(int eId, int level, int tech, int manage, int business, int index)
     {
         // Range matches the ten slots made in InitCard; out-of-range indices are ignored.
         if (index >=10 || index<0)
@@ -197,7 +197,7 @@ public class CPersonCenterDlg : CUnityDialog
         if (card != null)
         {
             card.SetActive(true);
-            card.UpdateAttr(eld, level, tec, manager, deal);
+            card.UpdateAttr(eId, level, tech, manage, business);
         }
     }
 
@@ -224,17 +224,17 @@ public class CPersonCenterDlg : CUnityDialog
     }
 
     //更新资深倒计时
-    public void UpdateSeniorTime(int ticks)
+    public void UpdateSeniorTime(int seconds)
     {
-        ToParseTime(ticks,ref m_SeniorTime);
+        ToParseTime(seconds,ref m_SeniorTime);
         // A running chain is stopped first, so only one ticks the TimeData.
         StopCoroutine("CountDownSenior");
         StartCoroutine("CountDownSenior");
     }
     //更新精英倒计时
-    public void UpdateEliteTime(int ticks)
+    public void UpdateEliteTime(int seconds)
     {
-        ToParseTime(ticks, ref m_EliteTime);
+        ToParseTime(seconds, ref m_EliteTime);
         StopCoroutine("CountDownElite");
         StartCoroutine("CountDownElite");
     }
@@ -340,10 +340,10 @@ public class CPersonCenterDlg : CUnityDialog
     /// Splits seconds into h/m/s, e.g. 3725 gives 1h 2m 5s; a negative input gives negative fields,
     /// which count down as zero.
     /// </summary>
-    void ToParseTime(int ticks, ref TimeData timeData)
+    void ToParseTime(int seconds, ref TimeData timeData)
     {
-        timeData.m_Hour = ticks / 3600;
-        timeData.m_Minute = (ticks % 3600) / 60;
-        timeData.m_Second = (ticks % 3600) % 60;
+        timeData.m_Hour = seconds / 3600;
+        timeData.m_Minute = (seconds % 3600) / 60;
+        timeData.m_Second = (seconds % 3600) % 60;
     }
 }
