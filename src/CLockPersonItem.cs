@@ -119,9 +119,7 @@ public class CLockPersonItem : CUnityDialog {
 
     public EmployeData FindEmployeData()
     {
-        var emDate = Employee.Instance().GetEmplpyeAllData();
-        var result = emDate.Find(FindData);
-        return result;
+        return Employee.Instance().GetEmplpyeAllData().Find(FindData);
     }
     public override void OnMessage(int msgid)
     {

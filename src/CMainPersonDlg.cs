@@ -368,7 +368,6 @@ public class CMainPersonDlg : CUnityDialog, IEventListener
     public void UpdateLeftAttr(EmployeData data)
     {
      
-        int eId = data.nId;
         g_LPerson.SetEmployee(data);
         int tech = data.nTech;
         int admin = data.nAdmini;

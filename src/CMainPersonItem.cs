@@ -74,9 +74,7 @@ public class CMainPersonItem : CUnityDialog   {
             return;
         }
         // Selection is matched by employee id. Nothing happens before UpdateAttr has run.
-        bool seled = data.nId == m_Data.nId ? true : false;
-
-        SetSelected(seled);
+        SetSelected(data.nId == m_Data.nId);
     }
 
     public void SetSelected(bool sel)

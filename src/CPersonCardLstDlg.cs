@@ -176,9 +176,8 @@ public class CPersonCardLstDlg : CUnityDialog, IEventListener
         for (int i = 0; i < count; i++)
         {
             EmployeData data = m_ShowData[i];
-            int index = i;
             CMainPersonItem item = null;
-            if (m_PersonItemList.Count <= index)
+            if (m_PersonItemList.Count <= i)
             {
                 item = CMainPersonItem.CreateItem(data, g_CardParent);
                 if (item != null)
@@ -188,7 +187,7 @@ public class CPersonCardLstDlg : CUnityDialog, IEventListener
             }
             else
             {
-                item = m_PersonItemList[index];
+                item = m_PersonItemList[i];
                 // Called before the null check, so a null entry would throw here instead of being
                 // skipped.
                 item.SetActive(true);
@@ -235,7 +234,7 @@ public class CPersonCardLstDlg : CUnityDialog, IEventListener
             case 1:
             case 2:
             case 3:
-                SortByType((int)msgid);
+                SortByType(msgid);
                 break;
             default:
                 break;

@@ -40,8 +40,8 @@ public class CPersonItem:CUnityDialog
         // Level is used only in 0 to 5, which must match the length of Employee.Level.
         if (level >= 0 && level <= 5)
         {
-            string Level = Employee.Instance().Level[level];
-            SetAttrVal("m_Level", "Text", Level);
+            string levelStr = Employee.Instance().Level[level];
+            SetAttrVal("m_Level", "Text", levelStr);
         }
     }
 

@@ -119,8 +119,7 @@ public class CUniversityDlg : CUnityDialog,IEventListener
     {
         // This rebuilds the list with the current level filter applied and leaves out cards
         // already placed in a slot.
-        List<EmployeData> temp = Employee.Instance().GetEmplpyeAllData();
-        m_ShowData = temp.FindAll(FindLevel);
+        m_ShowData = Employee.Instance().GetEmplpyeAllData().FindAll(FindLevel);
         m_ShowData = m_ShowData.FindAll(FindNotLockData);
     }
 
@@ -172,11 +171,10 @@ public class CUniversityDlg : CUnityDialog,IEventListener
         for (int i = 0; i < showCount; i++)
         {
             EmployeData data = m_ShowData[i];
-            int index = i;
             CMainPersonItem info = null;
             // Card items are created lazily and reused by index, so the pool only grows. Extra
             // items are hidden in the loop below, not destroyed.
-            if (m_PersonItemList.Count <= index)
+            if (m_PersonItemList.Count <= i)
             {
                 info = CMainPersonItem.CreateItem(data, CardParent);
                 if (info != null)
@@ -186,7 +184,7 @@ public class CUniversityDlg : CUnityDialog,IEventListener
             }
             else
             {
-                info = m_PersonItemList[index];
+                info = m_PersonItemList[i];
                 info.SetActive(true);
                 if (info != null)
                 {
@@ -232,8 +230,7 @@ public class CUniversityDlg : CUnityDialog,IEventListener
 
     public void FindListData()
     {
-        List<EmployeData> temp = Employee.Instance().GetEmplpyeAllData();
-        m_ShowData = temp.FindAll(FindLevel);
+        m_ShowData = Employee.Instance().GetEmplpyeAllData().FindAll(FindLevel);
     }
 
     public void FiliterLevel()
@@ -300,8 +297,7 @@ public class CUniversityDlg : CUnityDialog,IEventListener
         for (int i = 4; i >= 1; i--)
         {
             m_Level = i;
-            List<EmployeData> temp = Employee.Instance().GetEmplpyeAllData();
-            m_ShowData = temp.FindAll(FindLevel);
+            m_ShowData = Employee.Instance().GetEmplpyeAllData().FindAll(FindLevel);
             ShowCardItem();            
             if (m_ShowData.Count > 0)
                 return;
@@ -444,8 +440,7 @@ public class CUniversityDlg : CUnityDialog,IEventListener
         // Buttons 6 to 9 map to levels 1 to 4, for example msgid 7 gives m_Level 2; the level
         // filter also keeps only cards whose nState is 0.
         m_Level = type -5;
-        List<EmployeData> temp = Employee.Instance().GetEmplpyeAllData();
-        m_ShowData = temp.FindAll(FindLevel);
+        m_ShowData = Employee.Instance().GetEmplpyeAllData().FindAll(FindLevel);
         ShowCardItem();
     }
     public int GetLockCount()
