@@ -40,10 +40,10 @@ public class CUniversityDlg : CUnityDialog,IEventListener
         nLockCardindex = -1;
         for (int i = 0; i < 3; i++)
         {
-            CLockPersonItem temp = m_LockPersonList[i];
-            temp.LockItem.SetActive(true);
-            temp.PersonItem.SetActive(false);
-            temp.UpdateAttr(0,0,0,0,0);
+            CLockPersonItem slot = m_LockPersonList[i];
+            slot.LockItem.SetActive(true);
+            slot.PersonItem.SetActive(false);
+            slot.UpdateAttr(0,0,0,0,0);
         }
         m_orderList.Clear();
     }
@@ -53,19 +53,19 @@ public class CUniversityDlg : CUnityDialog,IEventListener
         int count = m_LockPersonList.Count;
         for (int k = 0; k < count; k++)
         {
-            CLockPersonItem temp = m_LockPersonList[k];
-            if (temp == null)
+            CLockPersonItem slot = m_LockPersonList[k];
+            if (slot == null)
                 continue;
             // A slot holding a card of another level is reset and its index queued as free, so
             // mixing levels frees those slots before the new card is placed.
-            if ((temp.GetLevel() != data.nLevel) && (temp.GetLevel() != 0))
+            if ((slot.GetLevel() != data.nLevel) && (slot.GetLevel() != 0))
             {
-                temp.PersonItem.SetActive(false);
-                temp.LockItem.SetActive(true);
-                temp.UpdateAttr();
+                slot.PersonItem.SetActive(false);
+                slot.LockItem.SetActive(true);
+                slot.UpdateAttr();
                 LockCardPlace(k);
             }
-            if (temp.GetId() == data.nId)
+            if (slot.GetId() == data.nId)
             {
                 return true;
             }
@@ -102,12 +102,12 @@ public class CUniversityDlg : CUnityDialog,IEventListener
         {
             // The smallest freed index is taken, and it is removed from the queue after use.
             int order = m_orderList[0];
-            CLockPersonItem temp = m_LockPersonList[order];
-            if (temp!= null)
+            CLockPersonItem slot = m_LockPersonList[order];
+            if (slot!= null)
             {
-                temp.LockItem.SetActive(false);
-                temp.PersonItem.SetActive(true);
-                temp.UpdateAttr(data.nId,data.nLevel,data.nTech,data.nAdmini,data.nBusiness);
+                slot.LockItem.SetActive(false);
+                slot.PersonItem.SetActive(true);
+                slot.UpdateAttr(data.nId,data.nLevel,data.nTech,data.nAdmini,data.nBusiness);
             }
             m_orderList.Remove(order);
             return true;
@@ -146,12 +146,12 @@ public class CUniversityDlg : CUnityDialog,IEventListener
         if (nLockCardindex > 2)
             nLockCardindex = 2;
 
-        CLockPersonItem temp = m_LockPersonList[nLockCardindex];
-        if (temp != null)
+        CLockPersonItem slot = m_LockPersonList[nLockCardindex];
+        if (slot != null)
         {
-            temp.LockItem.SetActive(false);
-            temp.PersonItem.SetActive(true);
-            temp.UpdateAttr(data.nId, data.nLevel, data.nTech, data.nAdmini, data.nBusiness);
+            slot.LockItem.SetActive(false);
+            slot.PersonItem.SetActive(true);
+            slot.UpdateAttr(data.nId, data.nLevel, data.nTech, data.nAdmini, data.nBusiness);
         }       
         ShowCardLockChange();
     }
@@ -275,9 +275,9 @@ public class CUniversityDlg : CUnityDialog,IEventListener
             return;
         for (int i = 0; i < 3; i++)
         {
-            CLockPersonItem temp = CLockPersonItem.CreateItem(0, 0, 0, 0, 0, i, LockCardParent);
-            if (temp != null)
-                m_LockPersonList.Add(temp);
+            CLockPersonItem slot = CLockPersonItem.CreateItem(0, 0, 0, 0, 0, i, LockCardParent);
+            if (slot != null)
+                m_LockPersonList.Add(slot);
         }
 
     }
