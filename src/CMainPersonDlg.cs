@@ -191,10 +191,10 @@ public class CMainPersonDlg : CUnityDialog, IEventListener
         RefreshHire();
     }
 
-    public void HideImage(bool flag)
+    public void HideImage(bool hide)
     {
-        g_AddPersonBtnBg.SetActive(!flag);
-        if (!flag)
+        g_AddPersonBtnBg.SetActive(!hide);
+        if (!hide)
         {
             g_AddPersonBtn.SetActive(CTown.instance.g_IsMy);
         }
