@@ -48,8 +48,8 @@ public class CBorrowPersonDlg : CUnityDialog
                 if (m_Grade > 0)
                 {
                     // m_Grade is only ever 2-5 here, and it indexes Employee Level directly.
-                    string str = Employee.Instance().Level[m_Grade];
-                    g_Content.text = string.Format("请租给我{0}级{1}一个{2}品质的雇员，谢谢", pNetData.g_Lv.m_Value, pData.g_Name, str);
+                    string gradeName = Employee.Instance().Level[m_Grade];
+                    g_Content.text = string.Format("请租给我{0}级{1}一个{2}品质的雇员，谢谢", pNetData.g_Lv.m_Value, pData.g_Name, gradeName);
                 }
                 else
                 {

@@ -38,10 +38,10 @@ public class CPersonCardLstDlg : CUnityDialog, IEventListener
         NetPlayer.C2S_ShowAllEmployee();
         SetToggleAwake(true);
 
-        int num = PersonCardLstData.getInstance().m_selectType;
+        int selectType = PersonCardLstData.getInstance().m_selectType;
         // m_selectType is used 1-based here, so it must stay between 1 and the toggle count or
         // this indexes out of range.
-        g_ToggleButtons[num - 1].g_Toggle.isOn = true;
+        g_ToggleButtons[selectType - 1].g_Toggle.isOn = true;
     }
 
     public override void DeleteAll()

@@ -240,22 +240,22 @@ public class CPersonCenterDlg : CUnityDialog
     }
 
     //显示时间格式
-    public void ShowTime(TimeData TimeData, int type)
+    public void ShowTime(TimeData time, int type)
     {
         // Each field is zero-padded to two digits, e.g. 1h 5m 9s shows as 01:05:09; hours of 100
         // or more stay unpadded.
-        string hour = TimeData.m_Hour.ToString();
-        if (TimeData.m_Hour < 10)
+        string hour = time.m_Hour.ToString();
+        if (time.m_Hour < 10)
         {
             hour = "0" + hour;
         }
-        string minute = TimeData.m_Minute.ToString();
-        if (TimeData.m_Minute < 10)
+        string minute = time.m_Minute.ToString();
+        if (time.m_Minute < 10)
         {
             minute = "0" + minute;
         }
-        string second = TimeData.m_Second.ToString();
-        if (TimeData.m_Second < 10)
+        string second = time.m_Second.ToString();
+        if (time.m_Second < 10)
         {
             second = "0" + second;
         }
