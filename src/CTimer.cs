@@ -53,7 +53,7 @@ public class CTimer : CObjectBase
     private Dictionary<int, TimeFunData> m_UpdateLst;
     private Dictionary<int, TimeFunData> m_LateUpdateLst;
 
-    private float m_DeltaTime;
+    private float m_LastTickTime;
     private bool m_bInitialized = false;
     private int m_CurServerTime = 0;
     private int m_OldServerTime = 0;
@@ -67,8 +67,7 @@ public class CTimer : CObjectBase
     //创建定时器
     public static T CreateTimer<T>(GameObject parent, string path, string package) where T : CTimer
     {
-        T ret = CGObjManager<T>.Create(parent, path, package);
-        return ret;
+        return CGObjManager<T>.Create(parent, path, package);
     }
 
     //释放定时器
@@ -86,7 +85,7 @@ public class CTimer : CObjectBase
         m_bInitialized = false;
         m_CurServerTime = 0;
         m_OldServerTime = 0;
-        m_DeltaTime = 0f;
+        m_LastTickTime = 0f;
         g_Instance = this;
         m_UpdateLst = new Dictionary<int, TimeFunData>();
         m_LateUpdateLst = new Dictionary<int, TimeFunData>();
@@ -100,29 +99,27 @@ public class CTimer : CObjectBase
         base.Reload();        
 
         // The baseline is set to now so the first tick does not count time spent before reuse.
-        m_DeltaTime = CTool.GetCurrentTime();
+        m_LastTickTime = CTool.GetCurrentTime();
         m_bInitialized = true;
     }
 
     void FixedUpdate()
     {
-        float leftTime =  GetLeftTime();
         if (m_bInitialized)
         {
             // This is the time since the previous tick. Staged entries are merged first so they
             // run in this same tick, and the baseline is reset only after both lists.
-            float time = CTool.GetCurrentTime() - m_DeltaTime;
+            float time = CTool.GetCurrentTime() - m_LastTickTime;
             AddList();
             UpdateData(m_UpdateLst, time);
             UpdateData(m_LateUpdateLst, time);
             
-            m_DeltaTime = CTool.GetCurrentTime();
+            m_LastTickTime = CTool.GetCurrentTime();
         }
     }
 
     public float GetLeftTime() {
-        float delta = (CTool.GetCurrentTime() - m_DeltaTime);
-        return delta;
+        return CTool.GetCurrentTime() - m_LastTickTime;
     }
 
     /// <summary>
@@ -204,30 +201,30 @@ public class CTimer : CObjectBase
     /// </summary>
     public void AddUpdateFun(int type, float totalTime, float intervalTime, Action<float, object[]> updateFun, Action<object[]> completeFun, bool loop = false, params object[] objects)
     {
-        TimeFunData lightData;
+        TimeFunData data;
         // A live entry is reset in place. One already queued for removal gets a fresh object
         // instead, so the queued removal does not drop the new setup.
         if (m_UpdateLst.ContainsKey(type) && !m_removeList.Contains(type))
         {
-            lightData = m_UpdateLst[type];
+            data = m_UpdateLst[type];
         }
         else
         {
             // New entries wait in the staging list until the next tick, so a callback can add one
             // while UpdateData enumerates. A later call for the same type replaces the staged one.
-            lightData = new TimeFunData();
-            AddUpdateElement(m_addUpdateList, type, lightData);
+            data = new TimeFunData();
+            AddUpdateElement(m_addUpdateList, type, data);
         }
-        lightData.g_Type = type;
-        lightData.g_TotalTime = totalTime;
-        lightData.g_IntervalTime = intervalTime;
+        data.g_Type = type;
+        data.g_TotalTime = totalTime;
+        data.g_IntervalTime = intervalTime;
         // The first update call comes one interval after the add, not at once.
-        lightData.g_LeftUpdateTime = intervalTime;
-        lightData.g_CompleteFun = completeFun;
-        lightData.g_UpdateFun = updateFun;
-        lightData.g_Params = objects;
-        lightData.g_Loop = loop;
-        lightData.g_finish = false;
+        data.g_LeftUpdateTime = intervalTime;
+        data.g_CompleteFun = completeFun;
+        data.g_UpdateFun = updateFun;
+        data.g_Params = objects;
+        data.g_Loop = loop;
+        data.g_finish = false;
     }
 
     /// <summary>
@@ -236,25 +233,25 @@ public class CTimer : CObjectBase
     /// </summary>
     public void AddLateUpdateFun(int type, float totalTime, float intervalTime, Action<float, object[]> updateFun, Action<object[]> completeFun, bool loop = false, params object[] objects)
     {
-        TimeFunData lightData;
+        TimeFunData data;
         if (m_LateUpdateLst.ContainsKey(type) && !m_removeList.Contains(type))
         {
-            lightData = m_LateUpdateLst[type];
+            data = m_LateUpdateLst[type];
         }
         else
         {
-            lightData = new TimeFunData();
-            AddUpdateElement(m_addLateUpdateList, type, lightData);
+            data = new TimeFunData();
+            AddUpdateElement(m_addLateUpdateList, type, data);
         }
-        lightData.g_Type = type;
-        lightData.g_TotalTime = totalTime;
-        lightData.g_IntervalTime = intervalTime;
-        lightData.g_LeftUpdateTime = intervalTime;
-        lightData.g_CompleteFun = completeFun;
-        lightData.g_UpdateFun = updateFun;
-        lightData.g_Params = objects;
-        lightData.g_Loop = loop;
-        lightData.g_finish = false;
+        data.g_Type = type;
+        data.g_TotalTime = totalTime;
+        data.g_IntervalTime = intervalTime;
+        data.g_LeftUpdateTime = intervalTime;
+        data.g_CompleteFun = completeFun;
+        data.g_UpdateFun = updateFun;
+        data.g_Params = objects;
+        data.g_Loop = loop;
+        data.g_finish = false;
     }
 
     /// <summary>
@@ -366,27 +363,27 @@ public class CTimer : CObjectBase
             m_CurServerTime = serTime;
             // Resetting the baseline means timers are not advanced by the time between the last
             // tick and this sync.
-            m_DeltaTime = CTool.GetCurrentTime();
+            m_LastTickTime = CTool.GetCurrentTime();
         }
         else {
             m_bInitialized = true;
             m_CurServerTime = serTime;
-            m_DeltaTime = CTool.GetCurrentTime();
+            m_LastTickTime = CTool.GetCurrentTime();
         }
-        m_SerSyncTime = m_DeltaTime;
+        m_SerSyncTime = m_LastTickTime;
     }
 
     public float GetSerLeftTime()
     {
         // This is the gap between the last two syncs. After only one sync the old value is 0, so
         // this equals the server time.
-        return (float)(m_CurServerTime - m_OldServerTime);
+        return m_CurServerTime - m_OldServerTime;
     }
 
     public float GetCurSerTime()
     {
         // The last synced time plus the time since that sync.
-        return (float)m_CurServerTime + (CTool.GetCurrentTime() - m_SerSyncTime);
+        return m_CurServerTime + (CTool.GetCurrentTime() - m_SerSyncTime);
     }
 
     #endregion
