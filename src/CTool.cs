@@ -246,7 +246,7 @@ public class CTool
         // zero seconds value, such as "0S" with a key of "D-H-M-S".
         if(result == string.Empty && keyArr.Length >= 4)
         { 
-            result +=result += "0" + keyArr[3];
+            result += "0" + keyArr[3];
         }
 
         return result;
@@ -425,8 +425,7 @@ public class CTool
 
     public static Transform FindChild(Transform trans, string child)
     {
-        Transform t = trans.Find(child);
-        return t;
+        return trans.Find(child);
     }
 
     public static void SetUIMax(RectTransform rt)
