@@ -6,7 +6,7 @@ public class CCBForGameObj
     /// <summary>
     /// A plain field, so assignment replaces every earlier handler.
     /// </summary>
-    public CallBackFunGB m_Cbfgb;
+    public CallBackFunGB m_CallBack;
 
     public CCBForGameObj()
     {

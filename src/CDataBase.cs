@@ -14,7 +14,7 @@ public class CDataBase
         CallLate = 2,
     }
 
-	protected Dictionary<string, AttrHandler> s_AttrFun = new Dictionary<string,AttrHandler>();
+	protected Dictionary<string, AttrHandler> m_AttrFun = new Dictionary<string,AttrHandler>();
 
     private Dictionary<string, Dictionary<string, CCBForGameObj>> m_ProCB = new Dictionary<string, Dictionary<string, CCBForGameObj>>();
     private Dictionary<string, Dictionary<string, CCBForGameObj>> m_ProLateCB = new Dictionary<string, Dictionary<string, CCBForGameObj>>();
@@ -50,7 +50,7 @@ public class CDataBase
             if (hash.ContainsKey(keyname)) return;
 
             CCBForGameObj cb = new CCBForGameObj();
-            cb.m_Cbfgb = func;
+            cb.m_CallBack = func;
             hash[keyname] = cb;
         }
         else if(callType == CALLTYPE.CallLate)// 如果类型是后置型的
@@ -68,7 +68,7 @@ public class CDataBase
             if (hash.ContainsKey(keyname)) return;
 
             CCBForGameObj cb = new CCBForGameObj();
-            cb.m_Cbfgb = func;
+            cb.m_CallBack = func;
             hash[keyname] = cb;
         }
     }
@@ -79,7 +79,7 @@ public class CDataBase
         if (attr == null) return;
 
         //查找出该属性对应的处理函数，然后调用该函数
-        AttrHandler fun = this.s_AttrFun[attr];
+        AttrHandler fun = this.m_AttrFun[attr];
         fun(value);
     }
 
@@ -124,7 +124,7 @@ public class CDataBase
                     {
                         CCBForGameObj delObj = table1[key2];
                         table1.Remove(key2);
-                        delObj.m_Cbfgb = null;
+                        delObj.m_CallBack = null;
                     }
                     table1.Clear();
                 }
@@ -146,7 +146,7 @@ public class CDataBase
                     {
                         CCBForGameObj delObj = table1[key2];
                         table1.Remove(key2);
-                        delObj.m_Cbfgb = null;
+                        delObj.m_CallBack = null;
                     }
                     table1.Clear();
                 }
@@ -162,7 +162,7 @@ public class CDataBase
 	protected void InitAttrFun(string key, AttrHandler fun)
 	{
 		// Registering the same key again replaces its earlier handler.
-		this.s_AttrFun[key] = fun;
+		this.m_AttrFun[key] = fun;
 	}
 
     protected void RunCall(string proname, object oldValue, object newValue)
@@ -180,8 +180,8 @@ public class CDataBase
                 foreach (string key in hash.Keys)
                 {
                     if (!hash.ContainsKey(key)) continue;
-                    CCBForGameObj cobj = hash[key];
-                    cobj.m_Cbfgb(oldValue, newValue);
+                    CCBForGameObj cb = hash[key];
+                    cb.m_CallBack(oldValue, newValue);
                 }
             }
         }
