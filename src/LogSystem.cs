@@ -62,16 +62,16 @@ public class LogSystem
         return isarray;
     }
 
-    public void SaveLog(string method, object[] proValues,params object[] prvalues)
+    public void SaveLog(string method, object[] names,params object[] values)
     {
         StringBuilder sb = new StringBuilder();
         sb.Append("{");
         sb.Append(string.Format("method:{0}", method));
-        for (int i = 0; i < proValues.Length; i++)
+        for (int i = 0; i < names.Length; i++)
         {
-            if (!GetArrayData(sb,prvalues[i]))
+            if (!GetArrayData(sb,values[i]))
             {
-                sb.Append(string.Format("{0}:{1},", proValues[i], prvalues[i]));
+                sb.Append(string.Format("{0}:{1},", names[i], values[i]));
             }
         }
         sb.Append("}");
