@@ -3,10 +3,10 @@ using System.Collections.Generic;
 /// <summary>
 /// Wraps a dictionary and reports the affected key after each Add or Del.
 /// </summary>
-public class DictDelegate<TKYE, TVAL>
+public class DictDelegate<TKEY, TVAL>
 {
-    public delegate void CallBack(TKYE changekey);
-    private Dictionary<TKYE, TVAL> _Value = new Dictionary<TKYE, TVAL>();
+    public delegate void CallBack(TKEY changekey);
+    private Dictionary<TKEY, TVAL> _Value = new Dictionary<TKEY, TVAL>();
     private List<CallBack> m_CBList = new List<CallBack>();
     private List<CallBack> m_LateCBList = new List<CallBack>();
 
@@ -18,7 +18,7 @@ public class DictDelegate<TKYE, TVAL>
 
     public event CallBack m_LateCB;
     
-    public void Add(TKYE key, TVAL val)
+    public void Add(TKEY key, TVAL val)
     {
         // A duplicate or null key throws here, before any callback runs.
         _Value.Add(key, val);
@@ -34,7 +34,7 @@ public class DictDelegate<TKYE, TVAL>
         }
     }
 
-    public void Del(TKYE key)
+    public void Del(TKEY key)
     {
         // Callbacks fire even when the key was absent and nothing was removed.
         _Value.Remove(key);
@@ -53,7 +53,7 @@ public class DictDelegate<TKYE, TVAL>
     /// <summary>
     /// Returns the live dictionary; changes made through it bypass all callbacks.
     /// </summary>
-    public Dictionary<TKYE, TVAL> m_Value
+    public Dictionary<TKEY, TVAL> m_Value
     {
         get
         {
@@ -61,7 +61,7 @@ public class DictDelegate<TKYE, TVAL>
         }
     }
 
-    void CallCB(TKYE key)
+    void CallCB(TKEY key)
     {
         for (int i = 0; i < m_CBList.Count; i++)
         {
@@ -70,7 +70,7 @@ public class DictDelegate<TKYE, TVAL>
         }
     }
 
-    void CallLateCB(TKYE key)
+    void CallLateCB(TKEY key)
     {
         for (int i = 0; i < m_LateCBList.Count; i++)
         {
