@@ -22,11 +22,11 @@ public class CEventMessageManager
 
     public void Notify(GEventType type, GEventTypeState state, params object[] objects)
     {
-        IEventListener le = null;
+        IEventListener listener = null;
         for (int i = 0; i < mListeners.Count; i++)
         {
-            le = mListeners[i] as IEventListener;
-            le.onState(type, state, objects);
+            listener = mListeners[i] as IEventListener;
+            listener.onState(type, state, objects);
         }
     }
 }
