@@ -26,7 +26,7 @@ public class LuaUnityDialog : CUnityDialog
     private Action luaInitAll;
     private Action luaDeleteAll;
     private Action luaReleaseAll;
-    private Action luaRoload;
+    private Action luaReload;
 
     private Action luaOnValueChange;
     private Action luaBeginDrag;
@@ -91,7 +91,7 @@ public class LuaUnityDialog : CUnityDialog
         scriptEnv.Get("InitAll", out luaInitAll);
         scriptEnv.Get("DeleteAll", out luaDeleteAll);
         scriptEnv.Get("ReleaseAll", out luaReleaseAll);
-        scriptEnv.Get("Reload", out luaRoload);
+        scriptEnv.Get("Reload", out luaReload);
 
         scriptEnv.Get("OnValueChange", out luaOnValueChange);
         scriptEnv.Get("BeginDrag", out luaBeginDrag);
@@ -120,9 +120,9 @@ public class LuaUnityDialog : CUnityDialog
     public override void Reload()
     {
         base.Reload();
-        if (luaRoload != null)
+        if (luaReload != null)
         {
-            luaRoload();
+            luaReload();
         }
     }
 
@@ -206,7 +206,7 @@ public class LuaUnityDialog : CUnityDialog
         luaUpdate = null;
         luaStart = null;
         luaInitAll = null;
-        luaRoload = null;
+        luaReload = null;
         luaReleaseAll = null;
         luaDeleteAll = null;
         luaOnMessage = null;
