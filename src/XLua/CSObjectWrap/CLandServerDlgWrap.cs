@@ -250,16 +250,16 @@ namespace XLua.CSObjectWrap
             {
                 ObjectTranslator objectTranslator = ObjectTranslatorPool.Instance.Find(L);
                 CLandServerDlg cLandServerDlg = (CLandServerDlg)objectTranslator.FastGetCSObj(L, 1);
-                // The two enum values come from slots 2 and 3 in this order, state first and then
-                // type.
-                GEventType state;
-                objectTranslator.Get<GEventType>(L, 2, out state);
-                GEventTypeState type;
-                objectTranslator.Get<GEventTypeState>(L, 3, out type);
+                // The two enum values come from slots 2 and 3 in this order, type first and then
+                // state.
+                GEventType type;
+                objectTranslator.Get<GEventType>(L, 2, out type);
+                GEventTypeState state;
+                objectTranslator.Get<GEventTypeState>(L, 3, out state);
                 // Every argument from slot 4 onward is gathered into the params array, so
-                // onState(s, t, a, b) passes {a, b} as args.
+                // onState(t, s, a, b) passes {a, b} as args.
                 object[] args = objectTranslator.GetParams<object>(L, 4);
-                cLandServerDlg.onState(state, type, args);
+                cLandServerDlg.onState(type, state, args);
                 result = 0;
             }
             catch (Exception ex)
