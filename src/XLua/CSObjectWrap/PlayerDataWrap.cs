@@ -98,46 +98,44 @@ namespace XLua.CSObjectWrap
                 // differ.
                 if(LuaDLL.Lua.lua_gettop(L) == 20 && LuaDLL.Lua.lua_type(L, 2) == LuaTypes.LUA_TNUMBER && (LuaDLL.Lua.lua_isnil(L, 3) || LuaDLL.Lua.lua_type(L, 3) == LuaTypes.LUA_TSTRING) && LuaDLL.Lua.lua_type(L, 4) == LuaTypes.LUA_TNUMBER && LuaDLL.Lua.lua_type(L, 5) == LuaTypes.LUA_TNUMBER && (LuaDLL.Lua.lua_type(L, 6) == LuaTypes.LUA_TNUMBER || LuaDLL.Lua.lua_isint64(L, 6)) && (LuaDLL.Lua.lua_isnil(L, 7) || LuaDLL.Lua.lua_type(L, 7) == LuaTypes.LUA_TSTRING) && (LuaDLL.Lua.lua_type(L, 8) == LuaTypes.LUA_TNUMBER || LuaDLL.Lua.lua_isint64(L, 8)) && (LuaDLL.Lua.lua_type(L, 9) == LuaTypes.LUA_TNUMBER || LuaDLL.Lua.lua_isint64(L, 9)) && (LuaDLL.Lua.lua_type(L, 10) == LuaTypes.LUA_TNUMBER || LuaDLL.Lua.lua_isint64(L, 10)) && LuaDLL.Lua.lua_type(L, 11) == LuaTypes.LUA_TNUMBER && LuaDLL.Lua.lua_type(L, 12) == LuaTypes.LUA_TNUMBER && LuaDLL.Lua.lua_type(L, 13) == LuaTypes.LUA_TNUMBER && LuaDLL.Lua.lua_type(L, 14) == LuaTypes.LUA_TNUMBER && LuaDLL.Lua.lua_type(L, 15) == LuaTypes.LUA_TNUMBER && LuaDLL.Lua.lua_type(L, 16) == LuaTypes.LUA_TNUMBER && LuaDLL.Lua.lua_type(L, 17) == LuaTypes.LUA_TNUMBER && (LuaDLL.Lua.lua_type(L, 18) == LuaTypes.LUA_TNUMBER || LuaDLL.Lua.lua_isint64(L, 18)) && LuaDLL.Lua.lua_type(L, 19) == LuaTypes.LUA_TNUMBER && (LuaDLL.Lua.lua_type(L, 20) == LuaTypes.LUA_TNUMBER || LuaDLL.Lua.lua_isint64(L, 20)))
                 {
-                    int _playerID = LuaDLL.Lua.xlua_tointeger(L, 2);
+                    int _playerId = LuaDLL.Lua.xlua_tointeger(L, 2);
                     string _name = LuaDLL.Lua.lua_tostring(L, 3);
-                    int _Lv = LuaDLL.Lua.xlua_tointeger(L, 4);
-                    int _VipExp = LuaDLL.Lua.xlua_tointeger(L, 5);
+                    int _lv = LuaDLL.Lua.xlua_tointeger(L, 4);
+                    int _vip = LuaDLL.Lua.xlua_tointeger(L, 5);
                     // lua_toint64 is used so a 64-bit value passed as int64 keeps all its bits.
-                    long _Dollar = LuaDLL.Lua.lua_toint64(L, 6);
+                    long _vipExp = LuaDLL.Lua.lua_toint64(L, 6);
                     // The seventh slot is read as a string and handed to the constructor's string
                     // parameter as it stands.
-                    string _Gold = LuaDLL.Lua.lua_tostring(L, 7);
-                    long _Oil = LuaDLL.Lua.lua_toint64(L, 8);
-                    long __ex7 = LuaDLL.Lua.lua_toint64(L, 9);
-                    long __ex1 = LuaDLL.Lua.lua_toint64(L, 10);
-                    int __ex = LuaDLL.Lua.xlua_tointeger(L, 11);
-                    int __ex2 = LuaDLL.Lua.xlua_tointeger(L, 12);
-                    int __ex3 = LuaDLL.Lua.xlua_tointeger(L, 13);
-                    int __ex4 = LuaDLL.Lua.xlua_tointeger(L, 14);
-                    int __ex5 = LuaDLL.Lua.xlua_tointeger(L, 15);
-                    int __ex6 = LuaDLL.Lua.xlua_tointeger(L, 16);
-                    int __ex8 = LuaDLL.Lua.xlua_tointeger(L, 17);
-                    long __ex9 = LuaDLL.Lua.lua_toint64(L, 18);
-                    int __ex10 = LuaDLL.Lua.xlua_tointeger(L, 19);
-                    long __ex11 = LuaDLL.Lua.lua_toint64(L, 20);
+                    string _head = LuaDLL.Lua.lua_tostring(L, 7);
+                    long _gold = LuaDLL.Lua.lua_toint64(L, 8);
+                    long _dollar = LuaDLL.Lua.lua_toint64(L, 9);
+                    long _oil = LuaDLL.Lua.lua_toint64(L, 10);
+                    int _rentEmployeeCount = LuaDLL.Lua.xlua_tointeger(L, 11);
+                    int _rentEmployeeCD = LuaDLL.Lua.xlua_tointeger(L, 12);
+                    int _giveFriend = LuaDLL.Lua.xlua_tointeger(L, 13);
+                    int _drawGiveFriend = LuaDLL.Lua.xlua_tointeger(L, 14);
+                    int _hint = LuaDLL.Lua.xlua_tointeger(L, 15);
+                    int _guildId = LuaDLL.Lua.xlua_tointeger(L, 16);
+                    int _guildJob = LuaDLL.Lua.xlua_tointeger(L, 17);
+                    long _guildDevote = LuaDLL.Lua.lua_toint64(L, 18);
+                    int _guideId = LuaDLL.Lua.xlua_tointeger(L, 19);
+                    long _friendCoin = LuaDLL.Lua.lua_toint64(L, 20);
                     
-                    // Argument order follows the constructor's parameter order, not the variable
-                    // suffixes. For example, __ex7 from slot 9 is passed before __ex1 from slot
-                    // 10.
-                    PlayerData gen_ret = new PlayerData(_playerID, _name, _Lv, _VipExp, _Dollar, _Gold, _Oil, __ex7, __ex1, __ex, __ex2, __ex3, __ex4, __ex5, __ex6, __ex8, __ex9, __ex10, __ex11);
+                    // Slots 2 to 20 map in order onto the constructor's parameters.
+                    PlayerData gen_ret = new PlayerData(_playerId, _name, _lv, _vip, _vipExp, _head, _gold, _dollar, _oil, _rentEmployeeCount, _rentEmployeeCD, _giveFriend, _drawGiveFriend, _hint, _guildId, _guildJob, _guildDevote, _guideId, _friendCoin);
                     translator.Push(L, gen_ret);
                     return 1;
                 }
                 // Short overload, 6 slots: id, nullable name, two numbers and a nullable string.
                 if(LuaDLL.Lua.lua_gettop(L) == 6 && LuaDLL.Lua.lua_type(L, 2) == LuaTypes.LUA_TNUMBER && (LuaDLL.Lua.lua_isnil(L, 3) || LuaDLL.Lua.lua_type(L, 3) == LuaTypes.LUA_TSTRING) && LuaDLL.Lua.lua_type(L, 4) == LuaTypes.LUA_TNUMBER && LuaDLL.Lua.lua_type(L, 5) == LuaTypes.LUA_TNUMBER && (LuaDLL.Lua.lua_isnil(L, 6) || LuaDLL.Lua.lua_type(L, 6) == LuaTypes.LUA_TSTRING))
                 {
-                    int _playerID = LuaDLL.Lua.xlua_tointeger(L, 2);
+                    int _playerId = LuaDLL.Lua.xlua_tointeger(L, 2);
                     string _name = LuaDLL.Lua.lua_tostring(L, 3);
-                    int _Lv = LuaDLL.Lua.xlua_tointeger(L, 4);
-                    int _VipExp = LuaDLL.Lua.xlua_tointeger(L, 5);
-                    string _Gold = LuaDLL.Lua.lua_tostring(L, 6);
+                    int _lv = LuaDLL.Lua.xlua_tointeger(L, 4);
+                    int _vip = LuaDLL.Lua.xlua_tointeger(L, 5);
+                    string _head = LuaDLL.Lua.lua_tostring(L, 6);
                     
-                    PlayerData gen_ret = new PlayerData(_playerID, _name, _Lv, _VipExp, _Gold);
+                    PlayerData gen_ret = new PlayerData(_playerId, _name, _lv, _vip, _head);
                     translator.Push(L, gen_ret);
                     return 1;
                 }
