@@ -97,121 +97,120 @@ namespace XLua.CSObjectWrap
                 // through to the "invalid arguments" error below.
                 if(LuaAPI.lua_gettop(L) == 13 && LuaAPI.lua_type(L, 2) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 3) == LuaTypes.LUA_TNUMBER && (LuaAPI.lua_isnil(L, 4) || LuaAPI.lua_type(L, 4) == LuaTypes.LUA_TSTRING) && (LuaAPI.lua_isnil(L, 5) || LuaAPI.lua_type(L, 5) == LuaTypes.LUA_TSTRING) && LuaAPI.lua_type(L, 6) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 7) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 8) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 9) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 10) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 11) == LuaTypes.LUA_TNUMBER && (LuaAPI.lua_isnil(L, 12) || LuaAPI.lua_type(L, 12) == LuaTypes.LUA_TSTRING) && LuaAPI.lua_type(L, 13) == LuaTypes.LUA_TNUMBER)
                 {
-                    // Unlike the other fields, the second Lua argument feeds nTech rather than
-                    // nLevel. Scripts must pass arguments in this constructor's order (id, tech,
-                    // name, owner, level, ...), not in the order the getters are registered.
-                    int _nId = LuaAPI.xlua_tointeger(L, 2);
-                    int _nTech = LuaAPI.xlua_tointeger(L, 3);
-                    string _sName = LuaAPI.lua_tostring(L, 4);
-                    string _g_BelongPlayer = LuaAPI.lua_tostring(L, 5);
-                    int _nLevel = LuaAPI.xlua_tointeger(L, 6);
-                    int _nAdmini = LuaAPI.xlua_tointeger(L, 7);
-                    int _nBusiness = LuaAPI.xlua_tointeger(L, 8);
-                    int _nSkill = LuaAPI.xlua_tointeger(L, 9);
-                    int _nHole = LuaAPI.xlua_tointeger(L, 10);
-                    int _nState = LuaAPI.xlua_tointeger(L, 11);
-                    string _g_Icon = LuaAPI.lua_tostring(L, 12);
+                    // Scripts must pass arguments in this constructor's order (id, level, name,
+                    // icon, tech, ...), not in the order the getters are registered.
+                    int _id = LuaAPI.xlua_tointeger(L, 2);
+                    int _level = LuaAPI.xlua_tointeger(L, 3);
+                    string _name = LuaAPI.lua_tostring(L, 4);
+                    string _icon = LuaAPI.lua_tostring(L, 5);
+                    int _tech = LuaAPI.xlua_tointeger(L, 6);
+                    int _admini = LuaAPI.xlua_tointeger(L, 7);
+                    int _business = LuaAPI.xlua_tointeger(L, 8);
+                    int _state = LuaAPI.xlua_tointeger(L, 9);
+                    int _skill = LuaAPI.xlua_tointeger(L, 10);
+                    int _giveBackCD = LuaAPI.xlua_tointeger(L, 11);
+                    string _belongPlayer = LuaAPI.lua_tostring(L, 12);
                     // Only this 13-argument branch reads the last parameter from Lua. The shorter
                     // overloads pass 0 for it.
-                    int _nExtra = LuaAPI.xlua_tointeger(L, 13);
+                    int _hole = LuaAPI.xlua_tointeger(L, 13);
                     
-                    EmployeData gen_ret = new EmployeData(_nId, _nTech, _sName, _g_BelongPlayer, _nLevel, _nAdmini, _nBusiness, _nSkill, _nHole, _nState, _g_Icon, _nExtra);
+                    EmployeData gen_ret = new EmployeData(_id, _level, _name, _icon, _tech, _admini, _business, _state, _skill, _giveBackCD, _belongPlayer, _hole);
                     translator.Push(L, gen_ret);
                     return 1;
                 }
-                // With 12 arguments the final parameter is fixed at 0. The icon is still read from
-                // slot 12.
+                // With 12 arguments the final parameter is fixed at 0. The owner's name is still
+                // read from slot 12.
                 if(LuaAPI.lua_gettop(L) == 12 && LuaAPI.lua_type(L, 2) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 3) == LuaTypes.LUA_TNUMBER && (LuaAPI.lua_isnil(L, 4) || LuaAPI.lua_type(L, 4) == LuaTypes.LUA_TSTRING) && (LuaAPI.lua_isnil(L, 5) || LuaAPI.lua_type(L, 5) == LuaTypes.LUA_TSTRING) && LuaAPI.lua_type(L, 6) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 7) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 8) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 9) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 10) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 11) == LuaTypes.LUA_TNUMBER && (LuaAPI.lua_isnil(L, 12) || LuaAPI.lua_type(L, 12) == LuaTypes.LUA_TSTRING))
                 {
-                    int _nId = LuaAPI.xlua_tointeger(L, 2);
-                    int _nTech = LuaAPI.xlua_tointeger(L, 3);
-                    string _sName = LuaAPI.lua_tostring(L, 4);
-                    string _g_BelongPlayer = LuaAPI.lua_tostring(L, 5);
-                    int _nLevel = LuaAPI.xlua_tointeger(L, 6);
-                    int _nAdmini = LuaAPI.xlua_tointeger(L, 7);
-                    int _nBusiness = LuaAPI.xlua_tointeger(L, 8);
-                    int _nSkill = LuaAPI.xlua_tointeger(L, 9);
-                    int _nHole = LuaAPI.xlua_tointeger(L, 10);
-                    int _nState = LuaAPI.xlua_tointeger(L, 11);
-                    string _g_Icon = LuaAPI.lua_tostring(L, 12);
+                    int _id = LuaAPI.xlua_tointeger(L, 2);
+                    int _level = LuaAPI.xlua_tointeger(L, 3);
+                    string _name = LuaAPI.lua_tostring(L, 4);
+                    string _icon = LuaAPI.lua_tostring(L, 5);
+                    int _tech = LuaAPI.xlua_tointeger(L, 6);
+                    int _admini = LuaAPI.xlua_tointeger(L, 7);
+                    int _business = LuaAPI.xlua_tointeger(L, 8);
+                    int _state = LuaAPI.xlua_tointeger(L, 9);
+                    int _skill = LuaAPI.xlua_tointeger(L, 10);
+                    int _giveBackCD = LuaAPI.xlua_tointeger(L, 11);
+                    string _belongPlayer = LuaAPI.lua_tostring(L, 12);
                     
                     // The trailing 0 fills the parameter that only the 13-argument call can set
                     // from Lua.
-                    EmployeData gen_ret = new EmployeData(_nId, _nTech, _sName, _g_BelongPlayer, _nLevel, _nAdmini, _nBusiness, _nSkill, _nHole, _nState, _g_Icon, 0);
+                    EmployeData gen_ret = new EmployeData(_id, _level, _name, _icon, _tech, _admini, _business, _state, _skill, _giveBackCD, _belongPlayer, 0);
                     translator.Push(L, gen_ret);
                     return 1;
                 }
-                // With 11 arguments the icon becomes string.Empty rather than null, and the final
-                // parameter becomes 0.
+                // With 11 arguments the owner's name becomes string.Empty rather than null, and
+                // the final parameter becomes 0.
                 if(LuaAPI.lua_gettop(L) == 11 && LuaAPI.lua_type(L, 2) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 3) == LuaTypes.LUA_TNUMBER && (LuaAPI.lua_isnil(L, 4) || LuaAPI.lua_type(L, 4) == LuaTypes.LUA_TSTRING) && (LuaAPI.lua_isnil(L, 5) || LuaAPI.lua_type(L, 5) == LuaTypes.LUA_TSTRING) && LuaAPI.lua_type(L, 6) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 7) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 8) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 9) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 10) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 11) == LuaTypes.LUA_TNUMBER)
                 {
-                    int _nId = LuaAPI.xlua_tointeger(L, 2);
-                    int _nTech = LuaAPI.xlua_tointeger(L, 3);
-                    string _sName = LuaAPI.lua_tostring(L, 4);
-                    string _g_BelongPlayer = LuaAPI.lua_tostring(L, 5);
-                    int _nLevel = LuaAPI.xlua_tointeger(L, 6);
-                    int _nAdmini = LuaAPI.xlua_tointeger(L, 7);
-                    int _nBusiness = LuaAPI.xlua_tointeger(L, 8);
-                    int _nSkill = LuaAPI.xlua_tointeger(L, 9);
-                    int _nHole = LuaAPI.xlua_tointeger(L, 10);
-                    int _nState = LuaAPI.xlua_tointeger(L, 11);
+                    int _id = LuaAPI.xlua_tointeger(L, 2);
+                    int _level = LuaAPI.xlua_tointeger(L, 3);
+                    string _name = LuaAPI.lua_tostring(L, 4);
+                    string _icon = LuaAPI.lua_tostring(L, 5);
+                    int _tech = LuaAPI.xlua_tointeger(L, 6);
+                    int _admini = LuaAPI.xlua_tointeger(L, 7);
+                    int _business = LuaAPI.xlua_tointeger(L, 8);
+                    int _state = LuaAPI.xlua_tointeger(L, 9);
+                    int _skill = LuaAPI.xlua_tointeger(L, 10);
+                    int _giveBackCD = LuaAPI.xlua_tointeger(L, 11);
                     
-                    // A nil icon passed explicitly in the 12- or 13-argument forms arrives as
-                    // null, while omitting it gives string.Empty. Code that reads g_Icon may
-                    // therefore see either value.
-                    EmployeData gen_ret = new EmployeData(_nId, _nTech, _sName, _g_BelongPlayer, _nLevel, _nAdmini, _nBusiness, _nSkill, _nHole, _nState, string.Empty, 0);
+                    // A nil owner's name passed explicitly in the 12- or 13-argument forms
+                    // arrives as null, while omitting it gives string.Empty. Code that reads
+                    // g_BelongPlayer may therefore see either value.
+                    EmployeData gen_ret = new EmployeData(_id, _level, _name, _icon, _tech, _admini, _business, _state, _skill, _giveBackCD, string.Empty, 0);
                     translator.Push(L, gen_ret);
                     return 1;
                 }
-                // With 10 arguments the state is set to 0, and the icon and final parameter take
-                // the same defaults as the shorter calls. A script that omits the state gets 0,
-                // whatever EMPLOYEE_STATE_FREE currently holds.
+                // With 10 arguments the loan countdown is set to 0, and the owner's name and final
+                // parameter take the same defaults as the shorter calls.
                 if(LuaAPI.lua_gettop(L) == 10 && LuaAPI.lua_type(L, 2) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 3) == LuaTypes.LUA_TNUMBER && (LuaAPI.lua_isnil(L, 4) || LuaAPI.lua_type(L, 4) == LuaTypes.LUA_TSTRING) && (LuaAPI.lua_isnil(L, 5) || LuaAPI.lua_type(L, 5) == LuaTypes.LUA_TSTRING) && LuaAPI.lua_type(L, 6) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 7) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 8) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 9) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 10) == LuaTypes.LUA_TNUMBER)
                 {
-                    int _nId = LuaAPI.xlua_tointeger(L, 2);
-                    int _nTech = LuaAPI.xlua_tointeger(L, 3);
-                    string _sName = LuaAPI.lua_tostring(L, 4);
-                    string _g_BelongPlayer = LuaAPI.lua_tostring(L, 5);
-                    int _nLevel = LuaAPI.xlua_tointeger(L, 6);
-                    int _nAdmini = LuaAPI.xlua_tointeger(L, 7);
-                    int _nBusiness = LuaAPI.xlua_tointeger(L, 8);
-                    int _nSkill = LuaAPI.xlua_tointeger(L, 9);
-                    int _nHole = LuaAPI.xlua_tointeger(L, 10);
+                    int _id = LuaAPI.xlua_tointeger(L, 2);
+                    int _level = LuaAPI.xlua_tointeger(L, 3);
+                    string _name = LuaAPI.lua_tostring(L, 4);
+                    string _icon = LuaAPI.lua_tostring(L, 5);
+                    int _tech = LuaAPI.xlua_tointeger(L, 6);
+                    int _admini = LuaAPI.xlua_tointeger(L, 7);
+                    int _business = LuaAPI.xlua_tointeger(L, 8);
+                    int _state = LuaAPI.xlua_tointeger(L, 9);
+                    int _skill = LuaAPI.xlua_tointeger(L, 10);
                     
-                    EmployeData gen_ret = new EmployeData(_nId, _nTech, _sName, _g_BelongPlayer, _nLevel, _nAdmini, _nBusiness, _nSkill, _nHole, 0, string.Empty, 0);
+                    EmployeData gen_ret = new EmployeData(_id, _level, _name, _icon, _tech, _admini, _business, _state, _skill, 0, string.Empty, 0);
                     translator.Push(L, gen_ret);
                     return 1;
                 }
-                // With 9 arguments nHole and nState are also left at 0.
+                // With 9 arguments nSkill is also left at 0.
                 if(LuaAPI.lua_gettop(L) == 9 && LuaAPI.lua_type(L, 2) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 3) == LuaTypes.LUA_TNUMBER && (LuaAPI.lua_isnil(L, 4) || LuaAPI.lua_type(L, 4) == LuaTypes.LUA_TSTRING) && (LuaAPI.lua_isnil(L, 5) || LuaAPI.lua_type(L, 5) == LuaTypes.LUA_TSTRING) && LuaAPI.lua_type(L, 6) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 7) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 8) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 9) == LuaTypes.LUA_TNUMBER)
                 {
-                    int _nId = LuaAPI.xlua_tointeger(L, 2);
-                    int _nTech = LuaAPI.xlua_tointeger(L, 3);
-                    string _sName = LuaAPI.lua_tostring(L, 4);
-                    string _g_BelongPlayer = LuaAPI.lua_tostring(L, 5);
-                    int _nLevel = LuaAPI.xlua_tointeger(L, 6);
-                    int _nAdmini = LuaAPI.xlua_tointeger(L, 7);
-                    int _nBusiness = LuaAPI.xlua_tointeger(L, 8);
-                    int _nSkill = LuaAPI.xlua_tointeger(L, 9);
+                    int _id = LuaAPI.xlua_tointeger(L, 2);
+                    int _level = LuaAPI.xlua_tointeger(L, 3);
+                    string _name = LuaAPI.lua_tostring(L, 4);
+                    string _icon = LuaAPI.lua_tostring(L, 5);
+                    int _tech = LuaAPI.xlua_tointeger(L, 6);
+                    int _admini = LuaAPI.xlua_tointeger(L, 7);
+                    int _business = LuaAPI.xlua_tointeger(L, 8);
+                    int _state = LuaAPI.xlua_tointeger(L, 9);
                     
-                    EmployeData gen_ret = new EmployeData(_nId, _nTech, _sName, _g_BelongPlayer, _nLevel, _nAdmini, _nBusiness, _nSkill, 0, 0, string.Empty, 0);
+                    EmployeData gen_ret = new EmployeData(_id, _level, _name, _icon, _tech, _admini, _business, _state, 0, 0, string.Empty, 0);
                     translator.Push(L, gen_ret);
                     return 1;
                 }
-                // Eight is the fewest arguments accepted: class table, id, tech, name, owner,
-                // level, admin and business. Skill, hole, state, icon and the final parameter all
-                // take defaults.
+                // Eight is the fewest arguments accepted: class table, id, level, name, icon,
+                // tech, admin and business. State, skill, loan countdown, owner's name and the
+                // final parameter all take defaults. A script that omits the state gets 0,
+                // whatever EMPLOYEE_STATE_FREE currently holds.
                 if(LuaAPI.lua_gettop(L) == 8 && LuaAPI.lua_type(L, 2) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 3) == LuaTypes.LUA_TNUMBER && (LuaAPI.lua_isnil(L, 4) || LuaAPI.lua_type(L, 4) == LuaTypes.LUA_TSTRING) && (LuaAPI.lua_isnil(L, 5) || LuaAPI.lua_type(L, 5) == LuaTypes.LUA_TSTRING) && LuaAPI.lua_type(L, 6) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 7) == LuaTypes.LUA_TNUMBER && LuaAPI.lua_type(L, 8) == LuaTypes.LUA_TNUMBER)
                 {
-                    int _nId = LuaAPI.xlua_tointeger(L, 2);
-                    int _nTech = LuaAPI.xlua_tointeger(L, 3);
-                    string _sName = LuaAPI.lua_tostring(L, 4);
-                    string _g_BelongPlayer = LuaAPI.lua_tostring(L, 5);
-                    int _nLevel = LuaAPI.xlua_tointeger(L, 6);
-                    int _nAdmini = LuaAPI.xlua_tointeger(L, 7);
-                    int _nBusiness = LuaAPI.xlua_tointeger(L, 8);
+                    int _id = LuaAPI.xlua_tointeger(L, 2);
+                    int _level = LuaAPI.xlua_tointeger(L, 3);
+                    string _name = LuaAPI.lua_tostring(L, 4);
+                    string _icon = LuaAPI.lua_tostring(L, 5);
+                    int _tech = LuaAPI.xlua_tointeger(L, 6);
+                    int _admini = LuaAPI.xlua_tointeger(L, 7);
+                    int _business = LuaAPI.xlua_tointeger(L, 8);
                     
-                    EmployeData gen_ret = new EmployeData(_nId, _nTech, _sName, _g_BelongPlayer, _nLevel, _nAdmini, _nBusiness, 0, 0, 0, string.Empty, 0);
+                    EmployeData gen_ret = new EmployeData(_id, _level, _name, _icon, _tech, _admini, _business, 0, 0, 0, string.Empty, 0);
                     translator.Push(L, gen_ret);
                     return 1;
                 }
