@@ -181,15 +181,15 @@ namespace XLua.CSObjectWrap
                 {
                     // Numbers arrive as Lua doubles. Slot 2 is turned into an int, and slots 3 and
                     // 4 are narrowed to float.
-                    int _updateTimeMs = LuaAPI.xlua_tointeger(L, 2);
-                    float _delayTime = (float)LuaAPI.lua_tonumber(L, 3);
-                    float _tween = (float)LuaAPI.lua_tonumber(L, 4);
+                    int _type = LuaAPI.xlua_tointeger(L, 2);
+                    float _totalTime = (float)LuaAPI.lua_tonumber(L, 3);
+                    float _intervalTime = (float)LuaAPI.lua_tonumber(L, 4);
                     System.Action<float, object[]> _onUpdate = translator.GetDelegate<System.Action<float, object[]>>(L, 5);
                     System.Action<object[]> _onFinish = translator.GetDelegate<System.Action<object[]>>(L, 6);
-                    bool _bImmediately = LuaAPI.lua_toboolean(L, 7);
-                    object[] _param = translator.GetParams<object>(L, 8);
+                    bool _loop = LuaAPI.lua_toboolean(L, 7);
+                    object[] _objects = translator.GetParams<object>(L, 8);
                     
-                    __cl_gen_to_be_invoked.AddUpdateFun( _updateTimeMs, _delayTime, _tween, _onUpdate, _onFinish, _bImmediately, _param );
+                    __cl_gen_to_be_invoked.AddUpdateFun( _type, _totalTime, _intervalTime, _onUpdate, _onFinish, _loop, _objects );
                     
                     
                     
@@ -199,14 +199,14 @@ namespace XLua.CSObjectWrap
                 // place.
                 if(__gen_param_count >= 6&& LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 2) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 3) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 4) && translator.Assignable<System.Action<float, object[]>>(L, 5) && translator.Assignable<System.Action<object[]>>(L, 6) && LuaTypes.LUA_TBOOLEAN == LuaAPI.lua_type(L, 7))
                 {
-                    int _updateTimeMs = LuaAPI.xlua_tointeger(L, 2);
-                    float _delayTime = (float)LuaAPI.lua_tonumber(L, 3);
-                    float _tween = (float)LuaAPI.lua_tonumber(L, 4);
+                    int _type = LuaAPI.xlua_tointeger(L, 2);
+                    float _totalTime = (float)LuaAPI.lua_tonumber(L, 3);
+                    float _intervalTime = (float)LuaAPI.lua_tonumber(L, 4);
                     System.Action<float, object[]> _onUpdate = translator.GetDelegate<System.Action<float, object[]>>(L, 5);
                     System.Action<object[]> _onFinish = translator.GetDelegate<System.Action<object[]>>(L, 6);
-                    bool _bImmediately = LuaAPI.lua_toboolean(L, 7);
+                    bool _loop = LuaAPI.lua_toboolean(L, 7);
                     
-                    __cl_gen_to_be_invoked.AddUpdateFun( _updateTimeMs, _delayTime, _tween, _onUpdate, _onFinish, _bImmediately, new object[0] );
+                    __cl_gen_to_be_invoked.AddUpdateFun( _type, _totalTime, _intervalTime, _onUpdate, _onFinish, _loop, new object[0] );
                     
                     
                     
@@ -216,13 +216,13 @@ namespace XLua.CSObjectWrap
                 // array.
                 if(__gen_param_count >= 5&& LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 2) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 3) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 4) && translator.Assignable<System.Action<float, object[]>>(L, 5) && translator.Assignable<System.Action<object[]>>(L, 6))
                 {
-                    int _updateTimeMs = LuaAPI.xlua_tointeger(L, 2);
-                    float _delayTime = (float)LuaAPI.lua_tonumber(L, 3);
-                    float _tween = (float)LuaAPI.lua_tonumber(L, 4);
+                    int _type = LuaAPI.xlua_tointeger(L, 2);
+                    float _totalTime = (float)LuaAPI.lua_tonumber(L, 3);
+                    float _intervalTime = (float)LuaAPI.lua_tonumber(L, 4);
                     System.Action<float, object[]> _onUpdate = translator.GetDelegate<System.Action<float, object[]>>(L, 5);
                     System.Action<object[]> _onFinish = translator.GetDelegate<System.Action<object[]>>(L, 6);
                     
-                    __cl_gen_to_be_invoked.AddUpdateFun( _updateTimeMs, _delayTime, _tween, _onUpdate, _onFinish, false, new object[0] );
+                    __cl_gen_to_be_invoked.AddUpdateFun( _type, _totalTime, _intervalTime, _onUpdate, _onFinish, false, new object[0] );
                     
                     
                     
@@ -253,15 +253,15 @@ namespace XLua.CSObjectWrap
                 // ending in AddLateUpdateFun.
                 if(__gen_param_count >= 7&& LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 2) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 3) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 4) && translator.Assignable<System.Action<float, object[]>>(L, 5) && translator.Assignable<System.Action<object[]>>(L, 6) && LuaTypes.LUA_TBOOLEAN == LuaAPI.lua_type(L, 7) && (LuaAPI.lua_type(L, 8) == LuaTypes.LUA_TNONE || translator.Assignable<object>(L, 8)))
                 {
-                    int _updateTimeMs = LuaAPI.xlua_tointeger(L, 2);
-                    float _delayTime = (float)LuaAPI.lua_tonumber(L, 3);
-                    float _tween = (float)LuaAPI.lua_tonumber(L, 4);
+                    int _type = LuaAPI.xlua_tointeger(L, 2);
+                    float _totalTime = (float)LuaAPI.lua_tonumber(L, 3);
+                    float _intervalTime = (float)LuaAPI.lua_tonumber(L, 4);
                     System.Action<float, object[]> _onUpdate = translator.GetDelegate<System.Action<float, object[]>>(L, 5);
                     System.Action<object[]> _onFinish = translator.GetDelegate<System.Action<object[]>>(L, 6);
-                    bool _bImmediately = LuaAPI.lua_toboolean(L, 7);
-                    object[] _param = translator.GetParams<object>(L, 8);
+                    bool _loop = LuaAPI.lua_toboolean(L, 7);
+                    object[] _objects = translator.GetParams<object>(L, 8);
                     
-                    __cl_gen_to_be_invoked.AddLateUpdateFun( _updateTimeMs, _delayTime, _tween, _onUpdate, _onFinish, _bImmediately, _param );
+                    __cl_gen_to_be_invoked.AddLateUpdateFun( _type, _totalTime, _intervalTime, _onUpdate, _onFinish, _loop, _objects );
                     
                     
                     
@@ -270,14 +270,14 @@ namespace XLua.CSObjectWrap
                 // Middle form: no trailing values, so an empty array stands in for them.
                 if(__gen_param_count >= 6&& LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 2) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 3) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 4) && translator.Assignable<System.Action<float, object[]>>(L, 5) && translator.Assignable<System.Action<object[]>>(L, 6) && LuaTypes.LUA_TBOOLEAN == LuaAPI.lua_type(L, 7))
                 {
-                    int _updateTimeMs = LuaAPI.xlua_tointeger(L, 2);
-                    float _delayTime = (float)LuaAPI.lua_tonumber(L, 3);
-                    float _tween = (float)LuaAPI.lua_tonumber(L, 4);
+                    int _type = LuaAPI.xlua_tointeger(L, 2);
+                    float _totalTime = (float)LuaAPI.lua_tonumber(L, 3);
+                    float _intervalTime = (float)LuaAPI.lua_tonumber(L, 4);
                     System.Action<float, object[]> _onUpdate = translator.GetDelegate<System.Action<float, object[]>>(L, 5);
                     System.Action<object[]> _onFinish = translator.GetDelegate<System.Action<object[]>>(L, 6);
-                    bool _bImmediately = LuaAPI.lua_toboolean(L, 7);
+                    bool _loop = LuaAPI.lua_toboolean(L, 7);
                     
-                    __cl_gen_to_be_invoked.AddLateUpdateFun( _updateTimeMs, _delayTime, _tween, _onUpdate, _onFinish, _bImmediately, new object[0] );
+                    __cl_gen_to_be_invoked.AddLateUpdateFun( _type, _totalTime, _intervalTime, _onUpdate, _onFinish, _loop, new object[0] );
                     
                     
                     
@@ -287,13 +287,13 @@ namespace XLua.CSObjectWrap
                 // trailing values.
                 if(__gen_param_count >= 5&& LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 2) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 3) && LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 4) && translator.Assignable<System.Action<float, object[]>>(L, 5) && translator.Assignable<System.Action<object[]>>(L, 6))
                 {
-                    int _updateTimeMs = LuaAPI.xlua_tointeger(L, 2);
-                    float _delayTime = (float)LuaAPI.lua_tonumber(L, 3);
-                    float _tween = (float)LuaAPI.lua_tonumber(L, 4);
+                    int _type = LuaAPI.xlua_tointeger(L, 2);
+                    float _totalTime = (float)LuaAPI.lua_tonumber(L, 3);
+                    float _intervalTime = (float)LuaAPI.lua_tonumber(L, 4);
                     System.Action<float, object[]> _onUpdate = translator.GetDelegate<System.Action<float, object[]>>(L, 5);
                     System.Action<object[]> _onFinish = translator.GetDelegate<System.Action<object[]>>(L, 6);
                     
-                    __cl_gen_to_be_invoked.AddLateUpdateFun( _updateTimeMs, _delayTime, _tween, _onUpdate, _onFinish, false, new object[0] );
+                    __cl_gen_to_be_invoked.AddLateUpdateFun( _type, _totalTime, _intervalTime, _onUpdate, _onFinish, false, new object[0] );
                     
                     
                     
@@ -320,9 +320,9 @@ namespace XLua.CSObjectWrap
 			    {
                     // Unlike the Add methods, slot 2 is read without a type check, and any further
                     // arguments are ignored.
-                    int _updateTimeMs = LuaAPI.xlua_tointeger(L, 2);
+                    int _type = LuaAPI.xlua_tointeger(L, 2);
                     
-                    __cl_gen_to_be_invoked.RemoveUpdateFun( _updateTimeMs );
+                    __cl_gen_to_be_invoked.RemoveUpdateFun( _type );
                     
                     
                     
@@ -347,9 +347,9 @@ namespace XLua.CSObjectWrap
 			    
 			    {
                     // Slot 2 is read without a type check; further arguments are ignored.
-                    int _updateTimeMs = LuaAPI.xlua_tointeger(L, 2);
+                    int _type = LuaAPI.xlua_tointeger(L, 2);
                     
-                    __cl_gen_to_be_invoked.RemoveLateUpdateFun( _updateTimeMs );
+                    __cl_gen_to_be_invoked.RemoveLateUpdateFun( _type );
                     
                     
                     
