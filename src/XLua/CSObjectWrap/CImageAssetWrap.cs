@@ -18,16 +18,16 @@ namespace XLua.CSObjectWrap
             // stay equal to the registrations below (2 at -3, 3 at -2, 3 at -1) whenever a member
             // is added or removed.
             Utils.BeginObjectRegister(p, L, objectTranslator, 0, 2, 3, 3, -1);
-            Utils.RegisterFunc(L, -3, "UpdateImage", new LuaDLL.lua_CSFunction(CImageAssetWrap._m_UpdateImage));
-            Utils.RegisterFunc(L, -3, "Clear", new LuaDLL.lua_CSFunction(CImageAssetWrap._m_Clear));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "UpdateImage", new LuaDLL.lua_CSFunction(CImageAssetWrap._m_UpdateImage));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "Clear", new LuaDLL.lua_CSFunction(CImageAssetWrap._m_Clear));
             // Each field name goes into the getter table here and into the setter table below, so
             // a script can both read and assign it.
-            Utils.RegisterFunc(L, -2, "m_SpriteAsset", new LuaDLL.lua_CSFunction(CImageAssetWrap._g_get_m_SpriteAsset));
-            Utils.RegisterFunc(L, -2, "m_Img", new LuaDLL.lua_CSFunction(CImageAssetWrap._g_get_m_Img));
-            Utils.RegisterFunc(L, -2, "m_ImageName", new LuaDLL.lua_CSFunction(CImageAssetWrap._g_get_m_ImageName));
-            Utils.RegisterFunc(L, -1, "m_SpriteAsset", new LuaDLL.lua_CSFunction(CImageAssetWrap._s_set_m_SpriteAsset));
-            Utils.RegisterFunc(L, -1, "m_Img", new LuaDLL.lua_CSFunction(CImageAssetWrap._s_set_m_Img));
-            Utils.RegisterFunc(L, -1, "m_ImageName", new LuaDLL.lua_CSFunction(CImageAssetWrap._s_set_m_ImageName));
+            Utils.RegisterFunc(L, Utils.GETTER_IDX, "m_SpriteAsset", new LuaDLL.lua_CSFunction(CImageAssetWrap._g_get_m_SpriteAsset));
+            Utils.RegisterFunc(L, Utils.GETTER_IDX, "m_Img", new LuaDLL.lua_CSFunction(CImageAssetWrap._g_get_m_Img));
+            Utils.RegisterFunc(L, Utils.GETTER_IDX, "m_ImageName", new LuaDLL.lua_CSFunction(CImageAssetWrap._g_get_m_ImageName));
+            Utils.RegisterFunc(L, Utils.SETTER_IDX, "m_SpriteAsset", new LuaDLL.lua_CSFunction(CImageAssetWrap._s_set_m_SpriteAsset));
+            Utils.RegisterFunc(L, Utils.SETTER_IDX, "m_Img", new LuaDLL.lua_CSFunction(CImageAssetWrap._s_set_m_Img));
+            Utils.RegisterFunc(L, Utils.SETTER_IDX, "m_ImageName", new LuaDLL.lua_CSFunction(CImageAssetWrap._s_set_m_ImageName));
             Utils.EndObjectRegister(p, L, objectTranslator, null, null, null, null, null);
             // Registers the constructor so scripts can create instances. No static members are
             // added, so EndClassRegister follows directly.

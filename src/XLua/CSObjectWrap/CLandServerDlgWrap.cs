@@ -16,25 +16,25 @@ namespace XLua.CSObjectWrap
             // The counts 9, 2, 2 must match the methods at -3, getters at -2 and setters at -1
             // registered below. Change them together with the registrations.
             Utils.BeginObjectRegister(p, L, objectTranslator, 0, 9, 2, 2, -1);
-            Utils.RegisterFunc(L, -3, "InitAll", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_InitAll));
-            Utils.RegisterFunc(L, -3, "Reload", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_Reload));
-            Utils.RegisterFunc(L, -3, "ConnectLogin", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_ConnectLogin));
-            Utils.RegisterFunc(L, -3, "LoginConnectFail", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_LoginConnectFail));
-            Utils.RegisterFunc(L, -3, "DeleteAll", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_DeleteAll));
-            Utils.RegisterFunc(L, -3, "OnMessage", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_OnMessage));
-            Utils.RegisterFunc(L, -3, "ConnectService", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_ConnectService));
-            Utils.RegisterFunc(L, -3, "ConnectFail", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_ConnectFail));
-            Utils.RegisterFunc(L, -3, "onState", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_onState));
-            Utils.RegisterFunc(L, -2, "g_bLandBtn", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._g_get_g_bLandBtn));
-            Utils.RegisterFunc(L, -2, "g_bSignBtn", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._g_get_g_bSignBtn));
-            Utils.RegisterFunc(L, -1, "g_bLandBtn", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._s_set_g_bLandBtn));
-            Utils.RegisterFunc(L, -1, "g_bSignBtn", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._s_set_g_bSignBtn));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "InitAll", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_InitAll));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "Reload", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_Reload));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "ConnectLogin", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_ConnectLogin));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "LoginConnectFail", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_LoginConnectFail));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "DeleteAll", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_DeleteAll));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "OnMessage", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_OnMessage));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "ConnectService", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_ConnectService));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "ConnectFail", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_ConnectFail));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "onState", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_onState));
+            Utils.RegisterFunc(L, Utils.GETTER_IDX, "g_bLandBtn", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._g_get_g_bLandBtn));
+            Utils.RegisterFunc(L, Utils.GETTER_IDX, "g_bSignBtn", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._g_get_g_bSignBtn));
+            Utils.RegisterFunc(L, Utils.SETTER_IDX, "g_bLandBtn", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._s_set_g_bLandBtn));
+            Utils.RegisterFunc(L, Utils.SETTER_IDX, "g_bSignBtn", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._s_set_g_bSignBtn));
             Utils.EndObjectRegister(p, L, objectTranslator, null, null, null, null, null);
             Utils.BeginClassRegister(p, L, new LuaDLL.lua_CSFunction(CLandServerDlgWrap.__CreateInstance), 3, 0, 0);
             // Static functions go into the class table at -4. Scripts call them on the class
             // itself, with no instance in slot 1.
-            Utils.RegisterFunc(L, -4, "Instance", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_Instance_xlua_st_));
-            Utils.RegisterFunc(L, -4, "SetShow", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_SetShow_xlua_st_));
+            Utils.RegisterFunc(L, Utils.CLS_IDX, "Instance", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_Instance_xlua_st_));
+            Utils.RegisterFunc(L, Utils.CLS_IDX, "SetShow", new LuaDLL.lua_CSFunction(CLandServerDlgWrap._m_SetShow_xlua_st_));
             Utils.EndClassRegister(p, L, objectTranslator);
         }
 

@@ -27,38 +27,38 @@ namespace XLua.CSObjectWrap
             Utils.BeginObjectRegister(type, L, translator, 0, 15, 3, 3, -1);
             // In this block, index -3 is the method table, -2 the getter table and -1 the setter
             // table left on the stack by BeginObjectRegister.
-            Utils.RegisterFunc(L, (-3), "AddDlg", _m_AddDlg);
-            Utils.RegisterFunc(L, (-3), "DelDlg", _m_DelDlg);
-            Utils.RegisterFunc(L, (-3), "DelDlgIdx", _m_DelDlgIdx);
-            Utils.RegisterFunc(L, (-3), "DelTop", _m_DelTop);
-            Utils.RegisterFunc(L, (-3), "DelAllDlg", _m_DelAllDlg);
-            Utils.RegisterFunc(L, (-3), "CheckMainDlg", _m_CheckMainDlg);
-            Utils.RegisterFunc(L, (-3), "Release", _m_Release);
-            Utils.RegisterFunc(L, (-3), "ShowDlg", _m_ShowDlg);
-            Utils.RegisterFunc(L, (-3), "CloseDlg", _m_CloseDlg);
-            Utils.RegisterFunc(L, (-3), "ShowOrCloseDlg", _m_ShowOrCloseDlg);
-            Utils.RegisterFunc(L, (-3), "TryGetShowingDlg", _m_TryGetShowingDlg);
-            Utils.RegisterFunc(L, (-3), "TryGetDlg", _m_TryGetDlg);
-            Utils.RegisterFunc(L, (-3), "SetAllDlgActive", _m_SetAllDlgActive);
-            Utils.RegisterFunc(L, (-3), "GetUITabName", _m_GetUITabName);
-            Utils.RegisterFunc(L, (-3), "GetUIRequire", _m_GetUIRequire);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "AddDlg", _m_AddDlg);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "DelDlg", _m_DelDlg);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "DelDlgIdx", _m_DelDlgIdx);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "DelTop", _m_DelTop);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "DelAllDlg", _m_DelAllDlg);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "CheckMainDlg", _m_CheckMainDlg);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "Release", _m_Release);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "ShowDlg", _m_ShowDlg);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "CloseDlg", _m_CloseDlg);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "ShowOrCloseDlg", _m_ShowOrCloseDlg);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "TryGetShowingDlg", _m_TryGetShowingDlg);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "TryGetDlg", _m_TryGetDlg);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "SetAllDlgActive", _m_SetAllDlgActive);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "GetUITabName", _m_GetUITabName);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "GetUIRequire", _m_GetUIRequire);
             // Getters and setters of the same name go to separate tables. A read of mgr.m_BottomUI
             // hits the getter and an assignment hits the setter.
-            Utils.RegisterFunc(L, (-2), "m_BottomUI", _g_get_m_BottomUI);
-            Utils.RegisterFunc(L, (-2), "m_MiddleUI", _g_get_m_MiddleUI);
-            Utils.RegisterFunc(L, (-2), "m_TopUI", _g_get_m_TopUI);
-            Utils.RegisterFunc(L, (-1), "m_BottomUI", _s_set_m_BottomUI);
-            Utils.RegisterFunc(L, (-1), "m_MiddleUI", _s_set_m_MiddleUI);
-            Utils.RegisterFunc(L, (-1), "m_TopUI", _s_set_m_TopUI);
+            Utils.RegisterFunc(L, Utils.GETTER_IDX, "m_BottomUI", _g_get_m_BottomUI);
+            Utils.RegisterFunc(L, Utils.GETTER_IDX, "m_MiddleUI", _g_get_m_MiddleUI);
+            Utils.RegisterFunc(L, Utils.GETTER_IDX, "m_TopUI", _g_get_m_TopUI);
+            Utils.RegisterFunc(L, Utils.SETTER_IDX, "m_BottomUI", _s_set_m_BottomUI);
+            Utils.RegisterFunc(L, Utils.SETTER_IDX, "m_MiddleUI", _s_set_m_MiddleUI);
+            Utils.RegisterFunc(L, Utils.SETTER_IDX, "m_TopUI", _s_set_m_TopUI);
             Utils.EndObjectRegister(type, L, translator, null, null, null, null, null);
 
             // Static side: class fields, one static getter and one static setter. Index -4 below
             // is the class table, and -2 / -1 are its getter and setter tables.
             Utils.BeginClassRegister(type, L, __CreateInstance, 3, 1, 1);
-            Utils.RegisterFunc(L, (-4), "Instance", _m_Instance_xlua_st_);
-            Utils.RegisterFunc(L, (-4), "Destroy", _m_Destroy_xlua_st_);
-            Utils.RegisterFunc(L, (-2), "_instance", _g_get__instance);
-            Utils.RegisterFunc(L, (-1), "_instance", _s_set__instance);
+            Utils.RegisterFunc(L, Utils.CLS_IDX, "Instance", _m_Instance_xlua_st_);
+            Utils.RegisterFunc(L, Utils.CLS_IDX, "Destroy", _m_Destroy_xlua_st_);
+            Utils.RegisterFunc(L, Utils.CLS_GETTER_IDX, "_instance", _g_get__instance);
+            Utils.RegisterFunc(L, Utils.CLS_SETTER_IDX, "_instance", _s_set__instance);
             Utils.EndClassRegister(type, L, translator);
         }
         
