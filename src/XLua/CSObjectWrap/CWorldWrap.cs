@@ -385,9 +385,9 @@ namespace XLua.CSObjectWrap
                 // instead of defaulting.
                 if(gen_param_count == 2&& (LuaAPI.lua_type(L, 2) == LuaTypes.LUA_TBOOLEAN))
                 {
-                    bool _needCheck = LuaAPI.lua_toboolean(L, 2);
+                    bool _init = LuaAPI.lua_toboolean(L, 2);
                     
-                    bool gen_ret = gen_to_be_invoked.JumpMainCity( _needCheck );
+                    bool gen_ret = gen_to_be_invoked.JumpMainCity( _init );
                     LuaAPI.lua_pushboolean(L, gen_ret);
                         
                     
@@ -708,9 +708,9 @@ namespace XLua.CSObjectWrap
                 if(gen_param_count == 3&& LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 2) && LuaTypes.LUA_TBOOLEAN == LuaAPI.lua_type(L, 3))
                 {
                     int count = LuaAPI.xlua_tointeger(L, 2);
-                    bool isBuy = LuaAPI.lua_toboolean(L, 3);
+                    bool showTips = LuaAPI.lua_toboolean(L, 3);
                     
-                    bool gen_ret = gen_to_be_invoked.CheckDimondEnough( count, isBuy );
+                    bool gen_ret = gen_to_be_invoked.CheckDimondEnough( count, showTips );
                     LuaAPI.lua_pushboolean(L, gen_ret);
                         
                     
@@ -719,7 +719,7 @@ namespace XLua.CSObjectWrap
                     return 1;
                 }
                 // Without the flag, CheckDimondEnough is called with the count alone, so CWorld
-                // decides what a call without isBuy means.
+                // decides what a call without showTips means.
                 if(gen_param_count == 2&& LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 2))
                 {
                     int count = LuaAPI.xlua_tointeger(L, 2);
@@ -762,9 +762,9 @@ namespace XLua.CSObjectWrap
                 if(gen_param_count == 3&& (LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 2) || LuaAPI.lua_isint64(L, 2)) && LuaTypes.LUA_TBOOLEAN == LuaAPI.lua_type(L, 3))
                 {
                     long count = LuaAPI.lua_toint64(L, 2);
-                    bool isBuy = LuaAPI.lua_toboolean(L, 3);
+                    bool showTips = LuaAPI.lua_toboolean(L, 3);
                     
-                    bool gen_ret = gen_to_be_invoked.CheckDollarEnough( count, isBuy );
+                    bool gen_ret = gen_to_be_invoked.CheckDollarEnough( count, showTips );
                     LuaAPI.lua_pushboolean(L, gen_ret);
                         
                     
@@ -772,8 +772,8 @@ namespace XLua.CSObjectWrap
                     
                     return 1;
                 }
-                // With only the count given, CheckDollarEnough is called without isBuy. A missing
-                // or non-numeric count falls through to the error below.
+                // With only the count given, CheckDollarEnough is called without showTips. A
+                // missing or non-numeric count falls through to the error below.
                 if(gen_param_count == 2&& (LuaTypes.LUA_TNUMBER == LuaAPI.lua_type(L, 2) || LuaAPI.lua_isint64(L, 2)))
                 {
                     long count = LuaAPI.lua_toint64(L, 2);
