@@ -12,7 +12,7 @@ public class CBuilding : CNetObject
     [HideInInspector]
     public float g_UpgradeTimeLeft;
 
-    public int m_BuildingState = 1;
+    public int m_BuildingState = (int)global::BuildingState.Normal;
 	public int BuildingState
 	{
 		get { return m_BuildingState; }
@@ -134,7 +134,7 @@ public class CBuilding : CNetObject
         g_InUpgrade             = false;
         g_UpgradeTimeLeft       = 0;
 
-        m_BuildingState         = 1;
+        m_BuildingState         = (int)global::BuildingState.Normal;
         m_TimeUp                = false;
 
         base.DeleteAll();
@@ -537,7 +537,7 @@ public class CBuilding : CNetObject
         }
 
         m_UpgradeTimeTotal = GetUpgradeTotalTime();
-        _Upgrade(2);
+        _Upgrade((int)global::BuildingState.Upgrading);
     }
     /// <summary>
     /// 拆除
@@ -550,7 +550,7 @@ public class CBuilding : CNetObject
         }
 
         m_UpgradeTimeTotal = GetUpgradeTotalTime();
-        _Upgrade(4);
+        _Upgrade((int)global::BuildingState.Clear);
     }
     protected virtual float GetUpgradeTotalTime()
     {
@@ -559,7 +559,7 @@ public class CBuilding : CNetObject
     public void Create()
     {
         m_UpgradeTimeTotal = GetCreateTime();
-        _Upgrade(3);
+        _Upgrade((int)global::BuildingState.Create);
     }
     protected virtual float GetCreateTime()
     {
@@ -590,7 +590,7 @@ public class CBuilding : CNetObject
 
 	public virtual void UpgradeEnd()//处理不同状态时建造结束
     {
-        m_BuildingState             = 1;
+        m_BuildingState             = (int)global::BuildingState.Normal;
         g_InUpgrade                 = false;
         g_UpgradeCompleted          = false;
         m_TimeUp                    = true;
