@@ -35,8 +35,6 @@ public class CBuilding : CNetObject
     /// </summary>
     public virtual void UpdateMy( float leftTime )//更新建筑升级和建造完成,可以被子类重写
     {
-		float dt = leftTime;
-
         if (g_InUpgrade)
         {
             if (!g_UpgradeCompleted)
@@ -47,16 +45,16 @@ public class CBuilding : CNetObject
                 // multiplier of 0, the timer stops.
                 int BLReduce = (int)ServerAuraData.Instance().GetAuarEffect(g_BuildingId, 2) / 100;
 
-                // With the debuff, one tick of dt = 0.5 and BLReduce = 2 removes 1 second; without
+                // With the debuff, a tick of 0.5 s and BLReduce = 2 remove 1 second; without
                 // it, 0.5 seconds.
                 if (hasDebuffer)
                 {
-                    float reduce = BLReduce * dt;
+                    float reduce = BLReduce * leftTime;
                     g_UpgradeTimeLeft -= reduce;
                 }
                 else
                 { 
-                    g_UpgradeTimeLeft -= dt;
+                    g_UpgradeTimeLeft -= leftTime;
                 }
 
                 // Completion needs the timer to fall below zero, so landing exactly on 0.0
@@ -106,9 +104,9 @@ public class CBuilding : CNetObject
         {
             // Lua integers arrive as long, so they are unboxed to long before being narrowed to
             // int.
-            long lmy = (long)table[(object)i];
-            int kk = (int)lmy;
-            if (kk == type)
+            long luaValue = (long)table[i];
+            int debuffType = (int)luaValue;
+            if (debuffType == type)
                 return true;
         }
         return false;
@@ -222,8 +220,8 @@ public class CBuilding : CNetObject
 
 			// The tile prefab is always the 1x1 one; CreateGridModel stretches it to the footprint
 			// through localScale.
-			string m_ModelName   = "Tile_" + 1 + "_" + 1;
-			m_GridModel     = GridModel.CreateGrid<GridModel>(goGrid, m_ModelName, "Building");            
+			string modelName   = "Tile_" + 1 + "_" + 1;
+			m_GridModel     = GridModel.CreateGrid<GridModel>(goGrid, modelName, "Building");            
             m_GridModel.g_TileX     = tileX;
             m_GridModel.g_TileZ     = tileZ;
             //---------------------------------------
