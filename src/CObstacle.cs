@@ -6,14 +6,13 @@ public class CObstacle : CBuilding
     /// Position and direction come from the network record before the base load. UpgradeEnd then
     /// forces the idle state and sets m_TimeUp.
     /// </summary>
-    public override void Load(BuildingNetData d, bool isInit = false)
+    public override void Load(BuildingNetData data, bool isInit = false)
     {
-        BuildingNetData data    = d;
         g_BuildingId            = data.g_ID;
 
-        IVector2 g              = g_Ground.GetGridVector2(data.g_Grid);
-        tilePos.x               = g.x;//网格x
-        tilePos.y               = g.y;//网格y
+        IVector2 vector         = g_Ground.GetGridVector2(data.g_Grid);
+        tilePos.x               = vector.x;//网格x
+        tilePos.y               = vector.y;//网格y
 
         // ChangeDir runs before m_DirOld is set, so the restore point matches the loaded facing.
         ChangeDir(data.g_Dir.m_Value);

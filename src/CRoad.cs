@@ -13,9 +13,8 @@ public class CRoad : CBuilding
 	/// Sets grid position and facing before base.Load, then forces the finished state since roads
 	/// have no build timer here.
 	/// </summary>
-	public override void Load(BuildingNetData d, bool isInit = false)
+	public override void Load(BuildingNetData data, bool isInit = false)
 	{
-		BuildingNetData data = d;
 		g_BuildingId = data.g_ID;
 		IVector2 vector = g_Ground.GetGridVector2(data.g_Grid);
 		tilePos.x = vector.x;

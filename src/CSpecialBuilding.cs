@@ -39,10 +39,8 @@ public class CSpecialBuilding : CBuilding
 		CDialogBase.ReleaseDialog<CBuildingStateDialog>(uiInfo.g_State);
 	}
 
-	public override void Load(BuildingNetData d, bool isInit = false)
+	public override void Load(BuildingNetData data, bool isInit = false)
 	{
-		BuildingNetData data = d;
-
 		// Must run before g_BuildingId changes, since it unhooks callbacks from the data of the
 		// old id.
 		ClearCB();
