@@ -45,17 +45,17 @@ public class CRoad : CBuilding
 			return;
 		m_Dir = (BuildingDir)dir;
 
-		// Directions 1 and 3 swap width and height; every other value keeps the table size, so a
-		// 2x1 base becomes 1x2 when turned to 1 or 3.
-		if (dir == 1)
+		// North and West swap width and height; every other value keeps the table size, so a
+		// 2x1 base becomes 1x2 when turned North or West.
+		if (dir == (int)BuildingDir.North)
 		{
 			tileSize = new Vector2(g_BaseData.g_Height, g_BaseData.g_Width);
 		}
-		else if ((int)dir == 3)
+		else if (dir == (int)BuildingDir.West)
 		{
 			tileSize = new Vector2(g_BaseData.g_Height, g_BaseData.g_Width);
 		}
-		else if (dir == 4)
+		else if (dir == (int)BuildingDir.East)
 		{
 			tileSize = new Vector2(g_BaseData.g_Width, g_BaseData.g_Height);
 		}

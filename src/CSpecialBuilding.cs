@@ -169,7 +169,7 @@ public class CSpecialBuilding : CBuilding
 			// A next row at the same level or lower counts as Append, not a level up.
 			if (nextLevelbd.g_Level > g_BaseData.g_Level)
 			{
-				return 1;
+				return (int)UpgradeType.LevelUp;
 			}
 			else
 			{
