@@ -104,9 +104,9 @@ public partial class CGround : MonoBehaviour
         // m_MaxGird is sized to the longer map side and receives the grids of one road add or
         // delete; m_FullGird holds one entry per cell for the whole-map road scan.
         int maxLength = (int)(m_GridSize.x > m_GridSize.y ? m_GridSize.x : m_GridSize.y);
-        int offset = (int)(m_GridSize.x * m_GridSize.y);
+        int cellCount = (int)(m_GridSize.x * m_GridSize.y);
         ResetGirdArray(ref m_MaxGird, maxLength);
-        ResetGirdArray(ref m_FullGird, offset);
+        ResetGirdArray(ref m_FullGird, cellCount);
         Vector2 textureScale = m_GridSize;
         // Map 1 scales the ground texture to its editable area instead of the full grid.
         if (mapId == 1) {
@@ -172,8 +172,7 @@ public partial class CGround : MonoBehaviour
             // The shared buffer is cleared before every segment so grids left from the previous
             // segment are not read as new ones.
             ResetGirdArray(m_MaxGird);
-            int[] newGird = m_MaxGird;
-            int gridCount = m_NwManager.AddRoadNew(CTown.instance.g_PlayerId, data.g_iSGrid, data.g_iEGrid, newGird);
+            m_NwManager.AddRoadNew(CTown.instance.g_PlayerId, data.g_iSGrid, data.g_iEGrid, m_MaxGird);
         }
         // Power state is refreshed before the road objects are rebuilt from the navigation data.
         RefreshBuildingState();
@@ -202,7 +201,7 @@ public partial class CGround : MonoBehaviour
                 if (bd == null) {
                     // Missing roads are created locally from fixed template values at grid index
                     // i.
-                    BuildingNetData roadData = new BuildingNetData(roadType, 1151, 1, i, 1, 0, 1);
+                    BuildingNetData roadData = new BuildingNetData(roadType, CRoad.ROAD, 1, i, 1, 0, 1);
                     bd = BuildingAdd(roadData.g_Tid.m_Value, roadData.g_ID, isDefault);
                     bd.Load(roadData, true);
                     bd.ShowBox(true);
@@ -693,12 +692,11 @@ public partial class CGround : MonoBehaviour
         BuildingBaseData baseData = TBDatabase.GetBuildingData(data.g_Tid.m_Value);
         List<CBuilding> lstBuilding;
         if (m_Buildings.TryGetValue(baseData.g_SiteType, out lstBuilding)) {
-            CBuilding building = lstBuilding.Find(x =>
+            return lstBuilding.Find(x =>
                 {
                     return x.g_BuildingId == data.g_ID;
                 }
                 );
-            return building;
         }
         return null;
     }
