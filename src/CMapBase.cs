@@ -98,10 +98,10 @@ public class CMapBase : CObjectBase
 
     public void DelPlayer(CPlayerBase player)
     {
-        int num = this.m_WalkPlayers.IndexOf(player);
-        if (num >= 0)
+        int index = this.m_WalkPlayers.IndexOf(player);
+        if (index >= 0)
         {
-            this.m_WalkPlayers.RemoveAt(num);
+            this.m_WalkPlayers.RemoveAt(index);
         }
     }
 
@@ -135,13 +135,13 @@ public class CMapBase : CObjectBase
     {
         // m_UpdateLatetime is set in InitMesh. Before that call the first delta is measured from
         // 0.
-        float num = Time.realtimeSinceStartup - this.m_UpdateLatetime;
+        float elapsed = Time.realtimeSinceStartup - this.m_UpdateLatetime;
         this.m_UpdateLatetime = Time.realtimeSinceStartup;
-        float num2 = num + this.m_DiffMiniTime;
-        if (num2 < 0f)
+        float stepTime = elapsed + this.m_DiffMiniTime;
+        if (stepTime < 0f)
         {
-            num2 = 0f;
-            this.m_DiffMiniTime += num;
+            stepTime = 0f;
+            this.m_DiffMiniTime += elapsed;
         }
         else
         {
@@ -159,8 +159,7 @@ public class CMapBase : CObjectBase
         // changes which players get stepped this tick.
         for (int i = 0; i < this.m_WalkPlayers.Count; i++)
         {
-            CPlayerBase cPlayerBase = this.m_WalkPlayers[i];
-            cPlayerBase.UpdateMy(num2);
+            this.m_WalkPlayers[i].UpdateMy(stepTime);
         }
         this.UpdatePlayer();
     }
