@@ -135,8 +135,7 @@ public class CObjectBase : MonoBehaviour
 		Transform[] componentsInChildren = obj.GetComponentsInChildren<Transform>(true);
 		foreach (Transform current in componentsInChildren)
 		{
-			GameObject gameObject = current.gameObject;
-			gameObject.layer = layidx;
+			current.gameObject.layer = layidx;
 		}
 	}
 
@@ -213,10 +212,10 @@ public class CObjectBase : MonoBehaviour
 	/// </summary>
 	public void SetRotateY(int angle)
 	{
-		float num;
-		Vector3 up;
-		this.m_MyTran.localRotation.ToAngleAxis(out num, out up);
-		this.m_MyTran.Rotate(Vector3.up, angle - num * Mathf.Sign(up.y));
+		float currentAngle;
+		Vector3 axis;
+		this.m_MyTran.localRotation.ToAngleAxis(out currentAngle, out axis);
+		this.m_MyTran.Rotate(Vector3.up, angle - currentAngle * Mathf.Sign(axis.y));
 	}
 
 	public void SetRotateZ(int angle)
@@ -295,12 +294,12 @@ public class CObjectBase : MonoBehaviour
 		int num = componentsInChildren.Length;
 		for (int i = 0; i < num; i++)
 		{
-			Transform transform = componentsInChildren[i];
-			if (!(tran == transform))
+			Transform child = componentsInChildren[i];
+			if (!(tran == child))
 			{
-				if (transform.name == name)
+				if (child.name == name)
 				{
-					return transform;
+					return child;
 				}
 			}
 		}
@@ -317,8 +316,7 @@ public class CObjectBase : MonoBehaviour
 		int num = componentsInChildren.Length;
 		for (int i = 0; i < num; i++)
 		{
-			Transform transform = componentsInChildren[i];
-			transform.gameObject.SetActive(active);
+			componentsInChildren[i].gameObject.SetActive(active);
 		}
 	}
 
