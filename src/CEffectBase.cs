@@ -26,8 +26,7 @@ public class CEffectBase : CModelBase
     /// <param name="path">特效路径</param>
     public static T CreateEffect<T>(GameObject gobj, int id, string path, string package) where T : CEffectBase
     {
-        GameObject obj = gobj;
-        T cinstance = CGObjManager<T>.Create(obj, path, package);
+        T cinstance = CGObjManager<T>.Create(gobj, path, package);
         // The id is set only after Create returns, so it is not yet assigned while the manager
         // builds the instance.
         cinstance.m_ID = id;
@@ -37,9 +36,8 @@ public class CEffectBase : CModelBase
     //创建对话框的动画 
     public static T CreateDialogEffect<T>(GameObject gobj, int id, string path, string package) where T : CEffectBase
     {
-        GameObject obj = gobj;
         // Same steps as CreateEffect, but the instance is built through CreateDialog.
-        T cinstance = CGObjManager<T>.CreateDialog(obj, path, package);
+        T cinstance = CGObjManager<T>.CreateDialog(gobj, path, package);
         cinstance.m_ID = id;
         return cinstance;
 

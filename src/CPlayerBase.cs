@@ -213,7 +213,7 @@ public class CPlayerBase : CObjectBase
         var map = obj.transform.parent.GetComponent<CMapBase>();
         if (map != null)
         {
-            map.DelPlayer(obj.GetComponent<T>() as CPlayerBase);
+            map.DelPlayer(obj.GetComponent<T>());
         }
 
         T player = obj.GetComponent<T>();
