@@ -10,7 +10,7 @@ public class CCamaraMotion
 	Camera g_viewCamera;
 
 
-	CCamera m_cccamrea;
+	CCamera m_TownCamera;
 	Vector3[] m_list;
 	public bool backX1 = false;
 	public bool backX2 = false;
@@ -34,8 +34,8 @@ public class CCamaraMotion
 	//初始
 	void Ini(CCamera camera, int mapid)
 	{
-		m_cccamrea = camera;
-		g_viewCamera = m_cccamrea.m_Camera.GetComponent<Camera>();
+		m_TownCamera = camera;
+		g_viewCamera = m_TownCamera.m_Camera.GetComponent<Camera>();
 		plane = new Plane(Vector3.up, Vector3.zero);
 		Reset();
 		IniBoundary(mapid);
@@ -117,7 +117,7 @@ public class CCamaraMotion
 	/// </summary>
 	void AdjustCameraPos()
 	{
-		Vector3 adjustpos = m_cccamrea.m_MyTran.position;
+		Vector3 adjustpos = m_TownCamera.m_MyTran.position;
 		float xzero = Vector3.Distance(new Vector3(adjustpos.x, 0, 0), Vector3.zero);
 		float zzero = Vector3.Distance(new Vector3(0, 0, adjustpos.z), Vector3.zero);
 
@@ -142,7 +142,7 @@ public class CCamaraMotion
 			backZ2 = false;
 		}
 
-		m_cccamrea.m_MyTran.position = adjustpos;
+		m_TownCamera.m_MyTran.position = adjustpos;
 	}
 
 
