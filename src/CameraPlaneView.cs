@@ -82,16 +82,16 @@ public class CameraPlaneView : MonoBehaviour {
         Camera camera,
         out Vector3[] corners)
     {
-        Ray topleftRay = camera.ViewportPointToRay(new Vector3(0, 0, 1));
-        Ray topRightRay = camera.ViewportPointToRay(new Vector3(1, 0, 1));
-        Ray bottomLeftRay = camera.ViewportPointToRay(new Vector3(0, 1, 1));
-        Ray bottomRightRay = camera.ViewportPointToRay(new Vector3(1, 1, 1));
+        Ray bottomLeftRay = camera.ViewportPointToRay(new Vector3(0, 0, 1));
+        Ray bottomRightRay = camera.ViewportPointToRay(new Vector3(1, 0, 1));
+        Ray topLeftRay = camera.ViewportPointToRay(new Vector3(0, 1, 1));
+        Ray topRightRay = camera.ViewportPointToRay(new Vector3(1, 1, 1));
 
         corners = new Vector3[4];
-        if (!GetRayPlaneIntersection(ref plane, topleftRay, out corners[0])
-            || !GetRayPlaneIntersection(ref plane, topRightRay, out corners[1])
-            || !GetRayPlaneIntersection(ref plane, bottomRightRay, out corners[2])
-            || !GetRayPlaneIntersection(ref plane, bottomLeftRay, out corners[3])
+        if (!GetRayPlaneIntersection(ref plane, bottomLeftRay, out corners[0])
+            || !GetRayPlaneIntersection(ref plane, bottomRightRay, out corners[1])
+            || !GetRayPlaneIntersection(ref plane, topRightRay, out corners[2])
+            || !GetRayPlaneIntersection(ref plane, topLeftRay, out corners[3])
         )
         {
             return false;
