@@ -74,7 +74,7 @@ public class COperate3DCamera : OperateBase
 	/// </summary>
 	public bool OnFindObject(Vector3 screenpos)
 	{
-		int m_TempUILayer = m_BottomUILayer;
+		int uiLayer = m_BottomUILayer;
 		if (bottomcamera2d == null || CGame._instance == null)
 		{
 			return false;
@@ -82,34 +82,34 @@ public class COperate3DCamera : OperateBase
 		else
 		{
 			Ray ray = bottomcamera2d.ScreenPointToRay(screenpos);//generate ray
-			GraphicRaycaster m_Raycaster;
+			GraphicRaycaster raycaster;
 			// Checks the top, middle, bottom and then mask layers, stopping at the first one that
 			// has a UI element under the point.
 			for (int i = 0; i < 4; i++)
 			{
 				if (i == 0)
 				{
-					m_TempUILayer = m_TopUILayer;
-					m_Raycaster = CGame._instance.m_TopUI.GetComponent<GraphicRaycaster>();
+					uiLayer = m_TopUILayer;
+					raycaster = CGame._instance.m_TopUI.GetComponent<GraphicRaycaster>();
 				}
 				else if (i == 1)
 				{
-					m_TempUILayer = m_MidUILayer;
-					m_Raycaster = CGame._instance.m_MiddleUI.GetComponent<GraphicRaycaster>();
+					uiLayer = m_MidUILayer;
+					raycaster = CGame._instance.m_MiddleUI.GetComponent<GraphicRaycaster>();
 				}
 				else if (i == 2)
 				{
-					m_TempUILayer = m_BottomUILayer;
-					m_Raycaster = CGame._instance.m_BottomUI.GetComponent<GraphicRaycaster>();
+					uiLayer = m_BottomUILayer;
+					raycaster = CGame._instance.m_BottomUI.GetComponent<GraphicRaycaster>();
 				}
 				else
 				{
-					m_TempUILayer = m_MaskUILayer;
+					uiLayer = m_MaskUILayer;
 					// The mask layer's raycaster sits on the mask object's parent, not on the mask
 					// object itself.
-					m_Raycaster = CGame._instance.m_MaskObj.transform.parent.GetComponent<GraphicRaycaster>();
+					raycaster = CGame._instance.m_MaskObj.transform.parent.GetComponent<GraphicRaycaster>();
 				}
-				if (CheckGuiRaycastObjects(screenpos, m_Raycaster))
+				if (CheckGuiRaycastObjects(screenpos, raycaster))
 				{
 					return true;
 				}
