@@ -48,7 +48,7 @@ public class CombineMesher : MonoBehaviour
             // parts must share one shader.
             if ( sharedMaterial == null )
             {
-                sharedMaterial = (Material)Instantiate( smr.sharedMaterial );
+                sharedMaterial = Instantiate( smr.sharedMaterial );
             }
 
             // combine meshes
@@ -137,14 +137,14 @@ public class CombineMesher : MonoBehaviour
 
         // --------------------------------------
         // merge atlas
-        Texture2D m_MacroTextureAtlas = new Texture2D(1024, 512, TextureFormat.ETC2_RGB, true, true);
+        Texture2D atlas = new Texture2D(1024, 512, TextureFormat.ETC2_RGB, true, true);
         // Padding 0 and max size 1024: the atlas grows to fit up to 1024 per side, and textures
         // are scaled down if they do not fit.
-        Rect[] rects = m_MacroTextureAtlas.PackTextures( textures.ToArray(), 0, 1024, false );
-        m_MacroTextureAtlas.Compress( true );
+        Rect[] rects = atlas.PackTextures( textures.ToArray(), 0, 1024, false );
+        atlas.Compress( true );
         // re-map uv's
         Vector2[] uvs_new = new Vector2[countUV];
-        m_MacroTextureAtlas.name = name + "_atlas";
+        atlas.name = name + "_atlas";
         
         int countI = 0;
 
@@ -188,12 +188,12 @@ public class CombineMesher : MonoBehaviour
         CombineTextureBase ctb=gameObject.GetComponent<CombineTextureBase>();
         if(ctb&&ctb.m_CombineTexture)
         {
-            DestroyImmediate(m_MacroTextureAtlas);
+            DestroyImmediate(atlas);
             smro.material.mainTexture= ctb.m_CombineTexture;
         }
         else
         {
-            smro.material.mainTexture = m_MacroTextureAtlas;
+            smro.material.mainTexture = atlas;
         }
 
         // UVs are set after CombineMeshes because combining writes the concatenated UVs this array
@@ -236,7 +236,7 @@ public class CombineMesher : MonoBehaviour
 
             if (sharedMaterial == null)
             {
-                sharedMaterial = (Material)Instantiate(smr.sharedMaterial);
+                sharedMaterial = Instantiate(smr.sharedMaterial);
             }
 
             // combine meshes
@@ -311,12 +311,12 @@ public class CombineMesher : MonoBehaviour
 
         // --------------------------------------
         // merge atlas
-        Texture2D m_MacroTextureAtlas = new Texture2D(1024, 512, TextureFormat.ETC2_RGB, true, true);
-        Rect[] rects = m_MacroTextureAtlas.PackTextures(textures.ToArray(), 0, 1024, false);
-        m_MacroTextureAtlas.Compress(true);
+        Texture2D atlas = new Texture2D(1024, 512, TextureFormat.ETC2_RGB, true, true);
+        Rect[] rects = atlas.PackTextures(textures.ToArray(), 0, 1024, false);
+        atlas.Compress(true);
         // re-map uv's
         Vector2[] uvs_new = new Vector2[countUV];
-        m_MacroTextureAtlas.name = name + "_atlas";
+        atlas.name = name + "_atlas";
 
         int countI = 0;
 
@@ -353,12 +353,12 @@ public class CombineMesher : MonoBehaviour
         CombineTextureBase ctb = gameObject.GetComponent<CombineTextureBase>();
         if (ctb && ctb.m_CombineTexture)
         {
-            DestroyImmediate(m_MacroTextureAtlas);
+            DestroyImmediate(atlas);
             smro.material.mainTexture = ctb.m_CombineTexture;
         }
         else
         {
-            smro.material.mainTexture = m_MacroTextureAtlas;
+            smro.material.mainTexture = atlas;
         }
 
         smro.sharedMesh.uv = uvs_new;
@@ -444,7 +444,7 @@ public class CombineMesher : MonoBehaviour
             smro2.bones = bones.ToArray();
             // The source must have a rootBone, since its name is read here.
             smro2.rootBone = getBone( smr.rootBone.name, boneroots );
-            smro2.material = (Material)Instantiate( smr.sharedMaterial );
+            smro2.material = Instantiate( smr.sharedMaterial );
         }
 
         smrs = null;
@@ -497,7 +497,7 @@ public class CombineMesher : MonoBehaviour
                 GameObject obj = new GameObject(smr.name);
                 // Key is skin key plus 10 per renderer index; a skin with more than 10 renderers,
                 // or keys 10 apart, can collide and make Add throw.
-                newskin.Add( (int)item.Key+i*10, obj);
+                newskin.Add( item.Key+i*10, obj);
                 obj.transform.SetParent(transform);
                 obj.layer = transform.gameObject.layer;
                 obj.transform.localPosition = Vector3.zero;
@@ -508,7 +508,7 @@ public class CombineMesher : MonoBehaviour
                 smro2.sharedMesh.CombineMeshes(combineInstances.ToArray(), true, false);
                 smro2.bones = bones.ToArray();
                 smro2.rootBone = getBone(smr.rootBone.name, boneroots);
-                smro2.material = (Material)Instantiate(smr.sharedMaterial);
+                smro2.material = Instantiate(smr.sharedMaterial);
             }
         }
         
