@@ -42,7 +42,7 @@ public class CAddMonster : MonoBehaviour
 
         int r = Random.Range(0, monsterstypeid.Length);
         GameObject g = Resources.Load("Char/" + monsterstypeid[r].ToString(), typeof(GameObject)) as GameObject;
-        GameObject tempmonster = Instantiate(g, g.transform.position, g.transform.rotation) as GameObject;
+        GameObject tempmonster = Instantiate(g, g.transform.position, g.transform.rotation);
 
         tempmonster.transform.parent = group.transform;
 
@@ -71,7 +71,7 @@ public class CAddMonster : MonoBehaviour
         {			
             int r = Random.Range(0, monsterstypeid.Length);
             GameObject g = Resources.Load("Char/" + monsterstypeid[r].ToString(), typeof(GameObject)) as GameObject;
-            GameObject tempmonster = Instantiate(g, g.transform.position, g.transform.rotation) as GameObject;
+            GameObject tempmonster = Instantiate(g, g.transform.position, g.transform.rotation);
             tempmonster.transform.parent = group.transform;
             tempmonster.AddComponent<CEditorMonster>();
             CEditorMonster editormonster = tempmonster.GetComponent<CEditorMonster>();

@@ -103,7 +103,7 @@ public class MapSpliteBuilder : MonoBehaviour
                 if (go.tag != "Terrain")
                 {
                     // 产生对象副本
-                    GameObject go2 = (GameObject)Instantiate(go, go.transform.position, go.transform.rotation);
+                    GameObject go2 = Instantiate(go, go.transform.position, go.transform.rotation);
                     // 副本命名为原对象名，而不是克隆对象名
                     go2.name = go2.name.Replace("(Clone)", string.Empty);
                     // Parenting first makes the localPosition read below relative to the holder.
