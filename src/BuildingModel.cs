@@ -15,8 +15,7 @@ public class BuildingModel : CBuildingAni
 
     public static T CreateBuilding<T>(GameObject parent, string path, string package) where T : BuildingModel
     {
-        T building = CGObjManager<T>.Create(parent, path, package);
-        return building;
+        return CGObjManager<T>.Create(parent, path, package);
     }
 
     public static void ReleaseBuilding<T>(GameObject obj) where T : BuildingModel
@@ -26,8 +25,7 @@ public class BuildingModel : CBuildingAni
 
     public static BuildingModel CreateLuaBuilding(GameObject parent, string path, string package)
     {
-        BuildingModel building = CGObjManager<BuildingModel>.Create(parent, path, package);
-        return building;
+        return CGObjManager<BuildingModel>.Create(parent, path, package);
     }
 
     public static void ReleaseLuaBuilding(GameObject obj)

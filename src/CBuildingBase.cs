@@ -55,9 +55,7 @@ public class CBuildingBase : CObjectBase
     /// </summary>
     public static T CreateBuilding<T>(GameObject parent, string path, string package) where T : CBuildingBase
     {
-        T building = CGObjManager<T>.Create(parent, path, package);
-
-        return building;
+        return CGObjManager<T>.Create(parent, path, package);
     }
 
     public static void ReleaseBuilding<T>(GameObject obj) where T : CBuildingBase//创建base建筑，用于释放，
@@ -103,8 +101,7 @@ public class CBuildingBase : CObjectBase
 
     public Vector2 GetTile(Vector3 vTarget)
     {
-         Vector2 tile  = g_Ground.GetTilePos(vTarget, tileSize);
-         return tile;
+         return g_Ground.GetTilePos(vTarget, tileSize);
     }
 
     public virtual void Move(int TileX, int TileZ)

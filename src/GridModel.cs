@@ -17,8 +17,7 @@ public class GridModel : CObjectBase
 	
     public static T CreateGrid<T>(GameObject parent, string path, string package) where T : GridModel
     {
-        T grid = CGObjManager<T>.Create(parent, path, package);
-        return grid;
+        return CGObjManager<T>.Create(parent, path, package);
     }
 
     public static void ReleaseGrid<T>(GameObject obj) where T : GridModel
